@@ -1,0 +1,29 @@
+public class ManagersAdder : UnityEngine.MonoBehaviour
+{
+    protected bool firstFrame = true, secondFrame;
+    protected bool sendLevelStartedMsg;
+
+    private void Awake()
+    {
+        sendLevelStartedMsg = false;
+    }
+
+    private void Update()
+    {
+        // Initialize waits until this flag is set; Awake clears it first.
+        if (sendLevelStartedMsg)
+        {
+            if (firstFrame)
+            {
+                firstFrame = false;
+                secondFrame = true;
+            }
+            // Runs in the same Update that cleared firstFrame, so Initialize is called once.
+            if (secondFrame)
+            {
+                GameManager.Instance.Initialize();
+                secondFrame = false;
+            }
+        }
+    }
+}
