@@ -273,7 +273,7 @@ public class ChatManager : Manager<ChatManager>
 		{
 			return receivedChatId;
 		}
-		if (ServerConnection.Instance.CurrentEndGameStatus.status == PlayerEndGameStatus.PLAYER_STATUS.NONE)
+		if (ServerConnection.Instance.CurrentEndGameStatus.status == ServerConnection.EndGameStatus.None)
 		{
 			return receivedChatId;
 		}

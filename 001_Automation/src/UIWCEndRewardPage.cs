@@ -983,7 +983,7 @@ public class UIWCEndRewardPage : MonoBehaviour, ISpecialEventStateListener
             // The amount is cast to int before it is stored in prizeAmount.
             prizeAmount = (int)leaderboardResult.award.amount;
 
-            isCash = (leaderboardResult.award.type == soccer.leaderboard_award.result_type.CASH);
+            isCash = (leaderboardResult.award.type == soccer.leaderboard_award.result_type.RESULT_TYPE_CASH);
 
             inAndOutAnimation.MovementOut = false;
             inAndOutAnimation.outThenIn = false;

@@ -81,10 +81,10 @@ namespace soccer
       /// These numbers go on the wire, so changing them breaks compatibility with already-encoded
       /// messages.
       /// </summary>
-      [ProtoEnum(Name=@"uncompressed", Value=0)]
+      [ProtoEnum(Name=@"uncompressed")]
       uncompressed = 0,
             
-      [ProtoEnum(Name=@"compressed", Value=1)]
+      [ProtoEnum(Name=@"compressed")]
       compressed = 1
     }
   
@@ -97,16 +97,16 @@ namespace soccer
     /// <summary>
     /// Numbering starts at 1, so default(gift_action_type), which is 0, matches no named action.
     /// </summary>
-    [ProtoEnum(Name=@"send_gift", Value=1)]
+    [ProtoEnum(Name=@"send_gift")]
     send_gift = 1,
         
-    [ProtoEnum(Name=@"send_gift_request", Value=2)]
+    [ProtoEnum(Name=@"send_gift_request")]
     send_gift_request = 2,
         
-    [ProtoEnum(Name=@"consume_gift", Value=3)]
+    [ProtoEnum(Name=@"consume_gift")]
     consume_gift = 3,
         
-    [ProtoEnum(Name=@"consume_gift_request", Value=4)]
+    [ProtoEnum(Name=@"consume_gift_request")]
     consume_gift_request = 4
   }
   

@@ -1,0 +1,12 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class AssetBundleDownloadsManager
+{
+
+    public interface IListener
+    {
+    }
+}

@@ -1,0 +1,15 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class BallObj
+{
+    public int Level;
+    public BallJsonData BallData;
+    public int UpgradeCost;
+    public int getCurrentLevel()
+    {
+        throw new System.NotImplementedException("Opponent data: OtherUserDataStorage, OtherUserRepresentation and bot profiles");
+    }
+}

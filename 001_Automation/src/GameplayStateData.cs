@@ -1,0 +1,11 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class GameplayStateData
+{
+    public CameraManager cameraManager;
+    public MiniGameData miniGameData;
+    public PlayerInputs playerInputs;
+}

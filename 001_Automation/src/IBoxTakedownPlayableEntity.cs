@@ -1,0 +1,18 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+public interface IBoxTakedownPlayableEntity
+{
+    void OnChallengeStarting();
+    void OnChallengeStart();
+    void OnChallengeEnded();
+    void OnBoxHit(Collision collision, MinigameBox box, bool firstHit);
+    Vector3 GetPreviousEntityPosition();
+    Vector3 GetEntityPosition();
+    void ForceEntityPosition(Vector3 position);
+    void SetColliderActive(bool active);
+    void OnShotStarting();
+    void OnShotEnded();
+}

@@ -1,0 +1,16 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class InfoBalloonImage : MonoBehaviour
+{
+    public void Setup(string text, RectTransform target, Transform parent, Vector2 a, Vector3 offset)
+    {
+        throw new System.NotImplementedException("World championship country leaderboard: WclManager and WclCountryRankPanel");
+    }
+    public void Hide(int delay)
+    {
+        throw new System.NotImplementedException("World championship country leaderboard: WclManager and WclCountryRankPanel");
+    }
+}

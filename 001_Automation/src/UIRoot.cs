@@ -1,0 +1,39 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class UIRoot : Manager<UIRoot>
+{
+    public static bool InputsEnabled;
+    public static bool IsInputValid;
+    public UIIngamePage IngamePage;
+    public void ShowContinuePlayPanel(UIContinuePlayPanel.LoseReason reason)
+    {
+        throw new System.NotImplementedException("Box takedown minigame: BoxTakedownChallengeManager and its playing ball");
+    }
+    public void ShowYesOrNo(string title, string description, object a, object b, System.Action<bool> callback)
+    {
+        throw new System.NotImplementedException("Special event enter page: UISpecialEventEnterPage");
+    }
+    public void RemoveCupPresentation(bool flag)
+    {
+        throw new System.NotImplementedException("User profile popup: UIUserDataPanel, UIUserDataHeader and UIUserDataContent");
+    }
+    public void ShowCupPresentation(SpecialEventCup cup, int eventId, SpecialEventDataSO data)
+    {
+        throw new System.NotImplementedException("User profile popup: UIUserDataPanel, UIUserDataHeader and UIUserDataContent");
+    }
+    public void RemoveUserInfoPanel(bool flag)
+    {
+        throw new System.NotImplementedException("User profile popup: UIUserDataPanel, UIUserDataHeader and UIUserDataContent");
+    }
+    public void ShowUserInfoPanelForUserId(string userId)
+    {
+        throw new System.NotImplementedException("World championship progress page: UIWCProgressPage and UISpecialEventProgressPage");
+    }
+    public void OnSpecialEventEndReward()
+    {
+        throw new System.NotImplementedException("World championship country leaderboard: WclManager and WclCountryRankPanel");
+    }
+}

@@ -1,0 +1,377 @@
+// The server exchanges' messages, in the style of GamePB.cs.
+namespace soccer {
+  using System;
+  using System.Collections.Generic;
+  using System.Runtime.Serialization;
+
+  [Serializable, ProtoBuf.ProtoContract(Name = @"req")]
+  public class req : ProtoBuf.IExtensible, ISerializable {
+    private ProtoBuf.IExtension extensionObject;
+
+    public req() { }
+
+    protected req(SerializationInfo info, StreamingContext context) : this() {
+      ProtoBuf.Serializer.Merge(info, this);
+    }
+
+    void ISerializable.GetObjectData(SerializationInfo info, StreamingContext context) {
+      ProtoBuf.Serializer.Serialize(info, this);
+    }
+
+    ProtoBuf.IExtension ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing) {
+      return ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+    }
+  }
+
+  [Serializable, ProtoBuf.ProtoContract(Name = @"friend_info")]
+  public class friend_info : ProtoBuf.IExtensible, ISerializable {
+    private ProtoBuf.IExtension extensionObject;
+
+    public friend_info() { }
+
+    protected friend_info(SerializationInfo info, StreamingContext context) : this() {
+      ProtoBuf.Serializer.Merge(info, this);
+    }
+
+    void ISerializable.GetObjectData(SerializationInfo info, StreamingContext context) {
+      ProtoBuf.Serializer.Serialize(info, this);
+    }
+
+    ProtoBuf.IExtension ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing) {
+      return ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+    }
+  }
+
+  [Serializable, ProtoBuf.ProtoContract(Name = @"user_info_update")]
+  public class user_info_update : ProtoBuf.IExtensible, ISerializable {
+    private ProtoBuf.IExtension extensionObject;
+
+    public user_info_update() { }
+
+    protected user_info_update(SerializationInfo info, StreamingContext context) : this() {
+      ProtoBuf.Serializer.Merge(info, this);
+    }
+
+    void ISerializable.GetObjectData(SerializationInfo info, StreamingContext context) {
+      ProtoBuf.Serializer.Serialize(info, this);
+    }
+
+    ProtoBuf.IExtension ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing) {
+      return ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+    }
+  }
+
+  [Serializable, ProtoBuf.ProtoContract(Name = @"chat_message_notification")]
+  public class chat_message_notification : ProtoBuf.IExtensible, ISerializable {
+    private ProtoBuf.IExtension extensionObject;
+
+    public chat_message_notification() { }
+
+    protected chat_message_notification(SerializationInfo info, StreamingContext context) : this() {
+      ProtoBuf.Serializer.Merge(info, this);
+    }
+
+    void ISerializable.GetObjectData(SerializationInfo info, StreamingContext context) {
+      ProtoBuf.Serializer.Serialize(info, this);
+    }
+
+    ProtoBuf.IExtension ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing) {
+      return ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+    }
+  }
+
+  [Serializable, ProtoBuf.ProtoContract(Name = @"create_session")]
+  public class create_session : ProtoBuf.IExtensible, ISerializable {
+    private ProtoBuf.IExtension extensionObject;
+
+    public create_session() { }
+
+    [ProtoBuf.ProtoMember(1, IsRequired = false, Name = @"realm", DataFormat = ProtoBuf.DataFormat.TwosComplement)]
+    public realm_enum realm { get; set; }
+
+    [ProtoBuf.ProtoContract(Name = @"realm_enum")]
+    public enum realm_enum {
+      [ProtoBuf.ProtoEnum(Name = @"email")]
+      email = 1
+    }
+
+    protected create_session(SerializationInfo info, StreamingContext context) : this() {
+      ProtoBuf.Serializer.Merge(info, this);
+    }
+
+    void ISerializable.GetObjectData(SerializationInfo info, StreamingContext context) {
+      ProtoBuf.Serializer.Serialize(info, this);
+    }
+
+    ProtoBuf.IExtension ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing) {
+      return ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+    }
+  }
+
+  [Serializable, ProtoBuf.ProtoContract(Name = @"user_data")]
+  public class user_data : ProtoBuf.IExtensible, ISerializable {
+    private ProtoBuf.IExtension extensionObject;
+
+    public user_data() { }
+
+    [ProtoBuf.ProtoMember(1, IsRequired = false, Name = @"user_id", DataFormat = ProtoBuf.DataFormat.Default)]
+    public string user_id { get; set; }
+
+    [ProtoBuf.ProtoMember(2, IsRequired = false, Name = @"display_name", DataFormat = ProtoBuf.DataFormat.Default)]
+    public string display_name { get; set; }
+
+    [ProtoBuf.ProtoMember(3, IsRequired = false, Name = @"country_code", DataFormat = ProtoBuf.DataFormat.Default)]
+    public string country_code { get; set; }
+
+    [ProtoBuf.ProtoMember(4, IsRequired = false, Name = @"level", DataFormat = ProtoBuf.DataFormat.TwosComplement)]
+    public int level { get; set; }
+
+    [ProtoBuf.ProtoMember(5, Name = @"cups", DataFormat = ProtoBuf.DataFormat.Default)]
+    public List<product_info> cups { get; } = new List<product_info>();
+
+    [ProtoBuf.ProtoMember(6, Name = @"equipped_items", DataFormat = ProtoBuf.DataFormat.Default)]
+    public List<customization_info> equipped_items { get; } = new List<customization_info>();
+
+    protected user_data(SerializationInfo info, StreamingContext context) : this() {
+      ProtoBuf.Serializer.Merge(info, this);
+    }
+
+    void ISerializable.GetObjectData(SerializationInfo info, StreamingContext context) {
+      ProtoBuf.Serializer.Serialize(info, this);
+    }
+
+    ProtoBuf.IExtension ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing) {
+      return ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+    }
+  }
+
+  [Serializable, ProtoBuf.ProtoContract(Name = @"customization_info")]
+  public class customization_info : ProtoBuf.IExtensible, ISerializable {
+    private ProtoBuf.IExtension extensionObject;
+
+    public customization_info() { }
+
+    [ProtoBuf.ProtoMember(1, IsRequired = false, Name = @"slot_id", DataFormat = ProtoBuf.DataFormat.TwosComplement)]
+    public int slot_id { get; set; }
+
+    [ProtoBuf.ProtoMember(2, IsRequired = false, Name = @"equipped_items", DataFormat = ProtoBuf.DataFormat.Default)]
+    public string equipped_items { get; set; }
+
+    protected customization_info(SerializationInfo info, StreamingContext context) : this() {
+      ProtoBuf.Serializer.Merge(info, this);
+    }
+
+    void ISerializable.GetObjectData(SerializationInfo info, StreamingContext context) {
+      ProtoBuf.Serializer.Serialize(info, this);
+    }
+
+    ProtoBuf.IExtension ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing) {
+      return ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+    }
+  }
+
+  [Serializable, ProtoBuf.ProtoContract(Name = @"leaderboard_entry")]
+  public class leaderboard_entry : ProtoBuf.IExtensible, ISerializable {
+    private ProtoBuf.IExtension extensionObject;
+
+    public leaderboard_entry() { }
+
+    [ProtoBuf.ProtoMember(1, IsRequired = false, Name = @"user_id", DataFormat = ProtoBuf.DataFormat.Default)]
+    public string user_id { get; set; }
+
+    [ProtoBuf.ProtoMember(2, IsRequired = false, Name = @"display_name", DataFormat = ProtoBuf.DataFormat.Default)]
+    public string display_name { get; set; }
+
+    [ProtoBuf.ProtoMember(3, IsRequired = false, Name = @"country_code", DataFormat = ProtoBuf.DataFormat.Default)]
+    public string country_code { get; set; }
+
+    [ProtoBuf.ProtoMember(4, IsRequired = false, Name = @"facebook_id", DataFormat = ProtoBuf.DataFormat.Default)]
+    public string facebook_id { get; set; }
+
+    [ProtoBuf.ProtoMember(5, IsRequired = false, Name = @"level", DataFormat = ProtoBuf.DataFormat.TwosComplement)]
+    public int level { get; set; }
+
+    [ProtoBuf.ProtoMember(6, IsRequired = false, Name = @"rank", DataFormat = ProtoBuf.DataFormat.TwosComplement)]
+    public uint rank { get; set; }
+
+    [ProtoBuf.ProtoMember(7, IsRequired = false, Name = @"winnings", DataFormat = ProtoBuf.DataFormat.TwosComplement)]
+    public ulong winnings { get; set; }
+
+    protected leaderboard_entry(SerializationInfo info, StreamingContext context) : this() {
+      ProtoBuf.Serializer.Merge(info, this);
+    }
+
+    void ISerializable.GetObjectData(SerializationInfo info, StreamingContext context) {
+      ProtoBuf.Serializer.Serialize(info, this);
+    }
+
+    ProtoBuf.IExtension ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing) {
+      return ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+    }
+  }
+
+  [Serializable, ProtoBuf.ProtoContract(Name = @"leaderboard_country_entry")]
+  public class leaderboard_country_entry : ProtoBuf.IExtensible, ISerializable {
+    private ProtoBuf.IExtension extensionObject;
+
+    public leaderboard_country_entry() { }
+
+    [ProtoBuf.ProtoMember(1, IsRequired = false, Name = @"country_code", DataFormat = ProtoBuf.DataFormat.Default)]
+    public string country_code { get; set; }
+
+    [ProtoBuf.ProtoMember(2, IsRequired = false, Name = @"rank", DataFormat = ProtoBuf.DataFormat.TwosComplement)]
+    public uint rank { get; set; }
+
+    [ProtoBuf.ProtoMember(3, IsRequired = false, Name = @"winnings", DataFormat = ProtoBuf.DataFormat.TwosComplement)]
+    public ulong winnings { get; set; }
+
+    protected leaderboard_country_entry(SerializationInfo info, StreamingContext context) : this() {
+      ProtoBuf.Serializer.Merge(info, this);
+    }
+
+    void ISerializable.GetObjectData(SerializationInfo info, StreamingContext context) {
+      ProtoBuf.Serializer.Serialize(info, this);
+    }
+
+    ProtoBuf.IExtension ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing) {
+      return ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+    }
+  }
+
+  [Serializable, ProtoBuf.ProtoContract(Name = @"leaderboard_award")]
+  public class leaderboard_award : ProtoBuf.IExtensible, ISerializable {
+    private ProtoBuf.IExtension extensionObject;
+
+    public leaderboard_award() { }
+
+    [ProtoBuf.ProtoMember(1, IsRequired = false, Name = @"type", DataFormat = ProtoBuf.DataFormat.TwosComplement)]
+    public result_type type { get; set; }
+
+    [ProtoBuf.ProtoMember(2, IsRequired = false, Name = @"amount", DataFormat = ProtoBuf.DataFormat.TwosComplement)]
+    public ulong amount { get; set; }
+
+    [ProtoBuf.ProtoContract(Name = @"result_type")]
+    public enum result_type {
+      [ProtoBuf.ProtoEnum(Name = @"RESULT_TYPE_CASH")]
+      RESULT_TYPE_CASH = 1,
+      [ProtoBuf.ProtoEnum(Name = @"RESULT_TYPE_COINS")]
+      RESULT_TYPE_COINS = 2
+    }
+
+    protected leaderboard_award(SerializationInfo info, StreamingContext context) : this() {
+      ProtoBuf.Serializer.Merge(info, this);
+    }
+
+    void ISerializable.GetObjectData(SerializationInfo info, StreamingContext context) {
+      ProtoBuf.Serializer.Serialize(info, this);
+    }
+
+    ProtoBuf.IExtension ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing) {
+      return ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+    }
+  }
+
+  [Serializable, ProtoBuf.ProtoContract(Name = @"seasonal_leaderboard_result")]
+  public class seasonal_leaderboard_result : ProtoBuf.IExtensible, ISerializable {
+    private ProtoBuf.IExtension extensionObject;
+
+    public seasonal_leaderboard_result() { }
+
+    [ProtoBuf.ProtoMember(1, IsRequired = false, Name = @"award", DataFormat = ProtoBuf.DataFormat.Default)]
+    public leaderboard_award award { get; set; }
+
+    [ProtoBuf.ProtoMember(2, IsRequired = false, Name = @"user_leaderboard", DataFormat = ProtoBuf.DataFormat.Default)]
+    public leaderboard_entry user_leaderboard { get; set; }
+
+    protected seasonal_leaderboard_result(SerializationInfo info, StreamingContext context) : this() {
+      ProtoBuf.Serializer.Merge(info, this);
+    }
+
+    void ISerializable.GetObjectData(SerializationInfo info, StreamingContext context) {
+      ProtoBuf.Serializer.Serialize(info, this);
+    }
+
+    ProtoBuf.IExtension ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing) {
+      return ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+    }
+  }
+
+  [Serializable, ProtoBuf.ProtoContract(Name = @"seasonal_leaderboard_country_result")]
+  public class seasonal_leaderboard_country_result : ProtoBuf.IExtensible, ISerializable {
+    private ProtoBuf.IExtension extensionObject;
+
+    public seasonal_leaderboard_country_result() { }
+
+    [ProtoBuf.ProtoMember(1, IsRequired = false, Name = @"country_code", DataFormat = ProtoBuf.DataFormat.Default)]
+    public string country_code { get; set; }
+
+    [ProtoBuf.ProtoMember(2, Name = @"top_contributors", DataFormat = ProtoBuf.DataFormat.Default)]
+    public List<leaderboard_entry> top_contributors { get; } = new List<leaderboard_entry>();
+
+    protected seasonal_leaderboard_country_result(SerializationInfo info, StreamingContext context) : this() {
+      ProtoBuf.Serializer.Merge(info, this);
+    }
+
+    void ISerializable.GetObjectData(SerializationInfo info, StreamingContext context) {
+      ProtoBuf.Serializer.Serialize(info, this);
+    }
+
+    ProtoBuf.IExtension ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing) {
+      return ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+    }
+  }
+
+  [Serializable, ProtoBuf.ProtoContract(Name = @"seasonal_leaderboard_response")]
+  public class seasonal_leaderboard_response : ProtoBuf.IExtensible, ISerializable {
+    private ProtoBuf.IExtension extensionObject;
+
+    public seasonal_leaderboard_response() { }
+
+    [ProtoBuf.ProtoMember(1, IsRequired = false, Name = @"seasonal_leaderboard_registration_data", DataFormat = ProtoBuf.DataFormat.Default)]
+    public seasonal_leaderboard_registration_data seasonal_leaderboard_registration_data { get; set; }
+
+    [ProtoBuf.ProtoMember(2, IsRequired = false, Name = @"user_leaderboard", DataFormat = ProtoBuf.DataFormat.Default)]
+    public leaderboard_entry user_leaderboard { get; set; }
+
+    [ProtoBuf.ProtoMember(3, Name = @"country_leaderboard", DataFormat = ProtoBuf.DataFormat.Default)]
+    public List<leaderboard_country_entry> country_leaderboard { get; } = new List<leaderboard_country_entry>();
+
+    [ProtoBuf.ProtoMember(4, IsRequired = false, Name = @"secs_to_next_update", DataFormat = ProtoBuf.DataFormat.TwosComplement)]
+    public int secs_to_next_update { get; set; }
+
+    protected seasonal_leaderboard_response(SerializationInfo info, StreamingContext context) : this() {
+      ProtoBuf.Serializer.Merge(info, this);
+    }
+
+    void ISerializable.GetObjectData(SerializationInfo info, StreamingContext context) {
+      ProtoBuf.Serializer.Serialize(info, this);
+    }
+
+    ProtoBuf.IExtension ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing) {
+      return ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+    }
+  }
+
+  [Serializable, ProtoBuf.ProtoContract(Name = @"seasonal_leaderboard_registration_data")]
+  public class seasonal_leaderboard_registration_data : ProtoBuf.IExtensible, ISerializable {
+    private ProtoBuf.IExtension extensionObject;
+
+    public seasonal_leaderboard_registration_data() { }
+
+    [ProtoBuf.ProtoMember(1, IsRequired = false, Name = @"seasonal_leaderboard_id", DataFormat = ProtoBuf.DataFormat.Default)]
+    public string seasonal_leaderboard_id { get; set; }
+
+    protected seasonal_leaderboard_registration_data(SerializationInfo info, StreamingContext context) : this() {
+      ProtoBuf.Serializer.Merge(info, this);
+    }
+
+    void ISerializable.GetObjectData(SerializationInfo info, StreamingContext context) {
+      ProtoBuf.Serializer.Serialize(info, this);
+    }
+
+    ProtoBuf.IExtension ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing) {
+      return ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+    }
+  }
+
+}
