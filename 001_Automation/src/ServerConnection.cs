@@ -7,6 +7,12 @@ public class ServerConnection : Manager<ServerConnection>
 {
     public PlayerEndGameStatus CurrentEndGameStatus;
     public string guestPrefix;
+
+    /// <summary>Connects to the server of the settings and logs in (create_session).</summary>
+    public void Connect()
+    {
+        throw new System.NotImplementedException("The game's server connection, login and avatars, with the server stand-in");
+    }
     public void OnBotChat(soccer.chat_message_notification chatMessage)
     {
         throw new System.NotImplementedException("The game's server connection, login and avatars, with the server stand-in");

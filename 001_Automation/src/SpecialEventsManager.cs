@@ -7,6 +7,12 @@ public class SpecialEventsManager : Manager<SpecialEventsManager>
 {
     public event System.EventHandler EventConfigured;
     public event System.Action<string, SpecialEventExtraDataSO> OnExtraDataLoaded;
+
+    /// <summary>Reads the special events from the configuration, then raises EventConfigured.</summary>
+    public void Configure()
+    {
+        throw new System.NotImplementedException("Special events: SpecialEventsManager, event states, event data and content loading");
+    }
     public ActiveEventState GetActiveEvent()
     {
         throw new System.NotImplementedException("Special events: SpecialEventsManager, event states, event data and content loading");
