@@ -8,6 +8,12 @@ public class SpecialEventsManager : Manager<SpecialEventsManager>
     public event System.EventHandler EventConfigured;
     public event System.Action<string, SpecialEventExtraDataSO> OnExtraDataLoaded;
 
+    /// <summary>The server's reply to ServerConnection.SpecialEventEntryRequest for the active event.</summary>
+    public void OnEntryResponse(int attemptCount, bool freeTicketAvailable)
+    {
+        throw new System.NotImplementedException("Special events: SpecialEventsManager, event states, event data and content loading");
+    }
+
     /// <summary>Reads the special events from the configuration, then raises EventConfigured.</summary>
     public void Configure()
     {
