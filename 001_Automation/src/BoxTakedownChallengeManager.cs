@@ -867,5 +867,7 @@ public class BoxTakedownChallengeManager : Manager<BoxTakedownChallengeManager>
 				this.OnShotEnded();
 			}
 		}
+
+		CheckSpawnCondition();
 	}
 }

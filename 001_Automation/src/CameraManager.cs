@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
-public class CameraManager
+public class CameraManager : MonoBehaviour
 {
     public CameraShake shake;
 }

@@ -5,8 +5,15 @@ using UnityEngine.UI;
 
 public class CrowdManager : Manager<CrowdManager>
 {
-    public void OnPlayerHitTarget(bool a)
+    [SerializeField]
+    private Animator[] crowdAnimators;
+
+    // The crowd cheers the player's hit, louder for a big one.
+    public void OnPlayerHitTarget(bool bigHit)
     {
-        throw new System.NotImplementedException("Box takedown minigame: BoxTakedownChallengeManager and its playing ball");
+        for (int i = 0; i < crowdAnimators.Length; i++)
+        {
+            crowdAnimators[i].Play(bigHit ? "BigCheer" : "Cheer");
+        }
     }
 }

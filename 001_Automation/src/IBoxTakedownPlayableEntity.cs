@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
+/// <summary>What the BoxTakedownChallengeManager plays with: the ball of the minigame (BoxTakedownBall).</summary>
 public interface IBoxTakedownPlayableEntity
 {
     void OnChallengeStarting();

@@ -3,14 +3,15 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
-public class PlayerInputs
+/// <summary>The player's shooting input; it takes input while enabled.</summary>
+public class PlayerInputs : MonoBehaviour
 {
     public void EnableInputs()
     {
-        throw new System.NotImplementedException("Box takedown minigame: BoxTakedownChallengeManager and its playing ball");
+        enabled = true;
     }
     public void DisableInputs()
     {
-        throw new System.NotImplementedException("Box takedown minigame: BoxTakedownChallengeManager and its playing ball");
+        enabled = false;
     }
 }

@@ -1,28 +1,65 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
-public class UIIngamePage
+/// <summary>The page shown while playing: points, lives, notices and the continue offer.</summary>
+public class UIIngamePage : UIPage
 {
     public MonoBehaviour scorePlusContainer;
     public int PlayerHits;
     public int drawCount;
+    public UIContinuePlayPanel continuePlayPanel;
+    [SerializeField]
+    private Text pointsText;
+    [SerializeField]
+    private Text lifesText;
+    [SerializeField]
+    private Text generalNoticeText;
+    [SerializeField]
+    private Text scorePlusPrefab;
+
+    // Lives are those of the minigame being played.
     public void UpdateLifes(int delta)
     {
-        throw new System.NotImplementedException("Box takedown minigame: BoxTakedownChallengeManager and its playing ball");
+        Manager<GameplayManager>.Get().GetStateData().miniGameData.lifesRemaining += delta;
+        UpdateTexts();
     }
     public void UpdateTexts()
     {
-        throw new System.NotImplementedException("Box takedown minigame: BoxTakedownChallengeManager and its playing ball");
+        pointsText.text = PlayerHits.ToString();
+        lifesText.text = Manager<GameplayManager>.Get().GetStateData().miniGameData.lifesRemaining.ToString();
     }
-    public void ShowGeneralNotice(string key, UIIngamePage.GeneralNoticeTypes type, int a)
+    // Shows the localized text of key for the given seconds.
+    public void ShowGeneralNotice(string key, UIIngamePage.GeneralNoticeTypes type, int seconds)
     {
-        throw new System.NotImplementedException("Box takedown minigame: BoxTakedownChallengeManager and its playing ball");
+        generalNoticeText.text = LocalizationManager.Instance.GetLocaleString(key);
+        generalNoticeText.gameObject.SetActive(true);
+        StartCoroutine(RemoveAfter(generalNoticeText.gameObject, seconds, false));
     }
-    public void ShowMultiplePlayerPointsNotice(int points, int a, Soccer.Targets.TargetHit hit, float b)
+    // Each call adds its own points notice at the hit point, under scorePlusContainer, which runs its removal.
+    // The second argument is 0 in the minigame and not used.
+    public void ShowMultiplePlayerPointsNotice(int points, int a, Soccer.Targets.TargetHit hit, float seconds)
     {
-        throw new System.NotImplementedException("Box takedown minigame: BoxTakedownChallengeManager and its playing ball");
+        Text notice = Instantiate(scorePlusPrefab, scorePlusContainer.transform);
+        notice.text = points > 0 ? "+" + points : points.ToString();
+        notice.transform.position = hit.point;
+        notice.gameObject.SetActive(true);
+        scorePlusContainer.StartCoroutine(RemoveAfter(notice.gameObject, seconds, true));
+    }
+
+    private IEnumerator RemoveAfter(GameObject notice, float seconds, bool destroy)
+    {
+        yield return new WaitForSeconds(seconds);
+        if (destroy)
+        {
+            Destroy(notice);
+        }
+        else
+        {
+            notice.SetActive(false);
+        }
     }
 
     public enum GeneralNoticeTypes

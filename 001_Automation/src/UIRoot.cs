@@ -10,7 +10,7 @@ public class UIRoot : Manager<UIRoot>
     public UIIngamePage IngamePage;
     public void ShowContinuePlayPanel(UIContinuePlayPanel.LoseReason reason)
     {
-        throw new System.NotImplementedException("Box takedown minigame: BoxTakedownChallengeManager and its playing ball");
+        IngamePage.continuePlayPanel.Show(reason);
     }
     public void ShowYesOrNo(string title, string description, object a, object b, System.Action<bool> callback)
     {
