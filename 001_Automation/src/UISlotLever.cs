@@ -74,9 +74,7 @@ public class UISlotLever : MonoBehaviour, IBeginDragHandler, IEndDragHandler, ID
 
         if (isDragging)
         {
-            // Follows the raw pixel distance, unscaled, so on a 1920-pixel-high screen a 100-pixel
-            // pull shows half-way but releases as a full pull.
-            float dragAmount = Mathf.Clamp01((startDragPos.y - dragPos.y) / 200f);
+            float dragAmount = GetDragAmount();
             speed = 9f;
             dest = dragAmount;
         }
