@@ -3,10 +3,15 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
+/// <summary>
+/// A progress bar drawn by a filled image.
+/// </summary>
 public class UIBar : MonoBehaviour
 {
+    public Image fillImage;
+
     public void SetValue(int value, int max)
     {
-        throw new System.NotImplementedException("Small components and helpers: each does its one job from the scene");
+        fillImage.fillAmount = (float)value / max;
     }
 }

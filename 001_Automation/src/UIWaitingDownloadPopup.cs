@@ -45,9 +45,7 @@ public class UIWaitingDownloadPopup : MonoBehaviour
             DownloadingProgressText.text = LocalizationManager.Instance.GetLocaleString("tutorial_completed");
             if (fakeTime >= 1)
             {
-                // OnEnable does not reset this, so the next completion waits two seconds before
-                // closing.
-                fakeTime = -1f;
+                fakeTime = 0f;
                 gameObject.SetActive(false);
             }
         }
