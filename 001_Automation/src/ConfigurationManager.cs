@@ -15,6 +15,16 @@ public class ConfigurationManager : Manager<ConfigurationManager>
         Data = (Dictionary<string, object>)ParseJson(Resources.Load<TextAsset>("configuration").text);
     }
 
+    /// <summary>The configuration, read on first use when Load has not run yet.</summary>
+    private Dictionary<string, object> Config
+    {
+        get
+        {
+            if (Data == null) Load();
+            return Data;
+        }
+    }
+
     public static object ParseJson(string json)
     {
         using (System.Text.Json.JsonDocument document = System.Text.Json.JsonDocument.Parse(json))
@@ -54,69 +64,140 @@ public class ConfigurationManager : Manager<ConfigurationManager>
         }
     }
 
-    public Dictionary<int, TierData> tiersData;
+    private Dictionary<int, TierData> tiers;
+
+    /// <summary>The tiers of the configuration by their id.</summary>
+    public Dictionary<int, TierData> tiersData
+    {
+        get
+        {
+            if (tiers == null)
+            {
+                tiers = new Dictionary<int, TierData>();
+                foreach (Dictionary<string, object> tier in (List<object>)Config["tiers"])
+                {
+                    TierData data = new TierData { id = Convert.ToInt32(tier["id"]), minLevel = Convert.ToInt32(tier["minLevel"]), maxLevel = Convert.ToInt32(tier["maxLevel"]) };
+                    tiers[data.id] = data;
+                }
+            }
+            return tiers;
+        }
+    }
+
+    /// <summary>The chat message ids that the no-derision filter takes out of matches with strangers.</summary>
     public int[] NoDerisionChat()
     {
-        throw new System.NotImplementedException("Game configuration, localization and event content that ship with the game");
+        return extractIntArrayFromDictionary("noDerisionChat", Config);
     }
+
     public bool MiniChatEnabledForFriendsOnly()
     {
-        throw new System.NotImplementedException("Game configuration, localization and event content that ship with the game");
+        return (bool)Config["miniChatEnabledForFriendsOnly"];
     }
+
     public bool NoDerisionChatEnabled()
     {
-        throw new System.NotImplementedException("Game configuration, localization and event content that ship with the game");
+        return (bool)Config["noDerisionChatEnabled"];
     }
+
     public int GetBotNameRandomMin()
     {
-        throw new System.NotImplementedException("Game configuration, localization and event content that ship with the game");
+        return Convert.ToInt32(Config["botNameRandomMin"]);
     }
+
     public int GetBotNameRandomMax()
     {
-        throw new System.NotImplementedException("Game configuration, localization and event content that ship with the game");
+        return Convert.ToInt32(Config["botNameRandomMax"]);
     }
+
+    /// <summary>The entries (JSON objects) of the reward table named rewardTable of the promotion pomId,
+    /// null when the configuration has no such table.</summary>
     public List<object> ParsePomRewardTable(string rewardTable, string pomId)
     {
-        throw new System.NotImplementedException("Game configuration, localization and event content that ship with the game");
+        Dictionary<string, object> pomTables = ((Dictionary<string, object>)Config["pomRewardTables"]).GetValueOrDefault(pomId) as Dictionary<string, object>;
+        return pomTables == null ? null : pomTables.GetValueOrDefault(rewardTable) as List<object>;
     }
+
     public string ExtractNullableString(string key, Dictionary<string, object> data)
     {
-        throw new System.NotImplementedException("Game configuration, localization and event content that ship with the game");
+        object value;
+        return data.TryGetValue(key, out value) && value != null ? Convert.ToString(value) : null;
     }
+
+    /// <summary>The value as text, empty when absent.</summary>
     public string ExtractAsString(string key, Dictionary<string, object> data)
     {
-        throw new System.NotImplementedException("Game configuration, localization and event content that ship with the game");
+        return ExtractNullableString(key, data) ?? string.Empty;
     }
+
     public int[] extractIntArrayFromDictionary(string key, Dictionary<string, object> data)
     {
-        throw new System.NotImplementedException("Game configuration, localization and event content that ship with the game");
+        object value;
+        if (!data.TryGetValue(key, out value) || value == null)
+        {
+            return null;
+        }
+        return ((List<object>)value).ConvertAll(item => Convert.ToInt32(item)).ToArray();
     }
+
     public int ExtractIntFromDictionary(string key, Dictionary<string, object> data, int defaultValue)
     {
-        throw new System.NotImplementedException("Game configuration, localization and event content that ship with the game");
+        object value;
+        return data.TryGetValue(key, out value) && value != null ? Convert.ToInt32(value) : defaultValue;
     }
+
+    /// <summary>The product of the configuration with that product id (its store id), null when unknown.</summary>
     public ProductData GetProductInfo(string productId)
     {
-        throw new System.NotImplementedException("Game configuration, localization and event content that ship with the game");
+        foreach (Dictionary<string, object> product in (List<object>)Config["products"])
+        {
+            if ((string)product["productId"] == productId)
+            {
+                return new ProductData { productId = Convert.ToInt32(product["id"]), price = product["price"] };
+            }
+        }
+        return null;
     }
+
     public int GetGeneralParameter(string key, int defaultValue)
     {
-        throw new System.NotImplementedException("Game configuration, localization and event content that ship with the game");
+        return ExtractIntFromDictionary(key, (Dictionary<string, object>)Config["generalParameters"], defaultValue);
     }
+
+    /// <summary>The characters that end the shown part of a user name.</summary>
     public string GetUsernameLimitCharacters()
     {
-        throw new System.NotImplementedException("Game configuration, localization and event content that ship with the game");
+        return (string)Config["usernameLimitCharacters"];
     }
+
+    /// <summary>The XP that the player's level needs to reach the next one (the last entry for the levels past the table).</summary>
     public int GetXPToNextLevel()
     {
-        throw new System.NotImplementedException("Game configuration, localization and event content that ship with the game");
+        int[] xpToNextLevel = extractIntArrayFromDictionary("xpToNextLevel", Config);
+        return xpToNextLevel[Mathf.Clamp(PlayerData.Instance.userData.level - 1, 0, xpToNextLevel.Length - 1)];
     }
+
+    /// <summary>The response's country entries; userCountry is the entry of the player's country (null when absent)
+    /// and realPlayerCountryRank its rank as the server gave it (0 when absent).</summary>
     public List<soccer.leaderboard_country_entry> GetSeasonalCountryLeaderboard(soccer.seasonal_leaderboard_response response, out soccer.leaderboard_country_entry userCountry, out int realPlayerCountryRank)
     {
-        throw new System.NotImplementedException("Game configuration, localization and event content that ship with the game");
+        List<soccer.leaderboard_country_entry> countries = new List<soccer.leaderboard_country_entry>(response.country_leaderboard);
+        userCountry = countries.Find(country => country.country_code == PlayerData.Instance.userData.country_code);
+        realPlayerCountryRank = userCountry == null ? 0 : (int)userCountry.rank;
+        return countries;
     }
+
+    /// <summary>The localized name of the highest rank whose minimum level the level reaches.</summary>
     public string GetUserRank(int level)
     {
-        throw new System.NotImplementedException("Game configuration, localization and event content that ship with the game");
+        string rankId = null;
+        foreach (Dictionary<string, object> rank in (List<object>)Config["userRanks"])
+        {
+            if (level >= Convert.ToInt32(rank["minLevel"]))
+            {
+                rankId = (string)rank["nameId"];
+            }
+        }
+        return LocalizationManager.Instance.GetLocaleString(rankId);
     }
 }

@@ -5,16 +5,33 @@ using UnityEngine.UI;
 
 public class LocalizedText : Text
 {
-    public void SetLocalizationId(string id, bool a = false, bool b = false)
+    /// <summary>Shows the localized string of the id.</summary>
+    /// <param name="toUpper">Shows it in capitals (the end page's event name, country names, titles and descriptions).</param>
+    /// <param name="fitWidth">Sizes the text's rect to the string's width (the top three's country names beside their flags).</param>
+    public void SetLocalizationId(string id, bool toUpper = false, bool fitWidth = false)
     {
-        throw new System.NotImplementedException("Game configuration, localization and event content that ship with the game");
+        SetText(LocalizationManager.Instance.GetLocaleString(id), toUpper, fitWidth);
     }
-    public void SetLocalizationId(string id, string placeholder, string value, bool a)
+
+    /// <summary>Shows the localized string of the id with the localized value in place of the placeholder.</summary>
+    /// <param name="toUpper">Shows it in capitals, as in the other form.</param>
+    public void SetLocalizationId(string id, string placeholder, string value, bool toUpper)
     {
-        throw new System.NotImplementedException("Game configuration, localization and event content that ship with the game");
+        SetText(LocalizationManager.Instance.GetLocaleString(id).Replace(placeholder, LocalizationManager.Instance.GetLocaleString(value)), toUpper, false);
     }
+
+    /// <summary>Shows the text as given, without localizing it.</summary>
     public void SetText(string text)
     {
-        throw new System.NotImplementedException("Game configuration, localization and event content that ship with the game");
+        SetText(text, false, false);
+    }
+
+    private void SetText(string value, bool toUpper, bool fitWidth)
+    {
+        text = toUpper ? value.ToUpperInvariant() : value;
+        if (fitWidth)
+        {
+            rectTransform.sizeDelta = new Vector2(preferredWidth, rectTransform.sizeDelta.y);
+        }
     }
 }
