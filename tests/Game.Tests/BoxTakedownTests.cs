@@ -156,8 +156,8 @@ public class BoxTakedownTests
             Assert.False(s.Inputs.enabled);
             if (fallen == 0)
             {
-                Assert.Equal(LocalizationManager.Instance.GetLocaleString("challenge_failed"), s.Notice.text);
-                Assert.Equal(LocalizationManager.Instance.GetLocaleString("continue_red_box_down"), s.Reason.text);
+                Assert.Equal("Challenge failed", s.Notice.text);
+                Assert.Equal("A red box fell", s.Reason.text);
             }
         }
     }
@@ -184,7 +184,7 @@ public class BoxTakedownTests
         boxes[1].GetComponent<Rigidbody>().velocity = Vector3.zero;
         EngineHost.RunFor(0.3f);
         Assert.True(s.Panel.activeSelf);
-        Assert.Equal(LocalizationManager.Instance.GetLocaleString("continue_life_limit"), s.Reason.text);
+        Assert.Equal("No lives left", s.Reason.text);
         Assert.Equal(0, s.StageData.starsWon);
     }
 
