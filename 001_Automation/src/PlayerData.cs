@@ -8,33 +8,78 @@ public class PlayerData : Manager<PlayerData>
     public soccer.create_session loginData;
     public PlayerData.UserData userData;
     public bool dataPlayerReady;
+    public int hardCurrency;
+    public int softCurrency;
+    // The products the player owns by product id, as the login reply and later grants give them.
+    private Dictionary<int, PlayerData.ProductInfo> products = new Dictionary<int, PlayerData.ProductInfo>();
+
+    /// <summary>Fills the player from the server's reply to create_session.</summary>
+    public void OnSessionCreated(soccer.create_session session)
+    {
+        loginData = session;
+        userData = new PlayerData.UserData();
+        userData.id = session.user_id;
+        userData.user_name = session.user_name;
+        userData.diplay_name = session.display_name;
+        userData.country_code = session.country_code;
+        userData.level = session.level;
+        userData.xp = session.xp;
+        hardCurrency = session.hard_currency;
+        softCurrency = session.soft_currency;
+        products.Clear();
+        SetProducts(session.products);
+        dataPlayerReady = true;
+    }
+
+    /// <summary>Takes the quantities the server reports for these products.</summary>
+    public void SetProducts(List<soccer.product_info> owned)
+    {
+        foreach (soccer.product_info product in owned)
+        {
+            products[product.id] = new PlayerData.ProductInfo { quantity = product.quantity };
+        }
+    }
+
+    // The type of a product in the configuration's product list, or null for an unknown id.
+    private static string GetProductType(int id)
+    {
+        foreach (object item in (List<object>)ConfigurationManager.Instance.Data["products"])
+        {
+            Dictionary<string, object> product = (Dictionary<string, object>)item;
+            if ((int)(double)product["id"] == id)
+                return (string)product["type"];
+        }
+        return null;
+    }
     public static bool ProductIsBall(int id)
     {
-        throw new System.NotImplementedException("The game's server connection, login and avatars, with the server stand-in");
+        return GetProductType(id) == "ball";
     }
     public static bool ProductIsSkill(int id)
     {
-        throw new System.NotImplementedException("The game's server connection, login and avatars, with the server stand-in");
+        return GetProductType(id) == "skill";
     }
     public static bool ProductIsCustomizationItem(int id)
     {
-        throw new System.NotImplementedException("The game's server connection, login and avatars, with the server stand-in");
+        return GetProductType(id) == "customization";
     }
     public bool OwnProduct(int productId)
     {
-        throw new System.NotImplementedException("The game's server connection, login and avatars, with the server stand-in");
+        return products.ContainsKey(productId);
     }
     public PlayerData.ProductInfo GetProductInfo(int productId)
     {
-        throw new System.NotImplementedException("The game's server connection, login and avatars, with the server stand-in");
+        PlayerData.ProductInfo info;
+        products.TryGetValue(productId, out info);
+        return info;
     }
     public void AddHardCurrency(int amount)
     {
-        throw new System.NotImplementedException("The game's server connection, login and avatars, with the server stand-in");
+        hardCurrency += amount;
     }
     public void AddSoftCurrency(int amount)
     {
-        throw new System.NotImplementedException("The game's server connection, login and avatars, with the server stand-in");
+        softCurrency += amount;
     }
 
     public class UserData

@@ -10,6 +10,78 @@ namespace soccer {
 
     public req() { }
 
+    [ProtoBuf.ProtoMember(1, IsRequired = false, Name = @"type", DataFormat = ProtoBuf.DataFormat.TwosComplement)]
+    public req_type type { get; set; }
+
+    [ProtoBuf.ProtoMember(2, IsRequired = false, Name = @"create_session", DataFormat = ProtoBuf.DataFormat.Default)]
+    public create_session create_session { get; set; }
+
+    [ProtoBuf.ProtoMember(3, IsRequired = false, Name = @"user_id", DataFormat = ProtoBuf.DataFormat.Default)]
+    public string user_id { get; set; }
+
+    [ProtoBuf.ProtoMember(4, IsRequired = false, Name = @"fake_avatar_id", DataFormat = ProtoBuf.DataFormat.Default)]
+    public string fake_avatar_id { get; set; }
+
+    [ProtoBuf.ProtoMember(5, IsRequired = false, Name = @"full_profile", DataFormat = ProtoBuf.DataFormat.Default)]
+    public bool full_profile { get; set; }
+
+    [ProtoBuf.ProtoMember(6, IsRequired = false, Name = @"country_code", DataFormat = ProtoBuf.DataFormat.Default)]
+    public string country_code { get; set; }
+
+    [ProtoBuf.ProtoMember(7, IsRequired = false, Name = @"pom_id", DataFormat = ProtoBuf.DataFormat.Default)]
+    public string pom_id { get; set; }
+
+    [ProtoBuf.ProtoMember(8, Name = @"product_ids", DataFormat = ProtoBuf.DataFormat.TwosComplement)]
+    public List<int> product_ids { get; } = new List<int>();
+
+    [ProtoBuf.ProtoMember(9, IsRequired = false, Name = @"user_data", DataFormat = ProtoBuf.DataFormat.Default)]
+    public user_data user_data { get; set; }
+
+    [ProtoBuf.ProtoMember(10, IsRequired = false, Name = @"seasonal_leaderboard_response", DataFormat = ProtoBuf.DataFormat.Default)]
+    public seasonal_leaderboard_response seasonal_leaderboard_response { get; set; }
+
+    [ProtoBuf.ProtoMember(11, IsRequired = false, Name = @"seasonal_leaderboard_result", DataFormat = ProtoBuf.DataFormat.Default)]
+    public seasonal_leaderboard_result seasonal_leaderboard_result { get; set; }
+
+    [ProtoBuf.ProtoMember(12, IsRequired = false, Name = @"seasonal_leaderboard_country_result", DataFormat = ProtoBuf.DataFormat.Default)]
+    public seasonal_leaderboard_country_result seasonal_leaderboard_country_result { get; set; }
+
+    [ProtoBuf.ProtoMember(13, Name = @"products", DataFormat = ProtoBuf.DataFormat.Default)]
+    public List<product_info> products { get; } = new List<product_info>();
+
+    [ProtoBuf.ProtoMember(14, IsRequired = false, Name = @"attempt_count", DataFormat = ProtoBuf.DataFormat.TwosComplement)]
+    public int attempt_count { get; set; }
+
+    [ProtoBuf.ProtoMember(15, IsRequired = false, Name = @"free_ticket_available", DataFormat = ProtoBuf.DataFormat.Default)]
+    public bool free_ticket_available { get; set; }
+
+    [ProtoBuf.ProtoMember(16, IsRequired = false, Name = @"chat_message_notification", DataFormat = ProtoBuf.DataFormat.Default)]
+    public chat_message_notification chat_message_notification { get; set; }
+
+    [ProtoBuf.ProtoMember(17, IsRequired = false, Name = @"error", DataFormat = ProtoBuf.DataFormat.Default)]
+    public string error { get; set; }
+
+    /// <summary>What a req asks or answers; a reply carries the type of its request.</summary>
+    [ProtoBuf.ProtoContract(Name = @"req_type")]
+    public enum req_type {
+      [ProtoBuf.ProtoEnum(Name = @"create_session")]
+      create_session = 1,
+      [ProtoBuf.ProtoEnum(Name = @"user_data")]
+      user_data = 2,
+      [ProtoBuf.ProtoEnum(Name = @"seasonal_leaderboard")]
+      seasonal_leaderboard = 3,
+      [ProtoBuf.ProtoEnum(Name = @"seasonal_leaderboard_country")]
+      seasonal_leaderboard_country = 4,
+      [ProtoBuf.ProtoEnum(Name = @"special_event_entry")]
+      special_event_entry = 5,
+      [ProtoBuf.ProtoEnum(Name = @"special_event_award")]
+      special_event_award = 6,
+      [ProtoBuf.ProtoEnum(Name = @"pom_bag")]
+      pom_bag = 7,
+      [ProtoBuf.ProtoEnum(Name = @"chat_message")]
+      chat_message = 8
+    }
+
     protected req(SerializationInfo info, StreamingContext context) : this() {
       ProtoBuf.Serializer.Merge(info, this);
     }
@@ -67,6 +139,12 @@ namespace soccer {
 
     public chat_message_notification() { }
 
+    [ProtoBuf.ProtoMember(1, IsRequired = false, Name = @"from_user_id", DataFormat = ProtoBuf.DataFormat.Default)]
+    public string from_user_id { get; set; }
+
+    [ProtoBuf.ProtoMember(2, IsRequired = false, Name = @"message_id", DataFormat = ProtoBuf.DataFormat.TwosComplement)]
+    public int message_id { get; set; }
+
     protected chat_message_notification(SerializationInfo info, StreamingContext context) : this() {
       ProtoBuf.Serializer.Merge(info, this);
     }
@@ -88,6 +166,33 @@ namespace soccer {
 
     [ProtoBuf.ProtoMember(1, IsRequired = false, Name = @"realm", DataFormat = ProtoBuf.DataFormat.TwosComplement)]
     public realm_enum realm { get; set; }
+
+    [ProtoBuf.ProtoMember(2, IsRequired = false, Name = @"user_name", DataFormat = ProtoBuf.DataFormat.Default)]
+    public string user_name { get; set; }
+
+    [ProtoBuf.ProtoMember(3, IsRequired = false, Name = @"user_id", DataFormat = ProtoBuf.DataFormat.Default)]
+    public string user_id { get; set; }
+
+    [ProtoBuf.ProtoMember(4, IsRequired = false, Name = @"display_name", DataFormat = ProtoBuf.DataFormat.Default)]
+    public string display_name { get; set; }
+
+    [ProtoBuf.ProtoMember(5, IsRequired = false, Name = @"country_code", DataFormat = ProtoBuf.DataFormat.Default)]
+    public string country_code { get; set; }
+
+    [ProtoBuf.ProtoMember(6, IsRequired = false, Name = @"level", DataFormat = ProtoBuf.DataFormat.TwosComplement)]
+    public int level { get; set; }
+
+    [ProtoBuf.ProtoMember(7, IsRequired = false, Name = @"xp", DataFormat = ProtoBuf.DataFormat.TwosComplement)]
+    public int xp { get; set; }
+
+    [ProtoBuf.ProtoMember(8, Name = @"products", DataFormat = ProtoBuf.DataFormat.Default)]
+    public List<product_info> products { get; } = new List<product_info>();
+
+    [ProtoBuf.ProtoMember(9, IsRequired = false, Name = @"hard_currency", DataFormat = ProtoBuf.DataFormat.TwosComplement)]
+    public int hard_currency { get; set; }
+
+    [ProtoBuf.ProtoMember(10, IsRequired = false, Name = @"soft_currency", DataFormat = ProtoBuf.DataFormat.TwosComplement)]
+    public int soft_currency { get; set; }
 
     [ProtoBuf.ProtoContract(Name = @"realm_enum")]
     public enum realm_enum {
