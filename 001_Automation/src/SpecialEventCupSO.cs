@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
-public class SpecialEventCupSO
+/// <summary>An event's cup, loaded with the event's RAM data from its content package.</summary>
+public class SpecialEventCupSO : ScriptableObject
 {
 }
