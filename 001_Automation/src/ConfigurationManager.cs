@@ -76,8 +76,7 @@ public class ConfigurationManager : Manager<ConfigurationManager>
                 tiers = new Dictionary<int, TierData>();
                 foreach (Dictionary<string, object> tier in (List<object>)Config["tiers"])
                 {
-                    TierData data = new TierData { id = Convert.ToInt32(tier["id"]), minLevel = Convert.ToInt32(tier["minLevel"]), maxLevel = Convert.ToInt32(tier["maxLevel"]) };
-                    tiers[data.id] = data;
+                    tiers[Convert.ToInt32(tier["id"])] = new TierData { prize = Convert.ToInt32(tier["prize"]) };
                 }
             }
             return tiers;

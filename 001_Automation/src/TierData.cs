@@ -3,10 +3,9 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
-/// <summary>A tier of the configuration: its id and the player levels it is played at.</summary>
+/// <summary>A tier of the configuration ("tiers": id, prize).</summary>
 public class TierData
 {
-    public int id;
-    public int minLevel;
-    public int maxLevel;
+    /// <summary>The coins a win in this tier pays.</summary>
+    public int prize;
 }

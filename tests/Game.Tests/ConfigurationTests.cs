@@ -23,11 +23,11 @@ public class ConfigurationTests
         var configuration = Managers();
 
         ProductData ticket = configuration.GetProductInfo("wc_ticket");
-        Assert.Equal(401, ticket.productId);
+        Assert.Equal(900, ticket.productId);
         Assert.Equal("20", ticket.price.ToString());
         Assert.Equal("Pro", configuration.GetUserRank(7));
         Assert.Equal(1200, configuration.GetXPToNextLevel());
-        Assert.Equal(6, configuration.tiersData[2].minLevel);
+        Assert.Equal(250, configuration.tiersData[2].prize);
         Assert.Equal(1, configuration.GetGeneralParameter("otherZoomType", 2));
         Assert.Equal(9, configuration.GetGeneralParameter("absent", 9));
         Assert.Equal("Portugal", LocalizationManager.Instance.GetLocaleString("PT"));

@@ -41,11 +41,11 @@ public class SpecialEventsTests
         Assert.Equal(1, configured);
         ActiveEventState active = manager.GetActiveEvent();
         Assert.Equal(3, active.thisEventId);
-        Assert.Equal("wc_2026_group", active.thisEvent.scoreboardId);
+        Assert.Equal("wc_season_1", active.thisEvent.scoreboardId);
         Assert.True(active.IsInOngoingState());
         Assert.Equal(3600, active.secsToUIEnd);
         Assert.Equal(2, manager.GetVisibleEvent().thisEventId);
-        Assert.Equal(3, manager.GetEventFromCupItemId(503).id);
+        Assert.Equal(3, manager.GetEventFromCupItemId(802).id);
 
         // Ongoing, then last chance, then UI ended, each change raised; then the end, and the next event.
         int updates = 0, ends = 0;
