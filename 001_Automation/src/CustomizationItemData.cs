@@ -6,9 +6,11 @@ using UnityEngine.UI;
 public class CustomizationItemData
 {
     public int id;
+    public CustomizationItemRarity rarity;
+    public CharacterCustomizationModelSO.EquipmentUIGroups group;
     public CharacterCustomizationModelSO model;
     public bool HasOfficialKit()
     {
-        throw new System.NotImplementedException("User profile popup: UIUserDataPanel, UIUserDataHeader and UIUserDataContent");
+        return model.officialKitSprite != null;
     }
 }

@@ -5,5 +5,7 @@ using UnityEngine.UI;
 
 public enum CustomizationItemRarity
 {
-
+    common,
+    rare,
+    epic
 }

@@ -6,4 +6,5 @@ using UnityEngine.UI;
 public class SkillData
 {
     public int ID;
+    public Soccer.SkillTypes type;
 }

@@ -3,10 +3,13 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
+/// <summary>The promotions (POM): the active one is the configuration's "activePromotion".</summary>
 public class SoccerPom : Manager<SoccerPom>
 {
+    /// <summary>The number of cards that the active promotion's reward gives.</summary>
     public int GetActivePromoNumCards()
     {
-        throw new System.NotImplementedException("POM reward picker page: UIRewardPickerPage");
+        Dictionary<string, object> activePromotion = (Dictionary<string, object>)ConfigurationManager.Instance.Data["activePromotion"];
+        return ConfigurationManager.Instance.ExtractIntFromDictionary("numCards", activePromotion, 1);
     }
 }

@@ -3,15 +3,17 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
-public class UICustomRewardPage : MonoBehaviour
+/// <summary>Base of the pages that hand out a promotion's (POM) reward: the promotion's id, and the
+/// promotion's reward table read before the page is shown.</summary>
+public abstract class UICustomRewardPage : MonoBehaviour
 {
     public string pomId;
-    public virtual void ParseData(string rewardTable)
-    {
-        throw new System.NotImplementedException("POM reward picker page: UIRewardPickerPage");
-    }
+
+    public abstract void ParseData(string rewardTable);
+
+    /// <summary>Once the page is left its promotion's reward is done with.</summary>
     public void Signal_OnHide()
     {
-        throw new System.NotImplementedException("POM reward picker page: UIRewardPickerPage");
+        pomId = null;
     }
 }

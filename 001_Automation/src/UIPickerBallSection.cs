@@ -3,8 +3,14 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
-public class UIPickerBallSection : UIScrollableArea
+/// <summary>The reward picker's section of balls.</summary>
+public class UIPickerBallSection : UIScrollableUpdateableArea
 {
+    public override void SetData(object data)
+    {
+        PickerBallSectionData sectionData = (PickerBallSectionData)data;
+        SetUpItems(sectionData.itemsData, sectionData.pickerPageRef, sectionData.xCount, sectionData.poolingContainer, sectionData.useHeader);
+    }
 
     public struct PickerBallSectionData
     {

@@ -3,8 +3,18 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
-public class UIPickerGenericSection : UIScrollableArea
+/// <summary>The reward picker's section of skills or of customization items, with its header text.</summary>
+public class UIPickerGenericSection : UIScrollableUpdateableArea
 {
+    [SerializeField]
+    private LocalizedText headerText;
+
+    public override void SetData(object data)
+    {
+        GenericPickerData sectionData = (GenericPickerData)data;
+        headerText.SetLocalizationId(sectionData.headerStringRef);
+        SetUpItems(sectionData.itemsData, sectionData.pickerPageRef, sectionData.xCount, sectionData.poolingContainer, sectionData.useHeader);
+    }
 
     public struct GenericPickerData
     {

@@ -3,24 +3,59 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
+/// <summary>
+/// A vertical scroller of sections (UIScrollableArea), each made from its configuration's prefab
+/// and data and put below the previous one after its spacing. The content's height is the sum, 0
+/// when empty. Sits on the object of its ScrollRect.
+/// </summary>
 public class UIRoyaleScroller : MonoBehaviour
 {
     public RectTransform myScrollerContentLayout;
+
+    private List<UIScrollableArea> scrollableAreas = new List<UIScrollableArea>();
+
     public void Configure(List<UIRoyaleScroller.ScrollableAreaConfiguration> sections)
     {
-        throw new System.NotImplementedException("POM reward picker page: UIRewardPickerPage");
+        DeleteAll();
+        float height = 0f;
+        foreach (ScrollableAreaConfiguration section in sections)
+        {
+            UIScrollableArea area = Instantiate(section.prefab, myScrollerContentLayout);
+            area.gameObject.name = section.name;
+            area.SetData(section.data);
+            height += section.spacing;
+            RectTransform areaTransform = (RectTransform)area.transform;
+            areaTransform.anchoredPosition = new Vector2(areaTransform.anchoredPosition.x, -height);
+            height += areaTransform.sizeDelta.y;
+            scrollableAreas.Add(area);
+        }
+        SetContentHeight(height);
     }
+
     public void DeleteAll()
     {
-        throw new System.NotImplementedException("POM reward picker page: UIRewardPickerPage");
+        foreach (UIScrollableArea area in scrollableAreas)
+        {
+            area.Clear();
+            Destroy(area.gameObject);
+        }
+        scrollableAreas.Clear();
+        SetContentHeight(0f);
     }
+
+    private void SetContentHeight(float height)
+    {
+        myScrollerContentLayout.sizeDelta = new Vector2(myScrollerContentLayout.sizeDelta.x, height);
+    }
+
     public List<UIScrollableArea> GetScrollableAreas()
     {
-        throw new System.NotImplementedException("POM reward picker page: UIRewardPickerPage");
+        return scrollableAreas;
     }
+
     public void SetCanScroll(bool value)
     {
-        throw new System.NotImplementedException("POM reward picker page: UIRewardPickerPage");
+        GetComponent<ScrollRect>().vertical = value;
     }
 
     public class ScrollableAreaConfiguration
