@@ -12,6 +12,7 @@ public class BallJsonData
     {
         common,
         premium,
-        vip
+        vip,
+        legendary
     }
 }

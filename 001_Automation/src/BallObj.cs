@@ -10,6 +10,6 @@ public class BallObj
     public int UpgradeCost;
     public int getCurrentLevel()
     {
-        throw new System.NotImplementedException("Opponent data: OtherUserDataStorage, OtherUserRepresentation and bot profiles");
+        return Level;
     }
 }

@@ -117,17 +117,14 @@ public class BallsBonuses : Manager<BallsBonuses>
 				}
 				if (k == ballCategoryBonus.levels.Length - 1)
 				{
-					// Past the last threshold, so values must hold one more entry than levels;
-					// with a single threshold levels[k - 1] would read index -1.
-					float num5 = (ballCategoryBonus.levels[k] - ballCategoryBonus.levels[k - 1]) * ballCategoryBonus.values[k];
+					// Past the last threshold, so values must hold one more entry than levels.
+					float num5 = (ballCategoryBonus.levels[k] - (k > 0 ? ballCategoryBonus.levels[k - 1] : 0f)) * ballCategoryBonus.values[k];
 					float num6 = (float)(num2 - ballCategoryBonus.levels[k]) * ballCategoryBonus.values[k + 1];
 					num += num5;
 					num += num6;
 					continue;
 				}
-				// Full middle band for k > 0 uses levels[k] rather than the band width levels[k] -
-				// levels[k - 1], unlike the last-band step above.
-				float num7 = (float)ballCategoryBonus.levels[k] * ballCategoryBonus.values[k];
+				float num7 = (ballCategoryBonus.levels[k] - (k > 0 ? ballCategoryBonus.levels[k - 1] : 0f)) * ballCategoryBonus.values[k];
 				num += num7;
 			}
 			// maxValue sets the sign of the bonus: a non-negative cap keeps it in [0, maxValue], a
