@@ -6,12 +6,16 @@ using UnityEngine.UI;
 public class PlayWithFriendsManager : Manager<PlayWithFriendsManager>
 {
     public bool ChallengeActive;
-    public object GetFriend(string userId)
+
+    /// <summary>The player's friends, as the server sent them.</summary>
+    public List<soccer.friend_info> Friends = new List<soccer.friend_info>();
+
+    public soccer.friend_info GetFriend(string userId)
     {
-        throw new System.NotImplementedException("User profile popup: UIUserDataPanel, UIUserDataHeader and UIUserDataContent");
+        return Friends.Find(friend => friend.user_id == userId);
     }
     public bool IsFriend(string userId)
     {
-        throw new System.NotImplementedException("User profile popup: UIUserDataPanel, UIUserDataHeader and UIUserDataContent");
+        return GetFriend(userId) != null;
     }
 }

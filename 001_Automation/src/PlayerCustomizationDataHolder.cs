@@ -5,8 +5,11 @@ using UnityEngine.UI;
 
 public class PlayerCustomizationDataHolder : Manager<PlayerCustomizationDataHolder>
 {
+    /// <summary>The current opponent's equipped items by customization slot (slot 1: the ball), as the match set them.</summary>
+    public Dictionary<int, SlotData> opponentDataBySlot = new Dictionary<int, SlotData>();
+
     public Dictionary<int, SlotData> GetAllOpponentDataBySlot()
     {
-        throw new System.NotImplementedException("Opponent data: OtherUserDataStorage, OtherUserRepresentation and bot profiles");
+        return opponentDataBySlot;
     }
 }

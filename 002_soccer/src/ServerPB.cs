@@ -29,6 +29,9 @@ namespace soccer {
 
     public friend_info() { }
 
+    [ProtoBuf.ProtoMember(1, IsRequired = false, Name = @"user_id", DataFormat = ProtoBuf.DataFormat.Default)]
+    public string user_id { get; set; }
+
     protected friend_info(SerializationInfo info, StreamingContext context) : this() {
       ProtoBuf.Serializer.Merge(info, this);
     }
@@ -66,6 +69,12 @@ namespace soccer {
     private ProtoBuf.IExtension extensionObject;
 
     public chat_message_notification() { }
+
+    [ProtoBuf.ProtoMember(1, IsRequired = false, Name = @"user_id", DataFormat = ProtoBuf.DataFormat.Default)]
+    public string user_id { get; set; }
+
+    [ProtoBuf.ProtoMember(2, IsRequired = false, Name = @"chat_id", DataFormat = ProtoBuf.DataFormat.TwosComplement)]
+    public int chat_id { get; set; }
 
     protected chat_message_notification(SerializationInfo info, StreamingContext context) : this() {
       ProtoBuf.Serializer.Merge(info, this);
@@ -131,6 +140,21 @@ namespace soccer {
 
     [ProtoBuf.ProtoMember(6, Name = @"equipped_items", DataFormat = ProtoBuf.DataFormat.Default)]
     public List<customization_info> equipped_items { get; } = new List<customization_info>();
+
+    [ProtoBuf.ProtoMember(7, IsRequired = false, Name = @"matches_played", DataFormat = ProtoBuf.DataFormat.TwosComplement)]
+    public int matches_played { get; set; }
+
+    [ProtoBuf.ProtoMember(8, IsRequired = false, Name = @"matches_won", DataFormat = ProtoBuf.DataFormat.TwosComplement)]
+    public int matches_won { get; set; }
+
+    [ProtoBuf.ProtoMember(9, IsRequired = false, Name = @"winnings", DataFormat = ProtoBuf.DataFormat.TwosComplement)]
+    public ulong winnings { get; set; }
+
+    [ProtoBuf.ProtoMember(10, IsRequired = false, Name = @"last_match_score", DataFormat = ProtoBuf.DataFormat.TwosComplement)]
+    public int last_match_score { get; set; }
+
+    [ProtoBuf.ProtoMember(11, IsRequired = false, Name = @"last_gameplay", DataFormat = ProtoBuf.DataFormat.TwosComplement)]
+    public int last_gameplay { get; set; }
 
     protected user_data(SerializationInfo info, StreamingContext context) : this() {
       ProtoBuf.Serializer.Merge(info, this);
