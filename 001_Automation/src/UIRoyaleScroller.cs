@@ -6,11 +6,14 @@ using UnityEngine.UI;
 /// <summary>
 /// A vertical scroller of sections (UIScrollableArea), each made from its configuration's prefab
 /// and data and put below the previous one after its spacing. The content's height is the sum, 0
-/// when empty. Sits on the object of its ScrollRect.
+/// when empty.
 /// </summary>
 public class UIRoyaleScroller : MonoBehaviour
 {
     public RectTransform myScrollerContentLayout;
+
+    [SerializeField]
+    private ScrollRect scrollRect;
 
     private List<UIScrollableArea> scrollableAreas = new List<UIScrollableArea>();
 
@@ -55,7 +58,7 @@ public class UIRoyaleScroller : MonoBehaviour
 
     public void SetCanScroll(bool value)
     {
-        GetComponent<ScrollRect>().vertical = value;
+        scrollRect.vertical = value;
     }
 
     public class ScrollableAreaConfiguration
