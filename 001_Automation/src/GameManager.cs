@@ -10,13 +10,32 @@ public class GameManager : Manager<GameManager>
     public CareerStageData CurrentCareerStageData;
     public int CurrentTierId;
     public GameplayType CurrentGameplay;
+
+    /// <summary>
+    /// The game's start, once the level has started: loads the configuration, connects and logs in, and when
+    /// the player's data is ready configures the special events and shows MainPage.
+    /// </summary>
     public void Initialize()
     {
-        throw new System.NotImplementedException("The start: example/ builds the game's scene and runs it");
+        ConfigurationManager.Instance.Load();
+        ServerConnection.Instance.Connect();
+        StartCoroutine(ShowMainPageWhenPlayerReady());
     }
+
+    private System.Collections.IEnumerator ShowMainPageWhenPlayerReady()
+    {
+        while (!PlayerData.Instance.dataPlayerReady)
+        {
+            yield return null;
+        }
+        SpecialEventsManager.Instance.Configure();
+        OnChangingToPage("MainPage");
+    }
+
+    /// <summary>Moves to the page through UIManager (nothing happens when it is already shown).</summary>
     public void OnChangingToPage(string pageName, bool flag = false)
     {
-        throw new System.NotImplementedException("The start: example/ builds the game's scene and runs it");
+        UIManager.Instance.GoToPage(pageName);
     }
     public void BuyProductByPurchaseId(string purchaseId, int a, float b)
     {

@@ -8,6 +8,11 @@ public class ManagersAdder : UnityEngine.MonoBehaviour
         sendLevelStartedMsg = false;
     }
 
+    private void Start()
+    {
+        sendLevelStartedMsg = true;
+    }
+
     private void Update()
     {
         // Initialize waits until this flag is set; Awake clears it first.

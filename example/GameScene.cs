@@ -1,0 +1,315 @@
+// The game's first scene. Unity loads it from the scene file; scenes are not written here, so this builds the
+// objects it holds, with the references the inspector would set, for the example and the tests alike.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+public static class GameScene
+{
+    public const int HittableLayer = 8;
+
+    /// <summary>The pages (UIPage) and popups (UIPopup) under the UI root: object name and the component that runs it.</summary>
+    public static readonly (string name, Type type, bool popup)[] Screens =
+    {
+        ("MainPage", null, false),
+        ("SpecialEventEnterPage", typeof(UISpecialEventEnterPage), false),
+        ("WCProgressPage", typeof(UIWCProgressPage), false),
+        ("WCEndRewardPage", typeof(UIWCEndRewardPage), false),
+        ("RewardPickerPage", typeof(UIRewardPickerPage), false),
+        ("UserProfilePopup", typeof(UIUserDataPanel), true),
+        ("TopContributorsPopup", typeof(WclTopContributorsPopup), true),
+        ("WaitingDownloadPopup", typeof(UIWaitingDownloadPopup), true),
+        ("wcInfoPopup", null, true),
+    };
+
+    /// <summary>
+    /// The buttons: "Screen/object[/child]" (the last part is created when no field made it) and the handler a tap
+    /// calls, "Method[:string argument]" of the nearest component at or above the button that has it.
+    /// </summary>
+    private static readonly string[,] Buttons =
+    {
+        { "MainPage/SpecialEventButton", "GoToPage:SpecialEventEnterPage" },
+        { "SpecialEventEnterPage/enterBtn", "Signal_OnEnterRelease" },
+        { "SpecialEventEnterPage/lockedButton", "Signal_OnLockedRelease" },
+        { "SpecialEventEnterPage/InfoButton", "Signal_OnInfoRelease" },
+        { "SpecialEventEnterPage/BackButton", "Signal_OnBackRelease" },
+        { "WCProgressPage/InfoButton", "Signal_OnInfoRelease" },
+        { "WCProgressPage/BackButton", "Signal_OnBackRelease" },
+        { "WCProgressPage/userAvatar", "Signal_OnUserClick" },
+        { "WCProgressPage/progressInfoAutoPopupPrefab/CloseButton", "Signal_OnCloseRelease" },
+        { "WCEndRewardPage/collectButton", "Signal_OnCollectRelease" },
+        { "WCEndRewardPage/BackButton", "Signal_OnBackRelease" },
+        { "RewardPickerPage/confirmButton", "Signal_OnConfirmReleased" },
+        { "UserProfilePopup/closePanelButton", "Signal_OnCloseRelease" },
+        { "UserProfilePopup/btZoom", "Signal_OnZoomReleased" },
+        { "UserProfilePopup/zoomedImageRoot", "Signal_OnZoomObjectClosed" },
+        { "TopContributorsPopup/BackButton", "OnBackButtonAction" },
+        { "TopContributorsPopup/prefab", "Signal_OnFriendRelease" },
+        { "wcInfoPopup/CloseButton", "PopPopup" },
+    };
+
+    /// <summary>Components that the code takes with GetComponent from the object a field names.</summary>
+    private static readonly Dictionary<string, Type[]> Extras = new Dictionary<string, Type[]>
+    {
+        { "eventName", new[] { typeof(Outline) } },
+        { "chooseLabel", new[] { typeof(Outline) } },
+        { "endTimer", new[] { typeof(Text) } },
+        { "lockedButton", new[] { typeof(Animator) } },
+        { "enterBtn", new[] { typeof(Animation) } },
+        { "scrollerRoot", new[] { typeof(UISliderComponent) } },
+        { "zoomedImageContent", new[] { typeof(CanvasGroup) } },
+    };
+
+    /// <summary>Managers that live on objects of their own rather than on the managers object.</summary>
+    private static readonly Type[] NotOnManagers = { typeof(UIManager), typeof(UIRoot), typeof(UIBackgroundCamera), typeof(BoxTakedownChallengeManager) };
+
+    private const int MaxDepth = 4;
+    private const int ListLength = 3;
+    private static readonly Assembly GameAssembly = typeof(GameManager).Assembly;
+
+    /// <summary>Builds the scene (call EngineHost.Reset first) and returns the UI root. The game starts itself from here.</summary>
+    public static GameObject Build()
+    {
+        EngineHost.SetLayerName(HittableLayer, "Hittable");
+        GameObject camera = Root("Main Camera", typeof(Camera));
+        camera.tag = "MainCamera";
+        GameObject uiCamera = Root("UICamera", typeof(Camera), typeof(UIBackgroundCamera));
+
+        GameObject managers = Root("Managers", typeof(ManagersAdder));
+        foreach (Type type in GameAssembly.GetTypes().Where(IsManager).Except(NotOnManagers).OrderBy(t => t.FullName))
+        {
+            Fill(managers.AddComponent(type), 1);
+        }
+
+        GameObject ui = Root("UIRoot", typeof(Canvas), typeof(UIManager), typeof(UIRoot));
+        foreach (var screen in Screens)
+        {
+            GameObject go = Child(ui.transform, screen.name, false);
+            go.AddComponent(screen.popup ? typeof(UIPopup) : typeof(UIPage));
+            if (screen.type != null)
+            {
+                Fill(go.AddComponent(screen.type), 1);
+            }
+        }
+        for (int i = 0; i < Buttons.GetLength(0); i++)
+        {
+            Wire(ui.transform, Buttons[i, 0], Buttons[i, 1]);
+        }
+        foreach (Animator animator in ui.GetComponentsInChildren<Animator>(true).Concat(managers.GetComponentsInChildren<Animator>(true)))
+        {
+            animator.runtimeAnimatorController = animator.GetComponent<UIPopup>() != null ? PopupMachine() : PageMachine();
+        }
+
+        foreach (GameObject go in new[] { camera, uiCamera, managers, ui })
+        {
+            go.SetActive(true);
+        }
+        return ui;
+    }
+
+    /// <summary>A tap on the front-most active button of that object name; false when there is none.</summary>
+    public static bool Tap(string objectName)
+    {
+        Button button = UIManager.Instance.GetComponentsInChildren<Button>().LastOrDefault(b => b.name == objectName);
+        button?.OnPointerClick(new PointerEventData());
+        return button != null;
+    }
+
+    /// <summary>The display: the texts of the active page and of the front popup, one "object: text" a line.</summary>
+    public static string Texts()
+    {
+        StringBuilder sb = new StringBuilder();
+        foreach (Component screen in new Component[] { UIManager.Instance.ActivePage, UIManager.Instance.FrontPopup })
+        {
+            if (screen == null)
+            {
+                continue;
+            }
+            sb.Append('[').Append(screen.name).Append("]\n");
+            foreach (Text text in screen.GetComponentsInChildren<Text>().Where(t => t.text.Length > 0))
+            {
+                sb.Append("  ").Append(text.name).Append(": ").Append(text.text).Append('\n');
+            }
+        }
+        return sb.ToString();
+    }
+
+    public static AnimatorStateMachine PageMachine() => new AnimatorStateMachine()
+        .AddState("Idle").AddState("Starting", 0.5f, "Idle").AddState("locked_feedback", 0.5f, "Idle");
+
+    /// <summary>Entrance, idle, and the exit that "entering" false starts, which ends back in PopupStart.</summary>
+    public static AnimatorStateMachine PopupMachine() => new AnimatorStateMachine()
+        .AddState("PopupStart", 0.5f, "Idle").AddState("Idle").AddState("PopupExit", 0.3f, "PopupStart")
+        .AddTransition("Idle", "PopupExit", "entering", false);
+
+    private static bool IsManager(Type type)
+    {
+        for (Type t = type.BaseType; t != null; t = t.BaseType)
+        {
+            if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(Manager<>))
+            {
+                return !type.IsAbstract && !type.IsGenericTypeDefinition;
+            }
+        }
+        return false;
+    }
+
+    /// <summary>A root object, built inactive as a scene holds it until it is loaded.</summary>
+    private static GameObject Root(string name, params Type[] components)
+    {
+        GameObject go = new GameObject(name, typeof(RectTransform));
+        go.SetActive(false);
+        foreach (Type type in components)
+        {
+            go.AddComponent(type);
+        }
+        return go;
+    }
+
+    private static GameObject Child(Transform parent, string name, bool active)
+    {
+        GameObject go = new GameObject(name, typeof(RectTransform));
+        go.SetActive(active);
+        go.transform.SetParent(parent, false);
+        return go;
+    }
+
+    /// <summary>Sets the fields the inspector shows (public or [SerializeField], not hidden) that hold scene references.</summary>
+    private static void Fill(object owner, int depth, Component host = null)
+    {
+        host = host ?? (Component)owner;
+        for (Type t = owner.GetType(); t != null && t.Assembly == GameAssembly; t = t.BaseType)
+        {
+            foreach (FieldInfo field in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+            {
+                bool shown = field.IsPublic ? !field.IsDefined(typeof(HideInInspector)) && !field.IsDefined(typeof(NonSerializedAttribute)) : field.IsDefined(typeof(SerializeField));
+                object current = field.GetValue(owner);
+                if (!shown || field.IsInitOnly || (current != null && !(current is Array) && !field.FieldType.IsValueType))
+                {
+                    continue;
+                }
+                object value = Make(field.FieldType, field.Name, host, depth, current as Array);
+                if (value != null)
+                {
+                    field.SetValue(owner, value);
+                }
+            }
+        }
+    }
+
+    /// <summary>The value a scene gives a field of this type: a child object named after the field, a blank sprite, a list.</summary>
+    private static object Make(Type type, string name, Component host, int depth, Array sized = null)
+    {
+        Type element = type.IsArray ? type.GetElementType() : type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>) ? type.GetGenericArguments()[0] : null;
+        if (element != null)
+        {
+            int length = sized != null && sized.Length > 0 ? sized.Length : ListLength;
+            object[] items = Enumerable.Range(0, length).Select(i => Make(element, name + i, host, depth)).ToArray();
+            if (items.Any(item => item == null))
+            {
+                return null;
+            }
+            Array array = Array.CreateInstance(element, length);
+            Array.Copy(items, array, length);
+            return type.IsArray ? array : Activator.CreateInstance(type, array);
+        }
+        if (type == typeof(Sprite))
+        {
+            return Sprite.Create(new Texture2D(1, 1), new Rect(0f, 0f, 1f, 1f), new Vector2(0.5f, 0.5f));
+        }
+        if (type.IsValueType && !type.IsEnum && type.Assembly == GameAssembly && type.IsDefined(typeof(SerializableAttribute)))
+        {
+            object boxed = Activator.CreateInstance(type);
+            Fill(boxed, depth, host);
+            return boxed;
+        }
+        bool component = typeof(Component).IsAssignableFrom(type) && !type.IsAbstract && type != typeof(MonoBehaviour) && type != typeof(Behaviour);
+        if (depth > MaxDepth || !(type == typeof(GameObject) || component) || IsManager(type) || typeof(UIPage).IsAssignableFrom(type) || typeof(UIPopup).IsAssignableFrom(type))
+        {
+            return null;
+        }
+        if (type == typeof(Animator))
+        {
+            return host.GetComponent<Animator>() ?? host.gameObject.AddComponent<Animator>();
+        }
+        GameObject go = Child(host.transform, name, name.IndexOf("prefab", StringComparison.OrdinalIgnoreCase) < 0);
+        foreach (Type extra in Extras.TryGetValue(name, out Type[] extras) ? extras : Type.EmptyTypes)
+        {
+            go.AddComponent(extra);
+        }
+        if (type == typeof(GameObject) || typeof(Transform).IsAssignableFrom(type))
+        {
+            return type == typeof(GameObject) ? go : (object)go.transform;
+        }
+        Component made = go.GetComponent(type) ?? go.AddComponent(type);
+        if (type.Assembly == GameAssembly)
+        {
+            Fill(made, depth + 1);
+        }
+        return made;
+    }
+
+    /// <summary>Wires a button to its handler as the scene's onClick entry does (bound to the component, so copies keep it).</summary>
+    private static void Wire(Transform ui, string path, string handler)
+    {
+        string[] parts = path.Split('/');
+        Transform at = ui.Find(parts[0]);
+        for (int i = 1; i < parts.Length; i++)
+        {
+            at = Descendant(at, parts[i]) ?? Child(at, parts[i], true).transform;
+        }
+        Button button = at.GetComponent<Button>() ?? at.gameObject.AddComponent<Button>();
+        string[] call = handler.Split(':');
+        for (Transform t = at; t != null; t = t.parent)
+        {
+            foreach (MonoBehaviour target in t.GetComponentsInChildren<MonoBehaviour>(true).Where(c => c.transform == t))
+            {
+                MethodInfo method = Method(target.GetType(), call[0]);
+                if (method == null)
+                {
+                    continue;
+                }
+                object[] args = call.Length > 1 ? new object[] { call[1] } : method.GetParameters().Select(p => p.DefaultValue).ToArray();
+                button.onClick.AddListener(args.Length == 0
+                    ? (UnityAction)method.CreateDelegate(typeof(UnityAction), target)
+                    : () => method.Invoke(target, args));
+                return;
+            }
+        }
+        throw new InvalidOperationException("No handler " + handler + " above " + path);
+    }
+
+    private static MethodInfo Method(Type type, string name)
+    {
+        for (Type t = type; t != null; t = t.BaseType)
+        {
+            MethodInfo method = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
+                .FirstOrDefault(m => m.Name == name && m.GetParameters().All(p => p.IsOptional || p.ParameterType == typeof(string)));
+            if (method != null)
+            {
+                return method;
+            }
+        }
+        return null;
+    }
+
+    private static Transform Descendant(Transform parent, string name)
+    {
+        foreach (Transform child in parent)
+        {
+            Transform found = child.name == name ? child : Descendant(child, name);
+            if (found != null)
+            {
+                return found;
+            }
+        }
+        return null;
+    }
+}
