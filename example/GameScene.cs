@@ -23,6 +23,7 @@ public static class GameScene
         ("WCProgressPage", typeof(UIWCProgressPage), false),
         ("WCEndRewardPage", typeof(UIWCEndRewardPage), false),
         ("RewardPickerPage", typeof(UIRewardPickerPage), false),
+        ("HubPage", null, false),
         ("UserProfilePopup", typeof(UIUserDataPanel), true),
         ("TopContributorsPopup", typeof(WclTopContributorsPopup), true),
         ("WaitingDownloadPopup", typeof(UIWaitingDownloadPopup), true),
@@ -65,6 +66,10 @@ public static class GameScene
         { "enterBtn", new[] { typeof(Animation) } },
         { "scrollerRoot", new[] { typeof(UISliderComponent) } },
         { "zoomedImageContent", new[] { typeof(CanvasGroup) } },
+        { "ballPickerGOPrefab", new[] { typeof(UIGenericItem) } },
+        { "skillPickerGOPrefab", new[] { typeof(UIGenericItem) } },
+        { "itemPickerGoPrefab", new[] { typeof(UIGenericItem) } },
+        { "pickerCounterPrefab", new[] { typeof(UIPickerCounter) } },
     };
 
     /// <summary>Managers that live on objects of their own rather than on the managers object.</summary>
@@ -239,10 +244,16 @@ public static class GameScene
         {
             return host.GetComponent<Animator>() ?? host.gameObject.AddComponent<Animator>();
         }
-        GameObject go = Child(host.transform, name, name.IndexOf("prefab", StringComparison.OrdinalIgnoreCase) < 0);
+        // A prefab is an active asset outside the scene: here it waits under an inactive holder, so its copies are active.
+        bool prefab = name.IndexOf("prefab", StringComparison.OrdinalIgnoreCase) >= 0;
+        GameObject go = Child(prefab ? host.transform.Find("Prefabs") ?? Child(host.transform, "Prefabs", false).transform : host.transform, name, true);
         foreach (Type extra in Extras.TryGetValue(name, out Type[] extras) ? extras : Type.EmptyTypes)
         {
-            go.AddComponent(extra);
+            Component added = go.AddComponent(extra);
+            if (extra.Assembly == GameAssembly)
+            {
+                Fill(added, depth + 1);
+            }
         }
         if (type == typeof(GameObject) || typeof(Transform).IsAssignableFrom(type))
         {

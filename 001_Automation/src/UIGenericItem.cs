@@ -6,14 +6,12 @@ using UnityEngine.UI;
 /// <summary>
 /// A product card of the reward picker. A tap reports it to the page. wantedNextPage is set on the
 /// prefab: the hub panel that a pick of this kind of product wants shown after the reward (with the
-/// picked item in it), empty when it wants none.
+/// picked item in it), empty when it wants none. The card is its own button.
 /// </summary>
+[RequireComponent(typeof(Button))]
 public class UIGenericItem : MonoBehaviour
 {
     public int ItemId;
-
-    [SerializeField]
-    private Button button;
 
     [SerializeField]
     private Text quantity;
@@ -35,6 +33,7 @@ public class UIGenericItem : MonoBehaviour
         ItemId = id;
         pickerPage = page;
         quantity.text = "x" + xCount;
+        Button button = GetComponent<Button>();
         button.onClick.RemoveAllListeners();
         button.onClick.AddListener(OnClick);
         Refresh();
