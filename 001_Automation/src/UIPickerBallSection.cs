@@ -6,10 +6,13 @@ using UnityEngine.UI;
 /// <summary>The reward picker's section of balls.</summary>
 public class UIPickerBallSection : UIScrollableUpdateableArea
 {
+    [SerializeField]
+    private GameObject header;
+
     public override void SetData(object data)
     {
         PickerBallSectionData sectionData = (PickerBallSectionData)data;
-        SetUpItems(sectionData.itemsData, sectionData.pickerPageRef, sectionData.xCount, sectionData.poolingContainer, sectionData.useHeader);
+        SetUpItems(sectionData.itemsData, sectionData.pickerPageRef, sectionData.xCount, sectionData.poolingContainer, header, sectionData.useHeader);
     }
 
     public struct PickerBallSectionData

@@ -7,13 +7,13 @@ using UnityEngine.UI;
 public class UIPickerGenericSection : UIScrollableUpdateableArea
 {
     [SerializeField]
-    private LocalizedText headerText;
+    private LocalizedText header;
 
     public override void SetData(object data)
     {
         GenericPickerData sectionData = (GenericPickerData)data;
-        headerText.SetLocalizationId(sectionData.headerStringRef);
-        SetUpItems(sectionData.itemsData, sectionData.pickerPageRef, sectionData.xCount, sectionData.poolingContainer, sectionData.useHeader);
+        header.SetLocalizationId(sectionData.headerStringRef);
+        SetUpItems(sectionData.itemsData, sectionData.pickerPageRef, sectionData.xCount, sectionData.poolingContainer, header.gameObject, sectionData.useHeader);
     }
 
     public struct GenericPickerData

@@ -11,9 +11,6 @@ using UnityEngine.UI;
 public abstract class UIScrollableUpdateableArea : UIScrollableArea
 {
     [SerializeField]
-    protected GameObject header;
-
-    [SerializeField]
     private RectTransform itemsContainer;
 
     [SerializeField]
@@ -31,7 +28,7 @@ public abstract class UIScrollableUpdateableArea : UIScrollableArea
         }
     }
 
-    protected void SetUpItems(List<PickerItemData> itemsData, UIRewardPickerPage pickerPage, int xCount, Transform pool, bool useHeader)
+    protected void SetUpItems(List<PickerItemData> itemsData, UIRewardPickerPage pickerPage, int xCount, Transform pool, GameObject header, bool useHeader)
     {
         poolingContainer = pool;
         header.SetActive(useHeader);
