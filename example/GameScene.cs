@@ -107,6 +107,8 @@ public static class GameScene
         {
             Wire(ui.transform, Buttons[i, 0], Buttons[i, 1]);
         }
+        // The promotion's button on MainPage opens its reward, on the managers object.
+        Child(ui.transform.Find("MainPage"), "PomButton", true).AddComponent<Button>().onClick.AddListener(managers.GetComponent<SoccerPom>().ShowActivePromoReward);
         foreach (Animator animator in ui.GetComponentsInChildren<Animator>(true).Concat(managers.GetComponentsInChildren<Animator>(true)))
         {
             animator.runtimeAnimatorController = animator.GetComponent<UIPopup>() != null ? PopupMachine() : PageMachine();

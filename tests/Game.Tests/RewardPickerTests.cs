@@ -22,20 +22,12 @@ public class RewardPickerTests
         return UIManager.Instance.ActivePage != null && UIManager.Instance.ActivePage.name == pageName;
     }
 
-    // The game started by its scene on the stand-in, the player logged in, then the picker shown on a reward table of the active promotion.
-    private static UIRewardPickerPage OpenPicker(GameServer server, string rewardTable, Action<UIRewardPickerPage> scene = null)
+    // The game started by its scene on the stand-in, up to MainPage.
+    private static void StartGame(GameServer server)
     {
         GameScene.Build();
         ServerConnection.Instance.serverPort = server.Port;
-        Assert.True(Wait(() => PlayerData.Instance.dataPlayerReady));
-        EngineHost.RunFrame();
-        UIRewardPickerPage page = UIManager.Instance.GetPage("RewardPickerPage").GetComponent<UIRewardPickerPage>();
-        scene?.Invoke(page);
-        page.pomId = "pom_worldcup";
-        page.ParseData(rewardTable);
-        GameManager.Instance.OnChangingToPage("RewardPickerPage");
-        EngineHost.RunFrame();
-        return page;
+        Assert.True(Wait(() => Shown("MainPage")));
     }
 
     private static void Tap(params string[] cards)
@@ -64,8 +56,10 @@ public class RewardPickerTests
         EngineHost.LogWriter = log;
         using (GameServer server = new GameServer())
         {
-            // Two balls (two picks) and one skill, for three cards.
-            UIRewardPickerPage page = OpenPicker(server, "picker");
+            // The active promotion's reward: two balls (two picks) and one skill, for three cards.
+            StartGame(server);
+            Tap("PomButton");
+            UIRewardPickerPage page = UIManager.Instance.ActivePage.GetComponent<UIRewardPickerPage>();
             Assert.Equal(new[] { "Balls 0/2", "Skills 0/1" }, Counters());
             Assert.Contains("description: CHOOSE YOUR REWARDS", GameScene.Texts());
 
@@ -90,12 +84,14 @@ public class RewardPickerTests
         EngineHost.Reset();
         using (GameServer server = new GameServer())
         {
+            StartGame(server);
+            UIRewardPickerPage page = UIManager.Instance.GetPage("RewardPickerPage").GetComponent<UIRewardPickerPage>();
             // Customization cards want the hub's Customization panel, as the scene sets them.
-            UIRewardPickerPage page = OpenPicker(server, "picker_mixed", p =>
-            {
-                GameObject itemCard = (GameObject)typeof(UIRewardPickerPage).GetField("itemPickerGoPrefab", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(p);
-                typeof(UIGenericItem).GetField("wantedNextPage", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(itemCard.GetComponent<UIGenericItem>(), "Customization");
-            });
+            GameObject itemCard = (GameObject)typeof(UIRewardPickerPage).GetField("itemPickerGoPrefab", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(page);
+            typeof(UIGenericItem).GetField("wantedNextPage", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(itemCard.GetComponent<UIGenericItem>(), "Customization");
+            page.pomId = "pom_worldcup";
+            page.ParseData("picker_mixed");
+            GameManager.Instance.OnChangingToPage("RewardPickerPage");
 
             // Balls 2, skills 2 and items 1 offer more picks than the 3 cards: one generic counter only.
             Assert.Equal(new[] { "Cards 0/3" }, Counters());
