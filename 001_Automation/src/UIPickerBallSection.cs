@@ -3,8 +3,17 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
-public class UIPickerBallSection : UIScrollableArea
+/// <summary>The reward picker's section of balls.</summary>
+public class UIPickerBallSection : UIScrollableUpdateableArea
 {
+    [SerializeField]
+    private GameObject header;
+
+    public override void SetData(object data)
+    {
+        PickerBallSectionData sectionData = (PickerBallSectionData)data;
+        SetUpItems(sectionData.itemsData, sectionData.pickerPageRef, sectionData.xCount, sectionData.poolingContainer, header, sectionData.useHeader);
+    }
 
     public struct PickerBallSectionData
     {
