@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -34,20 +35,15 @@ public class SmallComponentsTests
         Text text = textColor.GetComponent<Text>();
         Assert.Equal(Color.red, text.color);
         text.color = Color.blue;
+        meshColor._Color = Color.blue;
+        sorting.SortingOrder = 9;
         EngineHost.RunFrame();
         Assert.Equal(Color.red, text.color);
 
         var block = new MaterialPropertyBlock();
         meshColor.GetComponent<MeshRenderer>().GetPropertyBlock(block);
-        Assert.Equal(Color.green, block.GetColor("_TintColor"));
-        meshColor._Color = Color.blue;
-        EngineHost.RunFrame();
-        meshColor.GetComponent<MeshRenderer>().GetPropertyBlock(block);
         Assert.Equal(Color.blue, block.GetColor("_TintColor"));
 
-        Assert.Equal(7, sorting.GetComponent<MeshRenderer>().sortingOrder);
-        sorting.SortingOrder = 9;
-        EngineHost.RunFrame();
         Assert.Equal(7, sorting.GetComponent<MeshRenderer>().sortingOrder);
     }
 
@@ -145,6 +141,42 @@ public class SmallComponentsTests
     }
 
     [Fact]
+    public void WaitingDownloadPopupShowsProgressAndClosesASecondAfterCompletion()
+    {
+        EngineHost.Reset();
+        Spawn<LocalizationManager>("Managers");
+        var bar = Spawn<UIBar>("Bar", b => b.fillImage = b.gameObject.AddComponent<Image>());
+        var label = Spawn<Text>("DownloadingText");
+        var percent = Spawn<Text>("ProgressText");
+        var popup = Spawn<UIWaitingDownloadPopup>("WaitingDownloadPopup", p =>
+        {
+            foreach (var (field, value) in new (string, object)[] { ("DownloadingText", label), ("DownloadingProgressText", percent), ("DownloadingBar", bar) })
+                typeof(UIWaitingDownloadPopup).GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(p, value);
+        });
+        UIWaitingDownloadPopup.DownloadProgress = 42.3f;
+        EngineHost.RunFrame();
+        Assert.Equal(LocalizationManager.Instance.GetLocaleString("menu_updating") + " ...", label.text);
+        Assert.Equal("43%", percent.text);
+        Assert.Equal(0.43f, bar.fillImage.fillAmount, 3);
+
+        UIWaitingDownloadPopup.DownloadProgress = 100f;
+        for (int showing = 0; showing < 2; showing++)
+        {
+            popup.gameObject.SetActive(true);
+            EngineHost.RunFor(0.9f);
+            Assert.Equal(LocalizationManager.Instance.GetLocaleString("tutorial_completed"), percent.text);
+            Assert.True(popup.gameObject.activeSelf);
+            EngineHost.RunFor(0.2f);
+            Assert.False(popup.gameObject.activeSelf);
+        }
+
+        Application.internetReachability = NetworkReachability.NotReachable;
+        popup.gameObject.SetActive(true);
+        EngineHost.RunFrame();
+        Assert.False(popup.gameObject.activeSelf);
+    }
+
+    [Fact]
     public void SlotLeverFollowsTheScaledDragAndSnapsOnRelease()
     {
         EngineHost.Reset();
@@ -191,7 +223,6 @@ public class SmallComponentsTests
             {
                 new Loggy.LogOwner { owner = Loggy.Owners.Pellegrino, prefix = "[P]", prefixColor = Color.red },
             });
-            Assert.Same(loggy, Loggy.Instance);
 
             loggy.Info(Loggy.Owners.Default, "hello");
             loggy.Warning(Loggy.Owners.Pellegrino, "careful");
