@@ -5,19 +5,25 @@ using UnityEngine.UI;
 
 namespace DALTETEC.Math
 {
+    /// <summary>
+    /// The standard easing curves: the value at time t of a change c from b over a duration d.
+    /// </summary>
     public static class DALTETECEasing
     {
         public static float EaseInQuad(float t, float b, float c, float d)
         {
-            throw new System.NotImplementedException("User profile popup: UIUserDataPanel, UIUserDataHeader and UIUserDataContent");
+            t /= d;
+            return c * t * t + b;
         }
         public static float EaseOutQuad(float t, float b, float c, float d)
         {
-            throw new System.NotImplementedException("User profile popup: UIUserDataPanel, UIUserDataHeader and UIUserDataContent");
+            t /= d;
+            return -c * t * (t - 2f) + b;
         }
         public static float EaseInCubic(float t, float b, float c, float d)
         {
-            throw new System.NotImplementedException("User profile popup: UIUserDataPanel, UIUserDataHeader and UIUserDataContent");
+            t /= d;
+            return c * t * t * t + b;
         }
     }
 }

@@ -3,10 +3,13 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
-public class QuantizedDragMovementHandler
+/// <summary>The career map's drag; the user cannot drag it while it is not interactable (a popup is over it).</summary>
+public class QuantizedDragMovementHandler : MonoBehaviour
 {
+    public bool userInteractable = true;
+
     public void SetUserInteractable(bool value)
     {
-        throw new System.NotImplementedException("User profile popup: UIUserDataPanel, UIUserDataHeader and UIUserDataContent");
+        userInteractable = value;
     }
 }

@@ -5,12 +5,15 @@ using UnityEngine.UI;
 
 public class UIRewardPage : MonoBehaviour
 {
+    /// <summary>The reward's 3D model, drawn over the UI: hidden while a popup is over the page.</summary>
+    public GameObject rewardModelRoot;
+
     public void OnPopupOpened()
     {
-        throw new System.NotImplementedException("User profile popup: UIUserDataPanel, UIUserDataHeader and UIUserDataContent");
+        rewardModelRoot.SetActive(false);
     }
     public void OnPopupClosed()
     {
-        throw new System.NotImplementedException("User profile popup: UIUserDataPanel, UIUserDataHeader and UIUserDataContent");
+        rewardModelRoot.SetActive(true);
     }
 }

@@ -8,6 +8,17 @@ public class UIRoot : Manager<UIRoot>
     public static bool InputsEnabled;
     public static bool IsInputValid;
     public UIIngamePage IngamePage;
+
+    private const string UserProfilePopup = "UserProfilePopup";
+
+    /// <summary>The scene starts with the inputs on; the engine here has a single pointer, so every tap is a valid input.</summary>
+    private new void Awake()
+    {
+        base.Awake();
+        InputsEnabled = true;
+        IsInputValid = true;
+    }
+
     public void ShowContinuePlayPanel(UIContinuePlayPanel.LoseReason reason)
     {
         IngamePage.continuePlayPanel.Show(reason);
@@ -16,21 +27,33 @@ public class UIRoot : Manager<UIRoot>
     {
         throw new System.NotImplementedException("Special event enter page: UISpecialEventEnterPage");
     }
+    /// <summary>Hides the cup presentation of the open profile.</summary>
     public void RemoveCupPresentation(bool flag)
     {
-        throw new System.NotImplementedException("User profile popup: UIUserDataPanel, UIUserDataHeader and UIUserDataContent");
+        GetComponentInChildren<UIUserDataHeader>(true).cupInformationRoot.SetActive(false);
     }
+
+    /// <summary>The cup presentation, in the open profile's cup information: the event's logo on its colour and the cup won.</summary>
     public void ShowCupPresentation(SpecialEventCup cup, int eventId, SpecialEventDataSO data)
     {
-        throw new System.NotImplementedException("User profile popup: UIUserDataPanel, UIUserDataHeader and UIUserDataContent");
+        UIUserDataHeader header = GetComponentInChildren<UIUserDataHeader>(true);
+        header.cupInformationRoot.SetActive(true);
+        header.eventImage.sprite = data.Logo;
+        header.descriptionBgImage.color = data.LogoBgColor;
+        header.tfWonTheCup.SetLocalizationId("won_the_cup", "$", "cup_" + cup, false);
     }
+
+    /// <summary>Closes the profile popup (when its exit animation has ended).</summary>
     public void RemoveUserInfoPanel(bool flag)
     {
-        throw new System.NotImplementedException("User profile popup: UIUserDataPanel, UIUserDataHeader and UIUserDataContent");
+        UIManager.Instance.PopPopup();
     }
+
+    /// <summary>Opens the profile popup on the user, or on the current opponent when userId is empty.</summary>
     public void ShowUserInfoPanelForUserId(string userId)
     {
-        throw new System.NotImplementedException("World championship progress page: UIWCProgressPage and UISpecialEventProgressPage");
+        UIManager.Instance.PushPopup(UserProfilePopup);
+        UIManager.Instance.FrontPopup.GetComponent<UIUserDataPanel>().OnShow(userId);
     }
     public void OnSpecialEventEndReward()
     {

@@ -3,11 +3,19 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
+/// <summary>What a slider element shows: the event's logo (null until it is loaded), the badge colour and the gold flag.</summary>
 public class UISliderElementContent
 {
+    public Sprite logo;
     public int eventId;
+    public Color color;
+    public bool isGold;
+
     public UISliderElementContent(Sprite logo, int eventId, Color color, bool flag)
     {
-        throw new System.NotImplementedException("User profile popup: UIUserDataPanel, UIUserDataHeader and UIUserDataContent");
+        this.logo = logo;
+        this.eventId = eventId;
+        this.color = color;
+        isGold = flag;
     }
 }

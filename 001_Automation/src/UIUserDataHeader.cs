@@ -343,7 +343,7 @@ public class UIUserDataHeader : MonoBehaviour, ISpecialEventStateListener
             displayName = GameUtils.GetSubstringBeforeLastOcurrenceOf(displayName, usernameLimitCharacters);
         }
         tfUserId.text = "<size=" + sizeInfo + "> id: " + userData.user_id + "</size>";
-        tfName.text = userData.display_name;
+        tfName.text = displayName;
 
         InitializeCups(userData.cups);
 

@@ -11,13 +11,22 @@ namespace StateManagement
         {
             throw new System.NotImplementedException("Special event enter page: UISpecialEventEnterPage");
         }
+        // The minor states (popups) entered over the current state, the last one on top.
+        private readonly List<string> minorStates = new List<string>();
+
         public void ChangeMinorState(string minorState)
         {
-            throw new System.NotImplementedException("Special event enter page: UISpecialEventEnterPage");
+            minorStates.Add(minorState);
         }
+
+        /// <summary>Leaves the last minor state; going back from a state itself belongs to ChangeState.</summary>
         public void Back(bool a, bool b, bool c)
         {
-            throw new System.NotImplementedException("Special event enter page: UISpecialEventEnterPage");
+            if (minorStates.Count == 0)
+            {
+                throw new System.NotImplementedException("Special event enter page: UISpecialEventEnterPage");
+            }
+            minorStates.RemoveAt(minorStates.Count - 1);
         }
     }
 }
