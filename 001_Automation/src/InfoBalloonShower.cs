@@ -3,10 +3,16 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
+/// <summary>Makes hint balloons from the scene's balloon prefab.</summary>
 public class InfoBalloonShower : Manager<InfoBalloonShower>
 {
-    public InfoBalloonImage ShowUiInfoBalloon(string text, RectTransform target, Transform parent, Vector2 a, Vector3 offset)
+    public InfoBalloonImage balloonPrefab;
+
+    /// <summary>A new balloon under parent showing text at target (see InfoBalloonImage.Setup).</summary>
+    public InfoBalloonImage ShowUiInfoBalloon(string text, RectTransform target, Transform parent, Vector2 at, Vector3 offset)
     {
-        throw new System.NotImplementedException("World championship country leaderboard: WclManager and WclCountryRankPanel");
+        InfoBalloonImage balloon = Instantiate(balloonPrefab, parent);
+        balloon.Setup(text, target, parent, at, offset);
+        return balloon;
     }
 }

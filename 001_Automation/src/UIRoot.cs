@@ -32,8 +32,20 @@ public class UIRoot : Manager<UIRoot>
     {
         throw new System.NotImplementedException("World championship progress page: UIWCProgressPage and UISpecialEventProgressPage");
     }
+    /// <summary>
+    /// Shows the visible event's end reward page with the award that WclManager holds: the page opens on its
+    /// collect layout (AwardReceived) without asking the server for the award again.
+    /// </summary>
     public void OnSpecialEventEndReward()
     {
-        throw new System.NotImplementedException("World championship country leaderboard: WclManager and WclCountryRankPanel");
+        if (!Manager<SpecialEventsManager>.Get().HasVisibleEvent())
+            return;
+        SpecialEventDescription visibleEvent = Manager<SpecialEventsManager>.Get().GetVisibleEvent().thisEvent;
+        string pageName = Manager<CustomViewManager>.Get().GetSpecialEventEndRewardPageName(visibleEvent.customEventTag);
+        if (string.IsNullOrEmpty(pageName))
+            return;
+        UIManager.Instance.GetPage(pageName).GetComponent<UIWCEndRewardPage>().SetVisibleEvent(visibleEvent);
+        UIWCEndRewardPage.AwardReceived = true;
+        UIManager.Instance.GoToPage(pageName);
     }
 }
