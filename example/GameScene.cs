@@ -249,6 +249,15 @@ public static class GameScene
             return type == typeof(GameObject) ? go : (object)go.transform;
         }
         Component made = go.GetComponent(type) ?? go.AddComponent(type);
+        // The sizes of the scroll lists' views and rows, and a scroll view's content, as the scene sets them.
+        if (made is UI.SmartScroller.SScrollerController || made is UI.SmartScroller.SScrollItem)
+        {
+            ((RectTransform)go.transform).sizeDelta = new Vector2(300f, made is UI.SmartScroller.SScrollItem ? 40f : 200f);
+        }
+        if (made is ScrollRect scroll)
+        {
+            scroll.content = (RectTransform)Child(go.transform, "content", true).transform;
+        }
         if (type.Assembly == GameAssembly)
         {
             Fill(made, depth + 1);

@@ -18,9 +18,18 @@ public class InfoBalloonImage : MonoBehaviour
         gameObject.SetActive(true);
     }
 
-    /// <summary>Removes the balloon after delay seconds.</summary>
+    /// <summary>Hides the balloon after delay seconds.</summary>
     public void Hide(int delay)
     {
-        Destroy(gameObject, delay);
+        if (delay > 0)
+            StartCoroutine(HideAfter(delay));
+        else
+            gameObject.SetActive(false);
+    }
+
+    private System.Collections.IEnumerator HideAfter(int delay)
+    {
+        yield return new WaitForSeconds(delay);
+        gameObject.SetActive(false);
     }
 }

@@ -11,7 +11,7 @@ namespace UI.SmartScroller
     /// that leaves the view is kept aside and bound (SScrollItem.OnItemIndexChanged) to the next index that
     /// comes into view. As with the engine's ScrollRect, the content hangs from the top of the view and
     /// content.anchoredPosition.y is how far the list is scrolled down; row i lies rowHeight * i below the
-    /// content's top.
+    /// content's top. The list's own rect is its view.
     /// </summary>
     public class SScrollerController : MonoBehaviour
     {
@@ -36,10 +36,7 @@ namespace UI.SmartScroller
 
         private float Scroll { get { return scrollRect.content.anchoredPosition.y; } }
 
-        private float ViewHeight
-        {
-            get { return (scrollRect.viewport != null ? scrollRect.viewport : scrollRect.transform as RectTransform).rect.height; }
-        }
+        private float ViewHeight { get { return (transform as RectTransform).rect.height; } }
 
         /// <summary>Lists count rows, with initialIndex placed in the view at pivot (0 the top, 1 the bottom).</summary>
         public void Setup(UI.SmartScroller.SScrollItem prefab, int count, int initialIndex = 0, float pivot = 0)

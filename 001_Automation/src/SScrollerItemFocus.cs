@@ -11,13 +11,13 @@ namespace UI.SmartScroller
     /// row is not wholly in the list's view, shows it with visibleCount rows around it in its own rows of the
     /// list's prefab: at the top (State.Top) when the row is above the view, at the bottom (State.Bottom) when
     /// below. content holds those rows and is active only while the footer shows; parentSize is its size.
+    /// The list is the SScrollerController beside the footer, under the same parent.
     /// </summary>
     public class SScrollerItemFocus : MonoBehaviour
     {
         public event System.Action<UI.SmartScroller.SScrollerItemFocus.State, UI.SmartScroller.SScrollerItemFocus.State> OnStateChanged;
         public event System.Action<UI.SmartScroller.SScrollItem, int> OnItemClick;
         public event System.Action<int, float, float, float, bool> OnAnimateToPosition;
-        public SScrollerController controller;
         public RectTransform content;
         public int currentIndex;
         public int visibleCount;
@@ -27,6 +27,17 @@ namespace UI.SmartScroller
         private int firstIndex = -1;
         private int updateInFrames = -1;
         private readonly List<SScrollItem> rows = new List<SScrollItem>();
+        private SScrollerController list;
+
+        private SScrollerController controller
+        {
+            get
+            {
+                if (list == null)
+                    list = transform.parent.GetComponentInChildren<SScrollerController>(true);
+                return list;
+            }
+        }
 
         /// <summary>Pins index, shown with count rows, index placed among them at pivot (0 the first, 1 the last).</summary>
         public void FocusOn(int index, int count, float pivot)
@@ -124,7 +135,10 @@ namespace UI.SmartScroller
             if (currentIndex >= 0 && currentIndex < controller.count && controller.PlaceOf(currentIndex) != 0)
                 newState = controller.PlaceOf(currentIndex) < 0 ? State.Top : State.Bottom;
             if (newState == state)
+            {
+                content.gameObject.SetActive(state != State.Disabled);
                 return;
+            }
             State prevState = state;
             state = newState;
             if (newState != State.Disabled)
