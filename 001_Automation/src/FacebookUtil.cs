@@ -7,9 +7,10 @@ namespace Mit_Facebook.Utils
 {
     public static class FacebookUtil
     {
+        /// <summary>The public address of the Facebook user's picture, size pixels square.</summary>
         public static string GetGraphApiPictureUrl(string facebookId, int size)
         {
-            throw new System.NotImplementedException("Top contributors popup: WclTopContributorsPopup and WclTopContributorItem");
+            return "https://graph.facebook.com/" + facebookId + "/picture?width=" + size + "&height=" + size;
         }
     }
 }

@@ -30,6 +30,7 @@ public class GameManager : Manager<GameManager>
         }
         SpecialEventsManager.Instance.Configure();
         OnChangingToPage("MainPage");
+        WclManager.MainPageLoaded = true;
     }
 
     /// <summary>Moves to the page through UIManager (nothing happens when it is already shown).</summary>
