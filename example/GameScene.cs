@@ -212,6 +212,11 @@ public static class GameScene
     /// <summary>The value a scene gives a field of this type: a child object named after the field, a blank sprite, a list.</summary>
     private static object Make(Type type, string name, Component host, int depth, Array sized = null)
     {
+        if (type == typeof(Color[]))
+        {
+            // The profile's cup badge colours, by tier: bronze, silver, gold.
+            return new[] { new Color(0.8f, 0.5f, 0.2f), new Color(0.75f, 0.75f, 0.75f), new Color(1f, 0.84f, 0f) };
+        }
         Type element = type.IsArray ? type.GetElementType() : type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>) ? type.GetGenericArguments()[0] : null;
         if (element != null)
         {

@@ -25,6 +25,8 @@ public class RewardPickerTests
     // The game started by its scene on the stand-in, the player logged in, then the picker shown on a reward table of the active promotion.
     private static UIRewardPickerPage OpenPicker(GameServer server, string rewardTable, Action<UIRewardPickerPage> scene = null)
     {
+        // No award waiting, which would take the player to the end reward page.
+        server.Data.awards.Clear();
         GameScene.Build();
         ServerConnection.Instance.serverPort = server.Port;
         Assert.True(Wait(() => PlayerData.Instance.dataPlayerReady));

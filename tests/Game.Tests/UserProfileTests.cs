@@ -1,0 +1,172 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
+using soccer;
+using Stubs;
+using UnityEngine;
+using Xunit;
+
+public class UserProfileTests
+{
+    // The network answers in real time, so each frame waits a little.
+    private static bool Wait(Func<bool> condition, float seconds = 60f)
+    {
+        return EngineHost.RunUntil(() => { if (condition()) return true; Thread.Sleep(5); return false; }, seconds);
+    }
+
+    // The game started by its scene, logged in to the stand-in, on MainPage (no award waiting to take it to the
+    // end reward page); zoomFor is the "otherZoomType" parameter.
+    private static UIUserDataPanel Start(GameServer server, int zoomFor)
+    {
+        server.Data.awards.Clear();
+        GameScene.Build();
+        ServerConnection.Instance.serverPort = server.Port;
+        ServerConnection.Instance.avatarAddress = server.AvatarAddress;
+        Assert.True(Wait(() => UIManager.Instance.ActivePage != null));
+        ((Dictionary<string, object>)ConfigurationManager.Instance.Data["generalParameters"])["otherZoomType"] = (double)zoomFor;
+        return UIManager.Instance.GetComponentInChildren<UIUserDataPanel>(true);
+    }
+
+    private static UIUserDataPanel Open(GameServer server, string userId, int zoomFor)
+    {
+        UIUserDataPanel panel = Start(server, zoomFor);
+        UIRoot.Instance.ShowUserInfoPanelForUserId(userId);
+        return panel;
+    }
+
+    // The zoom button once the avatar has come (or failed to come).
+    private static bool ZoomOffered(UIUserDataPanel panel)
+    {
+        Assert.True(Wait(() => !panel.userDataHeader.loadingAvatar.activeSelf));
+        return panel.userDataHeader.btZoom.activeSelf;
+    }
+
+    private static int[] Cups(UIUserDataPanel panel)
+    {
+        return panel.userDataHeader.scrollerRoot.GetComponentsInChildren<UISliderElement>().Select(e => e.Content.eventId).ToArray();
+    }
+
+    [Fact]
+    public void ProfileOpensFilledAndClosesOnTwoBacksAfterAZoom()
+    {
+        EngineHost.Reset();
+        using (GameServer server = new GameServer())
+        {
+            UIUserDataPanel panel = Open(server, "u1003", 0);
+            UIUserDataHeader header = panel.userDataHeader;
+            Assert.Same(panel, UIManager.Instance.FrontPopup.GetComponent<UIUserDataPanel>());
+            Assert.True(Wait(() => header.tfName.text.Length > 0 && !header.loadingEventCups.activeSelf));
+            Assert.Equal(("Ben_1290", "20"), (header.tfName.text, header.tfLevel.text));
+            Assert.Contains("id: u1003", header.tfUserId.text);
+            Assert.Same(Manager<UIData>.Get().GetCountryFlagSprite("BR"), header.userFlag.sprite);
+            // Cup 800 (silver, event 1) before cup 801 (bronze, event 2); all fit, so no "+N".
+            Assert.Equal(new[] { 1, 2 }, Cups(panel));
+            Assert.False(header.cupsCountText.gameObject.activeSelf);
+            Assert.True(ZoomOffered(panel));
+
+            Assert.True(GameScene.Tap("btZoom"));
+            EngineHost.RunFor(1f);
+            Assert.True(header.ZoomedImageOpen && header.zoomedImageRoot.activeSelf);
+            panel.SendMessage("OnBackButtonAction");
+            EngineHost.RunFor(1f);
+            Assert.False(header.zoomedImageRoot.activeSelf);
+            Assert.Same(panel, UIManager.Instance.FrontPopup.GetComponent<UIUserDataPanel>());
+
+            panel.SendMessage("OnBackButtonAction");
+            EngineHost.RunFor(1f);
+            Assert.Null(UIManager.Instance.FrontPopup);
+            Assert.False(panel.gameObject.activeSelf);
+            Assert.Equal(0, header.scrollerRoot.GetComponent<UISliderComponent>().content.childCount);
+            Assert.Empty(EngineHost.Exceptions);
+        }
+    }
+
+    [Fact]
+    public void CupsComeInTierOrderAndTheirArtAsTheyScrollIn()
+    {
+        EngineHost.Reset();
+        using (GameServer server = new GameServer())
+        {
+            // Tier 3 first (higher id first), then 2, then 1; cup 999 is of no event.
+            List<ServerData.Product> cups = server.Data.players.First(p => p.id == "u1005").cups;
+            foreach (int[] cup in new[] { new[] { 801, 1 }, new[] { 800, 3 }, new[] { 999, 3 }, new[] { 802, 2 }, new[] { 803, 3 } })
+            {
+                cups.Add(new ServerData.Product { id = cup[0], quantity = cup[1] });
+            }
+            UIUserDataPanel panel = Start(server, 0);
+            UIUserDataHeader header = panel.userDataHeader;
+            UISliderComponent slider = header.scrollerRoot.GetComponent<UISliderComponent>();
+            slider.maxVisibleElements = 2;
+            UIRoot.Instance.ShowUserInfoPanelForUserId("u1005");
+            Assert.True(Wait(() => slider.canBeUpdated));
+            EngineHost.RunFor(0.2f);
+            Assert.Equal(new[] { 4, 1, 3, 2 }, Cups(panel));
+            Assert.Equal("+2", header.cupsCountText.text);
+            UISliderElement[] row = header.scrollerRoot.GetComponentsInChildren<UISliderElement>();
+            Assert.Equal(new[] { true, true, false, false }, row.Select(e => e.goldFlag.activeSelf));
+            Assert.Equal(new[] { true, true, false, false }, row.Select(e => e.logo.gameObject.activeSelf));
+
+            // Scrolled by one: the first leaves the view and the third comes in with its art.
+            slider.content.anchoredPosition = new Vector2(-slider.elementStep, 0f);
+            EngineHost.RunFor(0.2f);
+            Assert.Equal(new[] { false, true, true, false }, row.Select(e => e.inView));
+            Assert.True(row[2].logo.gameObject.activeSelf);
+
+            // A tapped cup is presented.
+            row[1].button.onClick.Invoke();
+            Assert.True(header.cupInformationRoot.activeSelf);
+            Assert.Equal("Won the gold cup", header.tfWonTheCup.text);
+            Assert.Empty(EngineHost.Exceptions);
+        }
+    }
+
+    [Fact]
+    public void AReplyForAnotherUserIsDroppedAndTenSecondsWithoutDataLeaveThePopupUnfilled()
+    {
+        EngineHost.Reset();
+        using (GameServer server = new GameServer())
+        {
+            UIUserDataPanel panel = Start(server, 0);
+            // Cleo's reply comes first, while the popup waits for Ben's.
+            ServerConnection.Instance.GetOpponentInfo("u1004", true);
+            UIRoot.Instance.ShowUserInfoPanelForUserId("u1003");
+            Assert.True(Wait(() => panel.userDataHeader.tfName.text.Length > 0));
+            Assert.Equal("Ben_1290", panel.userDataHeader.tfName.text);
+            panel.SendMessage("OnBackButtonAction");
+            EngineHost.RunFor(1f);
+
+            // Nobody answers for an unknown user; a reply after ten seconds is too late.
+            UIRoot.Instance.ShowUserInfoPanelForUserId("u9999");
+            EngineHost.RunFor(10.2f);
+            panel.OnDataReceived(new user_data { user_id = "u9999", display_name = "Late", country_code = "PT" });
+            EngineHost.RunFor(0.5f);
+            Assert.Equal("", panel.userDataHeader.tfName.text);
+            Assert.True(panel.userDataHeader.loadingEventCups.activeSelf);
+        }
+    }
+
+    [Fact]
+    public void ZoomIsNeverOfferedForAGuestAndOnlyForFriendsWhenSoSet()
+    {
+        EngineHost.Reset();
+        using (GameServer server = new GameServer())
+        {
+            Assert.False(ZoomOffered(Open(server, "u1002", 0)));
+        }
+        foreach (bool friend in new[] { true, false })
+        {
+            EngineHost.Reset();
+            using (GameServer server = new GameServer())
+            {
+                UIUserDataPanel panel = Start(server, 1);
+                if (friend)
+                {
+                    PlayWithFriendsManager.Instance.Friends.Add(new friend_info { user_id = "u1004" });
+                }
+                UIRoot.Instance.ShowUserInfoPanelForUserId("u1004");
+                Assert.Equal(friend, ZoomOffered(panel));
+            }
+        }
+    }
+}
