@@ -25,6 +25,8 @@ public class RewardPickerTests
     // The game started by its scene on the stand-in, up to MainPage.
     private static void StartGame(GameServer server)
     {
+        // No award waiting, which would take the player to the end reward page.
+        server.Data.awards.Clear();
         GameScene.Build();
         ServerConnection.Instance.serverPort = server.Port;
         Assert.True(Wait(() => Shown("MainPage")));
