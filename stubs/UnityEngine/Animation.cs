@@ -8,21 +8,6 @@ namespace UnityEngine;
 
 public class RuntimeAnimatorController : Object { }
 
-/// <summary>
-/// The stand-in for an Animator Controller asset, built by the host (Unity itself has no such runtime class):
-/// <code>
-/// animator.runtimeAnimatorController = new AnimatorStateMachine()
-///     .AddState("PopupStart", 0.5f, "Idle")          // plays 0.5 s, then goes to Idle
-///     .AddState("Idle")                              // no length: stays until something moves it
-///     .AddState("PopupExit", 0.3f)                   // ends and stays (normalizedTime grows past 1)
-///     .AddState("Spin", 1f, "Spin")                  // loops
-///     .AddTransition("Idle", "PopupExit", "entering", false)   // when bool "entering" is false
-///     .AddTransition(null, "Hit", "hit", true);      // from any state (also fires on SetTrigger("hit"))
-/// </code>
-/// The first state added is the default state (or set defaultState). All states are in layer "Base Layer", so
-/// a state's fullPathHash is Animator.StringToHash("Base Layer." + name). Transitions are instant; bool
-/// conditions are checked every frame, before the state's own end-of-length move to its next state.
-/// </summary>
 public sealed class AnimatorStateMachine : RuntimeAnimatorController
 {
     public const string LayerName = "Base Layer";
@@ -49,10 +34,8 @@ public sealed class AnimatorStateMachine : RuntimeAnimatorController
 
     public AnimatorStateMachine() => name = "AnimatorStateMachine";
 
-    /// <summary>The state entered first; defaults to the first state added.</summary>
     public string defaultState { get; set; }
 
-    /// <summary>Adds a state. length in seconds (0: no length); next: the state that follows when length has passed.</summary>
     public AnimatorStateMachine AddState(string stateName, float length = 0f, string next = null)
     {
         states.Add(new State
@@ -67,7 +50,6 @@ public sealed class AnimatorStateMachine : RuntimeAnimatorController
         return this;
     }
 
-    /// <summary>Goes from state `from` (null: any state) to `to` when the bool or trigger `parameter` equals `value`.</summary>
     public AnimatorStateMachine AddTransition(string from, string to, string parameter, bool value)
     {
         transitions.Add(new Transition { from = from, to = to, parameter = Animator.StringToHash(parameter), value = value });
@@ -91,11 +73,9 @@ public struct AnimatorStateInfo
 
     public int fullPathHash { get; }
     public int shortNameHash { get; }
-    /// <summary>Time in the state divided by its length (goes past 1 for a state that has ended).</summary>
     public float normalizedTime { get; }
     public float length { get; }
 
-    /// <summary>Accepts "Name" and "Base Layer.Name".</summary>
     public bool IsName(string name)
     {
         int hash = Animator.StringToHash(name);
@@ -103,12 +83,6 @@ public struct AnimatorStateInfo
     }
 }
 
-/// <summary>
-/// Runs the AnimatorStateMachine set as runtimeAnimatorController (see there). Play switches state at once.
-/// Without a controller, Play still records the state so that GetCurrentAnimatorStateInfo reports it.
-/// When the object is deactivated the animator returns to the default state and clears its parameters
-/// (unless keepAnimatorStateOnDisable), as in Unity.
-/// </summary>
 public class Animator : Behaviour, IEngineTick
 {
     private static readonly uint[] crcTable = BuildCrcTable();
@@ -137,7 +111,6 @@ public class Animator : Behaviour, IEngineTick
 
     private AnimatorStateMachine Machine => controller as AnimatorStateMachine;
 
-    /// <summary>CRC32 of the UTF-8 string, as Unity.</summary>
     public static int StringToHash(string name)
     {
         uint crc = 0xFFFFFFFFu;
@@ -235,7 +208,6 @@ public class Animator : Behaviour, IEngineTick
     public void SetInteger(int id, int value) => ints[id] = value;
     public int GetInteger(string name) => ints.TryGetValue(StringToHash(name), out int v) ? v : 0;
 
-    /// <summary>Back to the default state with cleared parameters.</summary>
     public void Rebind()
     {
         initialized = false;
@@ -254,7 +226,6 @@ public class Animator : Behaviour, IEngineTick
         if (isActiveAndEnabled) Update(deltaTime);
     }
 
-    /// <summary>Advances the state machine by deltaTime seconds (times speed).</summary>
     public void Update(float deltaTime)
     {
         EnsureInitialized();
@@ -302,7 +273,6 @@ public sealed class AnimationClip : Object
 {
     public AnimationClip() { }
 
-    /// <summary>Length in seconds (settable here; default 1).</summary>
     public float length { get; set; } = 1f;
 
     public WrapMode wrapMode { get; set; }
@@ -331,11 +301,6 @@ public sealed class AnimationState
     internal AnimationState Copy() => new AnimationState(clip, name) { speed = speed, time = time, wrapMode = wrapMode, weight = weight };
 }
 
-/// <summary>
-/// Legacy animation: clips registered by setting clip or by AddClip, each with an AnimationState. A playing
-/// state advances time by speed each frame; at the end it loops (WrapMode.Loop/PingPong), holds
-/// (ClampForever) or stops and rewinds (Once/Default). A speed of 0 holds the state where it is.
-/// </summary>
 public sealed class Animation : Behaviour, IEngineTick
 {
     private AnimationClip defaultClip;

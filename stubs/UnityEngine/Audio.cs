@@ -10,7 +10,6 @@ public sealed class AudioClip : Object
     public int channels { get; private set; }
     public int frequency { get; private set; }
 
-    /// <summary>As Unity: length = lengthSamples / frequency seconds (e.g. Create("x", 88200, 1, 44100, false) lasts 2 s).</summary>
     public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
     {
         return new AudioClip
@@ -24,11 +23,6 @@ public sealed class AudioClip : Object
     }
 }
 
-/// <summary>
-/// Play starts the clip (if there is one and the source is active and enabled); it stops by itself after
-/// the clip's length unless loop. With playOnAwake (default, as Unity) enabling a source with a clip plays it.
-/// PlayOneShot keeps isPlaying true for the shot's length. Disabling stops it.
-/// </summary>
 public sealed class AudioSource : Behaviour, IEngineTick
 {
     [NotCopied] private bool playing;

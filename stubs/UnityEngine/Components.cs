@@ -5,7 +5,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine;
 
-/// <summary>Engine components that do work every frame (animators, particles, audio).</summary>
 internal interface IEngineTick
 {
     void Tick(float deltaTime);
@@ -14,9 +13,7 @@ internal interface IEngineTick
 public class Component : Object
 {
     [NotCopied] internal GameObject go;
-    /// <summary>Awake has been sent (the object was active once).</summary>
     [NotCopied] internal bool awoken;
-    /// <summary>OnEnable has been sent and OnDisable not yet.</summary>
     [NotCopied] internal bool live;
     [NotCopied] internal bool started;
 
@@ -64,15 +61,12 @@ public class Component : Object
 
     internal virtual bool EnabledSelf => true;
 
-    /// <summary>Called when the component becomes enabled-and-active / stops being so (engine components).</summary>
     internal virtual void OnEngineEnable() { }
 
     internal virtual void OnEngineDisable() { }
 
-    /// <summary>Called by Instantiate after the fields were copied from the original.</summary>
     internal virtual void AfterClone(Component original) { }
 
-    /// <summary>Sends Awake / OnEnable / OnDisable as the object's activation and enabled flag ask.</summary>
     internal void RefreshState()
     {
         if (destroyed || go == null) return;
@@ -100,7 +94,6 @@ public class Component : Object
         if (!active && this is MonoBehaviour mb) Coroutines.StopAll(mb, false);
     }
 
-    /// <summary>OnDestroy (if it was awake) and removal from the engine lists; the caller marks it destroyed.</summary>
     internal void FinishDestroy()
     {
         if (awoken && this is MonoBehaviour) Messages.Send(this, "OnDestroy");
@@ -138,7 +131,6 @@ public class Behaviour : Component
 {
     private bool enabledField = true;
 
-    /// <summary>Toggling sends OnEnable / OnDisable (when the object is active).</summary>
     public bool enabled
     {
         get { return enabledField; }
@@ -168,7 +160,6 @@ public class MonoBehaviour : Behaviour
 
     public void StopAllCoroutines() => Coroutines.StopAll(this, false);
 
-    /// <summary>Calls the method by name after time seconds (not stopped by StopAllCoroutines).</summary>
     public void Invoke(string methodName, float time) => Coroutines.Start(this, InvokeRoutine(methodName, time), true);
 
     public void CancelInvoke() => Coroutines.StopWhere(this, co => co.isInvoke);
@@ -212,11 +203,6 @@ public sealed class Coroutine : YieldInstruction
     }
 }
 
-/// <summary>
-/// The coroutine scheduler. A coroutine runs synchronously up to its first yield when started; after that
-/// null/WaitForSeconds continue in the frame's coroutine step (after Update), WaitForEndOfFrame at the end
-/// of the frame, a Coroutine or nested IEnumerator when that one finishes.
-/// </summary>
 internal static class Coroutines
 {
     internal static readonly List<Coroutine> running = new List<Coroutine>();
@@ -327,7 +313,6 @@ internal static class Coroutines
 
     public static void StopAll(MonoBehaviour owner, bool includeInvokes) => StopWhere(owner, co => includeInvokes || !co.isInvoke);
 
-    /// <summary>The frame's coroutine step: resumes yield null and elapsed WaitForSeconds.</summary>
     public static void RunFrameStep()
     {
         foreach (Coroutine co in running.ToArray())

@@ -33,10 +33,6 @@ public interface IEndDragHandler : IEventSystemHandler
     void OnEndDrag(PointerEventData eventData);
 }
 
-/// <summary>
-/// Base of the UI components. Its message methods are virtual and protected, as in Unity; the engine finds
-/// them by name like any other message, so overrides and `new` methods in subclasses are called.
-/// </summary>
 public abstract class UIBehaviour : MonoBehaviour
 {
     protected virtual void Awake() { }
@@ -64,7 +60,6 @@ public class EventSystem : UIBehaviour
 
     public void SetSelectedGameObject(GameObject selected) => this.selected = selected;
 
-    /// <summary>There is no pointer here.</summary>
     public bool IsPointerOverGameObject() => false;
 
     protected override void OnEnable()

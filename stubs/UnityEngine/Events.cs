@@ -10,7 +10,6 @@ public delegate void UnityAction<T0>(T0 arg0);
 
 public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
 
-/// <summary>Listeners are called in the order added. Instantiate gives a copy its own listener list.</summary>
 public abstract class UnityEventBase
 {
     internal List<Delegate> listeners = new List<Delegate>();
@@ -30,7 +29,6 @@ public abstract class UnityEventBase
         if (i >= 0) listeners.RemoveAt(i);
     }
 
-    /// <summary>A copy with the same listeners; a listener whose target `remap` changes is bound to the new target.</summary>
     internal UnityEventBase CloneWith(Func<object, object> remap)
     {
         UnityEventBase copy = (UnityEventBase)Activator.CreateInstance(GetType(), true);

@@ -10,7 +10,6 @@ public sealed class GameObject : Object
     internal Transform transformField;
     private bool activeSelfField = true;
     private bool dying;
-    /// <summary>True while Instantiate builds the copy: no messages until it is complete.</summary>
     internal bool building;
     private string tagField = "Untagged";
 
@@ -18,7 +17,6 @@ public sealed class GameObject : Object
 
     public GameObject(string name) : this(name, Type.EmptyTypes) { }
 
-    /// <summary>Like Unity: typeof(RectTransform) among the types gives the object a RectTransform.</summary>
     public GameObject(string name, params Type[] components)
     {
         base.name = name;
@@ -31,7 +29,6 @@ public sealed class GameObject : Object
         }
     }
 
-    /// <summary>Used by Instantiate: an object that is not yet in the scene and sends no messages.</summary>
     internal GameObject(string name, bool rect, Transform parent)
     {
         base.name = name;
@@ -84,7 +81,6 @@ public sealed class GameObject : Object
 
     internal void SetActiveSilently(bool value) => activeSelfField = value;
 
-    /// <summary>Brings every component in the subtree to the state its activation asks for (Awake/OnEnable/OnDisable).</summary>
     internal static void RefreshTree(GameObject go)
     {
         if (go.destroyed) return;
@@ -211,7 +207,6 @@ public sealed class GameObject : Object
 
     public void SendMessage(string methodName, SendMessageOptions options) => SendMessage(methodName, null, options);
 
-    /// <summary>Calls the method by name (any access) on every MonoBehaviour of this object, if it is active.</summary>
     public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
     {
         bool received = activeInHierarchy && SendTo(this, methodName, value);
@@ -221,7 +216,6 @@ public sealed class GameObject : Object
 
     public void BroadcastMessage(string methodName, SendMessageOptions options) => BroadcastMessage(methodName, null, options);
 
-    /// <summary>SendMessage on this object and all its active children.</summary>
     public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
     {
         bool received = false;
@@ -247,7 +241,6 @@ public sealed class GameObject : Object
 
     // ---- Finding ----
 
-    /// <summary>Finds an active object by name, or by a path "Root/Child/Grandchild".</summary>
     public static GameObject Find(string name)
     {
         if (name.Contains("/"))
@@ -307,7 +300,6 @@ public sealed class GameObject : Object
         foreach (Transform child in go.transformField.children.ToArray()) CollectTree(child.go, result);
     }
 
-    /// <summary>Used by EngineHost.Reset: forgets the object without sending messages.</summary>
     internal void Forget()
     {
         destroyed = true;

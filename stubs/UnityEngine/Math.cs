@@ -125,7 +125,6 @@ public struct Vector3 : IEquatable<Vector3>
     public override string ToString() => string.Format(CultureInfo.InvariantCulture, "({0:F2}, {1:F2}, {2:F2})", x, y, z);
 }
 
-/// <summary>Rotations; Euler angles in degrees, applied z, then x, then y (Unity's order).</summary>
 public struct Quaternion : IEquatable<Quaternion>
 {
     public float x;
@@ -377,7 +376,6 @@ public struct Mathf
     }
 }
 
-/// <summary>Seedable generator (xorshift128, as Unity). Reset by EngineHost.Reset to seed 0.</summary>
 public static class Random
 {
     private static uint s0, s1, s2, s3;
@@ -405,13 +403,10 @@ public static class Random
         return s3;
     }
 
-    /// <summary>A value in [0, 1], both inclusive.</summary>
     public static float value => (Next() & 0x7FFFFFu) / 8388607f;
 
-    /// <summary>A float in [min, max], both inclusive.</summary>
     public static float Range(float minInclusive, float maxInclusive) => minInclusive + (maxInclusive - minInclusive) * value;
 
-    /// <summary>An int in [min, max) (max exclusive); min when they are equal.</summary>
     public static int Range(int minInclusive, int maxExclusive)
     {
         if (minInclusive == maxExclusive) return minInclusive;
@@ -432,7 +427,6 @@ public static class ColorUtility
         { "aqua", "00FFFF" }, { "magenta", "FF00FF" },
     };
 
-    /// <summary>Reads "#RGB", "#RGBA", "#RRGGBB", "#RRGGBBAA" or a named colour ("red", "orange"...).</summary>
     public static bool TryParseHtmlString(string htmlString, out Color color)
     {
         color = new Color(0f, 0f, 0f, 1f);
@@ -490,7 +484,6 @@ public struct GradientAlphaKey
     }
 }
 
-/// <summary>Colour keys and alpha keys, blended linearly. The default is opaque white.</summary>
 public class Gradient
 {
     public GradientColorKey[] colorKeys { get; set; } = { new GradientColorKey(Color.white, 0f), new GradientColorKey(Color.white, 1f) };

@@ -8,7 +8,6 @@ using UnityEngine.Events;
 
 namespace UnityEngine;
 
-/// <summary>Marks engine bookkeeping fields that Instantiate does not copy (the copy keeps its constructor value).</summary>
 [AttributeUsage(AttributeTargets.Field)]
 internal sealed class NotCopiedAttribute : Attribute { }
 
@@ -60,7 +59,6 @@ public class Object
 
     public static Object Instantiate(Object original) => Cloner.Clone(original, null, true);
 
-    /// <summary>Shallow copy used by Instantiate for assets (sprites, clips, materials...).</summary>
     internal Object ShallowCopy()
     {
         Object copy = (Object)MemberwiseClone();
@@ -131,12 +129,6 @@ public class ScriptableObject : Object
     }
 }
 
-/// <summary>
-/// Instantiate: copies a GameObject with its children and components. Component fields (public and
-/// private, of every base type) are copied by reflection; a reference to an object inside the copied
-/// hierarchy is pointed at its copy. Arrays, List, Dictionary and HashSet values become new collections
-/// (elements remapped the same way), UnityEvents get their own listener lists; other values are shared.
-/// </summary>
 internal static class Cloner
 {
     public static Object Clone(Object original, Transform parent, bool worldSpace)

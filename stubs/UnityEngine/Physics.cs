@@ -33,7 +33,6 @@ public struct RaycastHit
     public Rigidbody rigidbody => colliderField != null ? colliderField.attachedRigidbody : null;
 }
 
-/// <summary>Layer names come from a table the host fills with EngineHost.SetLayerName (Unity's built-in names are preset).</summary>
 public struct LayerMask
 {
     private int mask;
@@ -59,7 +58,6 @@ public struct LayerMask
     }
 }
 
-/// <summary>Ray casts against the enabled colliders of active objects, triggers included (queriesHitTriggers). Boxes are axis aligned.</summary>
 public class Physics
 {
     public const int IgnoreRaycastLayer = 4;
@@ -71,7 +69,6 @@ public class Physics
     public static RaycastHit[] RaycastAll(Ray ray, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
         => RaycastAll(ray.origin, ray.direction, maxDistance, layerMask);
 
-    /// <summary>All hits, nearest first. A collider that contains the origin is not hit (as in Unity).</summary>
     public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
     {
         List<RaycastHit> hits = new List<RaycastHit>();
@@ -121,7 +118,6 @@ public class Collider : Component
     }
 }
 
-/// <summary>An axis-aligned box: centre = position + center * lossyScale, extent = size * lossyScale (rotation ignored).</summary>
 public class BoxCollider : Collider
 {
     public Vector3 center { get; set; }
@@ -167,7 +163,6 @@ public class BoxCollider : Collider
     }
 }
 
-/// <summary>Holds the values the game sets and reads; nothing moves it.</summary>
 public class Rigidbody : Component
 {
     public bool isKinematic { get; set; }
@@ -175,7 +170,6 @@ public class Rigidbody : Component
     public Vector3 velocity { get; set; }
     public Vector3 angularVelocity { get; set; }
 
-    /// <summary>True when kinematic, or when it neither moves nor turns.</summary>
     public bool IsSleeping() => isKinematic || (velocity == Vector3.zero && angularVelocity == Vector3.zero);
 
     public void Sleep()
@@ -187,10 +181,6 @@ public class Rigidbody : Component
     public void WakeUp() { }
 }
 
-/// <summary>
-/// What OnCollisionEnter and the like receive. Nothing is simulated: the host or a test builds one and sends
-/// it, e.g. go.SendMessage("OnCollisionEnter", new Collision(otherCollider, relativeVelocity)).
-/// </summary>
 public class Collision
 {
     public Collision(Collider collider, Vector3 relativeVelocity)

@@ -15,14 +15,12 @@ public class Renderer : Component
 
     public Material material { get => sharedMaterial; set => sharedMaterial = value; }
 
-    /// <summary>Keeps a copy of the block's values.</summary>
     public void SetPropertyBlock(MaterialPropertyBlock properties)
     {
         block.Clear();
         properties?.CopyTo(block);
     }
 
-    /// <summary>Fills dest with the values last set.</summary>
     public void GetPropertyBlock(MaterialPropertyBlock dest)
     {
         dest.Clear();
@@ -63,7 +61,6 @@ public sealed class Shader : Object
 {
     private Shader() { }
 
-    /// <summary>A stable id for a property name (the same for the same name).</summary>
     public static int PropertyToID(string name) => Animator.StringToHash(name);
 
     public static Shader Find(string name) => new Shader { name = name };
@@ -93,7 +90,6 @@ public class Texture : Object
     public virtual int height { get; set; }
 }
 
-/// <summary>A blank texture that only knows its size.</summary>
 public class Texture2D : Texture
 {
     public Texture2D(int width, int height)
@@ -102,7 +98,6 @@ public class Texture2D : Texture
         this.height = height;
     }
 
-    /// <summary>Takes the size from a PNG header (other data keeps the size); true for any non-empty data.</summary>
     public bool LoadImage(byte[] data, bool markNonReadable = false)
     {
         if (data == null || data.Length == 0) return false;
@@ -117,7 +112,6 @@ public class Texture2D : Texture
     public void Apply() { }
 }
 
-/// <summary>A blank placeholder. Create one with Sprite.Create(new Texture2D(1, 1), new Rect(0, 0, 1, 1), new Vector2(0.5f, 0.5f)).</summary>
 public sealed class Sprite : Object
 {
     private Sprite() { }
@@ -133,7 +127,6 @@ public sealed class Sprite : Object
 
 public sealed class Camera : Behaviour
 {
-    /// <summary>The first enabled camera on an active object tagged "MainCamera".</summary>
     public static Camera main
     {
         get
@@ -166,10 +159,6 @@ public sealed class CanvasGroup : Behaviour
     public bool ignoreParentGroups { get; set; }
 }
 
-/// <summary>
-/// Keeps the playing state and the main module. Play/Stop act on child systems too (withChildren).
-/// A system that does not loop stops by itself after main.duration.
-/// </summary>
 public sealed class ParticleSystem : Component, IEngineTick
 {
     private float durationField = 5f;
@@ -180,7 +169,6 @@ public sealed class ParticleSystem : Component, IEngineTick
 
     public bool isPlaying => playing;
 
-    /// <summary>As in Unity, a struct whose setters act on this system.</summary>
     public MainModule main => new MainModule(this);
 
     public void Play(bool withChildren = true) => ForEach(withChildren, ps =>
@@ -221,7 +209,6 @@ public sealed class ParticleSystem : Component, IEngineTick
         public MinMaxGradient startColor { get => system.startColorField; set => system.startColorField = value; }
     }
 
-    /// <summary>A single colour or a gradient.</summary>
     public struct MinMaxGradient
     {
         public MinMaxGradient(Color color) : this() => this.color = color;

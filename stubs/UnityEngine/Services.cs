@@ -39,7 +39,6 @@ public enum TextAnchor
     LowerRight = 8,
 }
 
-/// <summary>Writes to EngineHost.LogWriter (default the console), warnings and errors with a prefix; thread-safe.</summary>
 public class Debug
 {
     private static readonly object sync = new object();
@@ -59,12 +58,10 @@ public class Debug
     }
 }
 
-/// <summary>persistentDataPath and internetReachability are settable by the host.</summary>
 public class Application
 {
     private static string persistentPath;
 
-    /// <summary>Default: "UnityEngineStandIn/persistent" under the system temp folder. Created on use.</summary>
     public static string persistentDataPath
     {
         get
@@ -83,7 +80,6 @@ public class Application
     public static void Quit() { }
 }
 
-/// <summary>Kept in "PlayerPrefs.json" under Application.persistentDataPath: read on first use, written on each change and on Save.</summary>
 public class PlayerPrefs
 {
     private sealed class Store
@@ -187,14 +183,12 @@ public class PlayerPrefs
     }
 }
 
-/// <summary>Screen size, settable by the host (default 1080 x 1920, portrait).</summary>
 public class Screen
 {
     public static int width { get; set; } = 1080;
     public static int height { get; set; } = 1920;
 }
 
-/// <summary>A text or binary file read through Resources.Load.</summary>
 public class TextAsset : Object
 {
     private readonly byte[] data;
@@ -219,11 +213,6 @@ public class TextAsset : Object
     public override string ToString() => text;
 }
 
-/// <summary>
-/// Loads from the folder EngineHost.ResourcesPath. A path names a file without its extension (tried:
-/// exact, .json, .txt, .bytes, then any extension) and gives a TextAsset. Sprite and Texture2D loads give
-/// blank placeholders named after the path; other asset types give null.
-/// </summary>
 public static class Resources
 {
     private static readonly Dictionary<string, Object> cache = new Dictionary<string, Object>();
@@ -312,7 +301,6 @@ public class TooltipAttribute : PropertyAttribute
     public TooltipAttribute(string tooltip) => this.tooltip = tooltip;
 }
 
-/// <summary>AddComponent adds the required components first, as in Unity.</summary>
 [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
 public sealed class RequireComponent : Attribute
 {

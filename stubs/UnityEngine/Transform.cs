@@ -4,10 +4,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine;
 
-/// <summary>
-/// Hierarchy and placement. World values combine the parents' position, rotation and scale
-/// (position = parent.position + parent.rotation * (parent.lossyScale * localPosition)); no skew.
-/// </summary>
 public class Transform : Component, IEnumerable
 {
     internal Vector3 localPositionField;
@@ -124,7 +120,6 @@ public class Transform : Component, IEnumerable
 
     public Transform GetChild(int index) => children[index];
 
-    /// <summary>Finds a child by name (also inactive ones), or by a path "Child/Grandchild".</summary>
     public Transform Find(string n)
     {
         Transform current = this;
@@ -161,11 +156,6 @@ public class Transform : Component, IEnumerable
     public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
 }
 
-/// <summary>
-/// UI placement as in Unity: anchors, pivot, anchoredPosition (from the anchor reference point), sizeDelta,
-/// offsets. rect size = sizeDelta + (anchorMax - anchorMin) * parent rect size; a root with a Canvas has the
-/// screen's size. localPosition.xy = anchor reference point + anchoredPosition.
-/// </summary>
 public sealed class RectTransform : Transform
 {
     private Vector2 anchorMinField = new Vector2(0.5f, 0.5f);

@@ -46,7 +46,6 @@ public class RawImage : MaskableGraphic
     public Texture texture { get; set; }
 }
 
-/// <summary>Text; preferredWidth/Height are estimates (half the font size per visible character, 1.2 lines).</summary>
 public class Text : MaskableGraphic
 {
     private string textField = "";
@@ -76,7 +75,6 @@ public class Selectable : UIBehaviour
 {
     public bool interactable { get; set; } = true;
 
-    /// <summary>interactable, and no CanvasGroup above says otherwise.</summary>
     public virtual bool IsInteractable()
     {
         if (!interactable) return false;
@@ -93,7 +91,6 @@ public class Selectable : UIBehaviour
     }
 }
 
-/// <summary>A tap is OnPointerClick(new PointerEventData()): it invokes onClick when active and interactable.</summary>
 public class Button : Selectable, IPointerClickHandler
 {
     public class ButtonClickedEvent : UnityEvent { }
@@ -117,10 +114,6 @@ public class Shadow : BaseMeshEffect
 
 public class Outline : Shadow { }
 
-/// <summary>
-/// No dragging or inertia. The normalized positions are computed from the content and viewport rects,
-/// taking the content as anchored at the viewport's top left (scrolling down raises anchoredPosition.y).
-/// </summary>
 public class ScrollRect : UIBehaviour
 {
     public class ScrollRectEvent : UnityEvent<Vector2> { }
