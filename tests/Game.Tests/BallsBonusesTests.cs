@@ -27,6 +27,10 @@ public class BallsBonusesTests
         // common balls at levels 3 and 4: 5 * 1 + 2 * 2
         Assert.Equal(9f, bonuses.GetBallCategoryBonusValue(Category.common));
         Assert.Equal(4f, bonuses.GetBallBonusValueByType(BallsBonuses.BallBonusType.xp));
+        BallsBonuses.BallBonusTexts texts = bonuses.GetBallCategoryBonusTexts(Category.common);
+        Assert.Equal("Coins bonus", texts.title);
+        Assert.Equal("Every 5 balls of this kind add to the coins you win", texts.description);
+        Assert.Equal("+9% coins", texts.perk);
     }
 
     [Fact]
