@@ -1,0 +1,69 @@
+using System.Collections.Generic;
+using soccer;
+using UnityEngine;
+using Xunit;
+using ChatIDs = ChatManager.ChatIDs;
+
+public class ChatTests
+{
+    [Fact]
+    public void BotAnswersThePlayersMessageUntilARematchIsAsked()
+    {
+        using (StartedGame.Start())
+        {
+            ChatManager chat = ChatManager.Instance;
+            List<chat_message_notification> received = new List<chat_message_notification>();
+            ServerConnection.Instance.OnChatMessageReceived += message => received.Add(message);
+            GameManager.BotEnabled = true;
+            GameManager.Instance.CurrentGameplay = GameplayType.FreeKicks;
+            OtherUserDataStorage.Instance.SetBotOpponent(null, null, 5, "easy", 1);
+            chat.RefreshActiveFlags();
+            chat.InitializeRewardChat();
+            chat.ChatActive = true;
+
+            // The bot answers after its response time (1.5 to 4 s), with a free kicks phrase.
+            chat.NotifyBotChat((int)ChatIDs.chat_fk_1);
+            EngineHost.RunFor(1.4f);
+            Assert.Empty(received);
+            EngineHost.RunFor(2.7f);
+            Assert.Single(received);
+            Assert.Contains(((ChatIDs)received[0].chat_id).ToString(), chat.GetPhrasesList(ChatManager.ChatCategories.chat_fk));
+            Assert.Equal(OtherUserDataStorage.Instance.GetOpponentIdForServer(), received[0].user_id);
+
+            chat.NotifyPlayerRematchRequested();
+            chat.NotifyBotChat((int)ChatIDs.emoticon_1);
+            EngineHost.RunFor(5f);
+            Assert.Single(received);
+            GameManager.BotEnabled = false;
+        }
+    }
+
+    [Fact]
+    public void DerisionFilterAndFriendsOnlyChat()
+    {
+        using (StartedGame.Start())
+        {
+            ChatManager chat = ChatManager.Instance;
+            ChatIDs taunt = ChatIDs.chat_sr_4;
+            TurnManager.Instance.RealOpponentId = "u1004";
+            chat.RefreshActiveFlags();
+            Assert.Equal(taunt, chat.GetFilteredChatId(taunt));
+            ServerConnection.Instance.CurrentEndGameStatus = new PlayerEndGameStatus { status = ServerConnection.EndGameStatus.Winner };
+            Assert.Equal(ChatIDs.invalid, chat.GetFilteredChatId(taunt));
+            Assert.Equal(ChatIDs.chat_fk_4, chat.GetFilteredChatId(ChatIDs.chat_fk_4));
+            PlayWithFriendsManager.Instance.Friends.Add(new friend_info { user_id = "u1004" });
+            Assert.Equal(taunt, chat.GetFilteredChatId(taunt));
+
+            // Friends-only chat, with the filter off: on against a friend, off against a stranger.
+            ConfigurationManager.Instance.Data["miniChatEnabledForFriendsOnly"] = true;
+            ConfigurationManager.Instance.Data["noDerisionChatEnabled"] = false;
+            chat.RefreshActiveFlags();
+            chat.InitializeRewardChat();
+            Assert.True(ChatManager.LOCAL_CHAT_ENABLED);
+            TurnManager.Instance.RealOpponentId = "u1005";
+            Assert.Equal(taunt, chat.GetFilteredChatId(taunt));
+            chat.InitializeRewardChat();
+            Assert.False(ChatManager.LOCAL_CHAT_ENABLED);
+        }
+    }
+}
