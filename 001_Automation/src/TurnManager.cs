@@ -5,6 +5,10 @@ using UnityEngine.UI;
 
 public class TurnManager : Manager<TurnManager>
 {
-    public string RealOpponentId;
+    /// <summary>The id of the current opponent, as OtherUserDataStorage keeps it.</summary>
+    public string RealOpponentId
+    {
+        get { return OtherUserDataStorage.Instance.GetRealOpponentId(); }
+    }
     public Sprite OpponentAvatarSprite;
 }

@@ -45,7 +45,7 @@ public class ChatTests
         {
             ChatManager chat = ChatManager.Instance;
             ChatIDs taunt = ChatIDs.chat_sr_4;
-            TurnManager.Instance.RealOpponentId = "u1004";
+            OtherUserDataStorage.Instance.SetRealOpponent("u1004", null, "Cleo_5540", null, 15);
             chat.RefreshActiveFlags();
             Assert.Equal(taunt, chat.GetFilteredChatId(taunt));
             ServerConnection.Instance.CurrentEndGameStatus = new PlayerEndGameStatus { status = ServerConnection.EndGameStatus.Winner };
@@ -60,7 +60,7 @@ public class ChatTests
             chat.RefreshActiveFlags();
             chat.InitializeRewardChat();
             Assert.True(ChatManager.LOCAL_CHAT_ENABLED);
-            TurnManager.Instance.RealOpponentId = "u1005";
+            OtherUserDataStorage.Instance.SetRealOpponent("u1005", null, "Dai_3317", null, 9);
             Assert.Equal(taunt, chat.GetFilteredChatId(taunt));
             chat.InitializeRewardChat();
             Assert.False(ChatManager.LOCAL_CHAT_ENABLED);
