@@ -74,8 +74,11 @@ public static class GameScene
     private const int ListLength = 3;
     private static readonly Assembly GameAssembly = typeof(GameManager).Assembly;
 
-    /// <summary>Builds the scene (call EngineHost.Reset first) and returns the UI root. The game starts itself from here.</summary>
-    public static GameObject Build()
+    /// <summary>
+    /// Builds the scene (call EngineHost.Reset first) and returns the UI root; the game starts itself from here. Given a
+    /// server stand-in, the connection that the settings aimed at their ports is aimed at the stand-in's.
+    /// </summary>
+    public static GameObject Build(Stubs.GameServer server = null)
     {
         EngineHost.SetLayerName(HittableLayer, "Hittable");
         GameObject camera = Root("Main Camera", typeof(Camera));
@@ -110,6 +113,11 @@ public static class GameScene
         foreach (GameObject go in new[] { camera, uiCamera, managers, ui })
         {
             go.SetActive(true);
+        }
+        if (server != null)
+        {
+            ServerConnection.Instance.serverPort = server.Port;
+            ServerConnection.Instance.avatarAddress = server.AvatarAddress;
         }
         return ui;
     }

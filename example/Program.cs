@@ -4,9 +4,9 @@
 //   wait <seconds>     lets that much time pass (frames of 1/30 s, paced to the clock so server replies arrive)
 //   show               prints the texts of the active page and of the open popup
 //   quit
-// The server stand-in (stubs/GameServer) runs in-process on the loopback ports of the game's settings, unless the
-// first argument is --connect: then the game connects to a stand-in already running there. The game's log goes to
-// standard error.
+// The server stand-in (stubs/GameServer) runs in-process on free loopback ports, unless the first argument is
+// --connect: then the game connects to a stand-in already running on the ports of its settings. The game's log goes
+// to standard error.
 using System;
 using System.Diagnostics;
 using System.Globalization;
@@ -20,11 +20,8 @@ public static class Program
     public static void Main(string[] args)
     {
         EngineHost.LogWriter = Console.Error;
-        GameScene.Build();
-        ServerConnection connection = ServerConnection.Instance;
-        using Stubs.GameServer server = args.Length > 0 && args[0] == "--connect"
-            ? null
-            : new Stubs.GameServer(null, connection.serverPort, new Uri(connection.avatarAddress).Port);
+        using Stubs.GameServer server = args.Length > 0 && args[0] == "--connect" ? null : new Stubs.GameServer();
+        GameScene.Build(server);
         string line;
         while ((line = Console.ReadLine()) != null)
         {

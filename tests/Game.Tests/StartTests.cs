@@ -12,9 +12,7 @@ public class StartTests
         EngineHost.Reset();
         using (GameServer server = new GameServer())
         {
-            GameScene.Build();
-            ServerConnection.Instance.serverPort = server.Port;
-            ServerConnection.Instance.avatarAddress = server.AvatarAddress;
+            GameScene.Build(server);
 
             Assert.True(EngineHost.RunUntil(() => { Thread.Sleep(2); return UIManager.Instance.ActivePage != null; }, 30f));
             Assert.True(PlayerData.Instance.dataPlayerReady);
