@@ -33,8 +33,8 @@ public class UIRoot : Manager<UIRoot>
         throw new System.NotImplementedException("World championship progress page: UIWCProgressPage and UISpecialEventProgressPage");
     }
     /// <summary>
-    /// Shows the visible event's end reward page with the award that WclManager holds: the page opens on its
-    /// collect layout (AwardReceived) without asking the server for the award again.
+    /// Shows the end reward page of the event that has ended (the visible event) for the award that WclManager
+    /// was told of, as the progress page does when its event ends: the page asks the server for the award.
     /// </summary>
     public void OnSpecialEventEndReward()
     {
@@ -44,8 +44,10 @@ public class UIRoot : Manager<UIRoot>
         string pageName = Manager<CustomViewManager>.Get().GetSpecialEventEndRewardPageName(visibleEvent.customEventTag);
         if (string.IsNullOrEmpty(pageName))
             return;
-        UIManager.Instance.GetPage(pageName).GetComponent<UIWCEndRewardPage>().SetVisibleEvent(visibleEvent);
-        UIWCEndRewardPage.AwardReceived = true;
+        UIWCEndRewardPage rewardPage = UIManager.Instance.GetPage(pageName).GetComponent<UIWCEndRewardPage>();
+        rewardPage.ShowCollect = false;
+        rewardPage.SetVisibleEvent(visibleEvent);
+        UIWCEndRewardPage.SendServerRequest = true;
         UIManager.Instance.GoToPage(pageName);
     }
 }

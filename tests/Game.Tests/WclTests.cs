@@ -1,0 +1,157 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using soccer;
+using Stubs;
+using UI.SmartScroller;
+using UnityEngine;
+using Xunit;
+using Xunit.Abstractions;
+
+// The game started from its scene (GameScene) against the server stand-in, as the tests of the leaderboard use it.
+internal static class WclStart
+{
+    public static void Start(GameServer server)
+    {
+        EngineHost.Reset();
+        Application.persistentDataPath = Directory.CreateTempSubdirectory().FullName;
+        GameScene.Build();
+        ServerConnection.Instance.serverPort = server.Port;
+        ServerConnection.Instance.avatarAddress = server.AvatarAddress;
+        Assert.True(Wait(() => UIManager.Instance.ActivePage != null && WclManager.Instance.hasData));
+    }
+
+    // Frames run until the condition holds; the network answers in real time, so each frame waits a little.
+    public static bool Wait(Func<bool> condition, float seconds = 30f)
+    {
+        return EngineHost.RunUntil(() => { if (condition()) return true; Thread.Sleep(2); return false; }, seconds);
+    }
+
+    public static T Panel<T>(string page) where T : Component
+    {
+        return UIManager.Instance.GetPage(page).GetComponentInChildren<T>(true);
+    }
+
+    // The rows in view as "rank country winnings".
+    public static string[] Rows(SScrollerController list)
+    {
+        return Enumerable.Range(0, 10).Select(list.GetItemAt).OfType<WclCountryRankItem>()
+            .Select(row => row.rank.text + " " + row.countryName.text + " " + row.winnings.text).ToArray();
+    }
+}
+
+public class WclTests
+{
+    private readonly ITestOutputHelper output;
+
+    public WclTests(ITestOutputHelper output)
+    {
+        this.output = output;
+    }
+
+    [Fact]
+    public void EnterPageRankPanelListsTheCountriesSortedWithThePlayersRank()
+    {
+        using (GameServer server = new GameServer())
+        {
+            server.Data.awards.Clear();
+            WclStart.Start(server);
+            Assert.True(GameScene.Tap("SpecialEventButton"));
+            WclCountryRankPanel panel = WclStart.Panel<WclCountryRankPanel>("SpecialEventEnterPage");
+            Assert.True(WclStart.Wait(() => panel.controller.GetItemAt(0) != null));
+            EngineHost.RunFor(2f);
+            output.WriteLine(GameScene.Texts());
+
+            Assert.Equal(new[] { "1 Brazil 8200", "2 Portugal 5400", "3 France 3100", "4 Japan 1200" }, WclStart.Rows(panel.controller));
+            Assert.Equal(("PT", 2u), (WclManager.Instance.userCountry.country_code, WclManager.Instance.userCountry.rank));
+            Assert.False(panel.footer.content.gameObject.activeSelf);
+            Assert.Equal("Your country is here!", panel.GetComponentInChildren<InfoBalloonImage>().text.text);
+        }
+    }
+
+    // The end reward page's panel: the enter and progress pages' own point counters are not part of this issue.
+    [Fact]
+    public void PointsHeldWhileUpdatesAreOffClimbToTheNewRankWhenReleased()
+    {
+        using (GameServer server = new GameServer())
+        {
+            server.Data.awards.Clear();
+            server.Data.countries[0].winnings = 5405;
+            WclStart.Start(server);
+            WclCountryRankPanel panel = WclStart.Panel<WclCountryRankPanel>("WCEndRewardPage");
+            UIManager.Instance.GoToPage("WCEndRewardPage");
+            Assert.True(WclStart.Wait(() => panel.controller.GetItemAt(1) != null && !WclManager.Instance.leaderboardUpdateRequested));
+            UIManager.Instance.GoToPage("MainPage");
+
+            WclManager.Instance.OnPlayerPointsScored(6);
+            EngineHost.RunFor(2f);
+            Assert.True(WclManager.Instance.HasToUpdatePlayerScore());
+            Assert.Equal(5400ul, WclManager.Instance.userCountry.winnings);
+
+            var moves = new System.Collections.Generic.List<string>();
+            panel.controller.OnMoveItem += (from, to, duration, delay, finished) => { if (finished) moves.Add(from + ">" + to + " after " + delay); };
+            UIManager.Instance.GoToPage("WCEndRewardPage");
+            Assert.False(panel.controller.scrollRect.enabled);
+            Assert.True(WclStart.Wait(() => moves.Count > 0 && panel.controller.scrollRect.enabled, 10f));
+            EngineHost.RunFor(1f);
+            output.WriteLine(GameScene.Texts());
+
+            Assert.Equal(new[] { "1>0 after 3.2" }, moves);
+            Assert.Equal(new[] { "1 Portugal 5406", "2 Brazil 5405", "3 France 3100", "4 Japan 1200" }, WclStart.Rows(panel.controller));
+            Assert.Equal(5406, PlayerPrefs.GetInt("u1001_wc_season_1PTCScore"));
+        }
+    }
+
+    // The stand-in's leaderboard: BR 8200, PT 5400 (the player's), FR 3100, JP 1200.
+    [Fact]
+    public void LeaderboardRulesOnTheStandInsCountries()
+    {
+        using (GameServer server = new GameServer())
+        {
+            server.Data.awards.Clear();
+            WclStart.Start(server);
+            WclManager wcl = WclManager.Instance;
+
+            // Above the top, below the bottom, ties keep the starting place, rank 0 starts from the top.
+            Assert.Equal(new[] { 1, 1, 4, 2, 2, 3 }, new[] { wcl.GetRankForWinnings(9000, 2), wcl.GetRankForWinnings(8201, 4),
+                wcl.GetRankForWinnings(0, 2), wcl.GetRankForWinnings(8200, 2), wcl.GetRankForWinnings(3100, 2), wcl.GetRankForWinnings(1200, 0) });
+
+            // Winnings kept on the device above the server's are kept and ranked; below it, the server's stand.
+            foreach ((int device, ulong winnings, uint rank) in new[] { (9000, 9000ul, 1u), (100, 5400ul, 2u) })
+            {
+                PlayerPrefs.SetInt("u1001_wc_season_1PTCScore", device);
+                wcl.OnRequestLeaderboardUpdate();
+                Assert.True(WclStart.Wait(() => !wcl.leaderboardUpdateRequested));
+                Assert.Equal((winnings, rank), (wcl.userCountry.winnings, wcl.userCountry.rank));
+            }
+
+            // The server's refresh interval (60 s) gates the next request.
+            Assert.False(wcl.OnDesireLeaderboardUpdate());
+            EngineHost.RunFor(61f, 0.5f);
+            Assert.True(wcl.OnDesireLeaderboardUpdate());
+            Assert.True(wcl.leaderboardUpdateRequested);
+        }
+    }
+
+    [Fact]
+    public void EndOfEventAwardShowsTheEndRewardPageOnceMainPageHasLoaded()
+    {
+        using (GameServer server = new GameServer())
+        {
+            WclStart.Start(server);
+            Assert.True(WclStart.Wait(() => UIManager.Instance.ActivePage.name == "WCEndRewardPage" && !WclManager.Instance.leaderboardUpdateRequested));
+            UIManager.Instance.GoToPage("MainPage");
+            EngineHost.RunFor(1f);
+            Assert.Equal("MainPage", UIManager.Instance.ActivePage.name);
+
+            WclManager.MainPageLoaded = false;
+            WclManager.Instance.OnLeaderboardsEnded(new seasonal_leaderboard_result { award = new leaderboard_award { type = leaderboard_award.result_type.RESULT_TYPE_CASH, amount = 100 } });
+            EngineHost.RunFor(1f);
+            Assert.Equal(("MainPage", 100, true), (UIManager.Instance.ActivePage.name, WclManager.Instance.GetRewardPrize(), WclManager.Instance.GetRewardIsCash()));
+            WclManager.MainPageLoaded = true;
+            EngineHost.RunFrame();
+            Assert.Equal("WCEndRewardPage", UIManager.Instance.ActivePage.name);
+        }
+    }
+}
