@@ -30,7 +30,7 @@ internal static class WclStart
 
     public static T Panel<T>(string page) where T : Component
     {
-        return UIManager.Instance.GetPage(page).GetComponentInChildren<T>(true);
+        return UIManager.Instance.transform.Find(page).GetComponentInChildren<T>(true);
     }
 
     // The rows in view as "rank country winnings".
@@ -125,6 +125,11 @@ public class WclTests
                 Assert.True(WclStart.Wait(() => !wcl.leaderboardUpdateRequested));
                 Assert.Equal((winnings, rank), (wcl.userCountry.winnings, wcl.userCountry.rank));
             }
+
+            // Tickets: the two the player owns, and one more while a free entry is available.
+            Assert.Equal(2, wcl.GetTicketsQuantity());
+            SpecialEventsManager.Instance.GetActiveEvent().freeTicketAvalable = true;
+            Assert.Equal(3, wcl.GetTicketsQuantity());
 
             // The server's refresh interval (60 s) gates the next request.
             Assert.False(wcl.OnDesireLeaderboardUpdate());
