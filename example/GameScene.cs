@@ -40,6 +40,7 @@ public static class GameScene
         { "SpecialEventEnterPage/lockedButton", "Signal_OnLockedRelease" },
         { "SpecialEventEnterPage/InfoButton", "Signal_OnInfoRelease" },
         { "SpecialEventEnterPage/BackButton", "Signal_OnBackRelease" },
+        { "SpecialEventEnterPage/userFlag", "PushPopup:TopContributorsPopup" },
         { "WCProgressPage/InfoButton", "Signal_OnInfoRelease" },
         { "WCProgressPage/BackButton", "Signal_OnBackRelease" },
         { "WCProgressPage/userAvatar", "Signal_OnUserClick" },
