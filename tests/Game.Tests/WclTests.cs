@@ -67,6 +67,17 @@ public class WclTests
             Assert.Equal(("PT", 2u), (WclManager.Instance.userCountry.country_code, WclManager.Instance.userCountry.rank));
             Assert.False(panel.footer.content.gameObject.activeSelf);
             Assert.Equal("Your country is here!", panel.GetComponentInChildren<InfoBalloonImage>().text.text);
+
+            // A view of a row and a half pins the player's row in the footer below the list, then above it once
+            // scrolled to the end; the mask gives way to the footer (its row, 40, and a gap of 2).
+            ((RectTransform)panel.controller.transform).sizeDelta = new Vector2(300f, 60f);
+            panel.controller.SetDirty();
+            EngineHost.RunFor(0.5f);
+            Assert.Equal((true, 0f, 42f), (panel.footer.content.gameObject.activeSelf, panel.footer.content.anchorMin.y, panel.scrollerMask.offsetMin.y));
+            Assert.Equal("Portugal", ((WclCountryRankItem)panel.footer.GetItemAt(1)).countryName.text);
+            panel.controller.scrollRect.verticalNormalizedPosition = 0f;
+            EngineHost.RunFor(0.5f);
+            Assert.Equal((true, 1f, -42f), (panel.footer.content.gameObject.activeSelf, panel.footer.content.anchorMin.y, panel.scrollerMask.offsetMax.y));
         }
     }
 
