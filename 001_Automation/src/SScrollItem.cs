@@ -9,11 +9,9 @@ namespace UI.SmartScroller
     /// A row of an SScrollerController list (or of an SScrollerItemFocus footer). Rows are reused, so a
     /// row shows whatever index it is bound to last.
     /// </summary>
-    public class SScrollItem : MonoBehaviour
+    public abstract class SScrollItem : MonoBehaviour
     {
-        /// <summary>Called when the row is bound to an index, or asked to show that index again. Rows override it to show their data.</summary>
-        public virtual void OnItemIndexChanged(int newIndex)
-        {
-        }
+        /// <summary>Called when the row is bound to an index, or asked to show that index again: the row shows its data.</summary>
+        public abstract void OnItemIndexChanged(int newIndex);
     }
 }
