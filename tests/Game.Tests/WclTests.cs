@@ -16,9 +16,7 @@ internal static class WclStart
     {
         EngineHost.Reset();
         Application.persistentDataPath = Directory.CreateTempSubdirectory().FullName;
-        GameScene.Build();
-        ServerConnection.Instance.serverPort = server.Port;
-        ServerConnection.Instance.avatarAddress = server.AvatarAddress;
+        GameScene.Build(server);
         Assert.True(Wait(() => UIManager.Instance.ActivePage != null && WclManager.Instance.hasData));
     }
 
