@@ -27,6 +27,7 @@ public static class GameScene
         ("TopContributorsPopup", typeof(WclTopContributorsPopup), true),
         ("WaitingDownloadPopup", typeof(UIWaitingDownloadPopup), true),
         ("wcInfoPopup", null, true),
+        ("YesOrNoPopup", typeof(UIYesOrNoPopup), true),
     };
 
     /// <summary>
@@ -53,6 +54,8 @@ public static class GameScene
         { "TopContributorsPopup/BackButton", "OnBackButtonAction" },
         { "TopContributorsPopup/prefab", "Signal_OnFriendRelease" },
         { "wcInfoPopup/CloseButton", "PopPopup" },
+        { "YesOrNoPopup/YesButton", "Signal_OnYesRelease" },
+        { "YesOrNoPopup/NoButton", "Signal_OnNoRelease" },
     };
 
     /// <summary>Components that the code takes with GetComponent from the object a field names.</summary>
@@ -61,6 +64,7 @@ public static class GameScene
         { "eventName", new[] { typeof(Outline) } },
         { "chooseLabel", new[] { typeof(Outline) } },
         { "endTimer", new[] { typeof(Text) } },
+        { "pointCount", new[] { typeof(Text) } },
         { "lockedButton", new[] { typeof(Animator) } },
         { "enterBtn", new[] { typeof(Animation) } },
         { "scrollerRoot", new[] { typeof(UISliderComponent) } },

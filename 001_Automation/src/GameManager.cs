@@ -38,8 +38,17 @@ public class GameManager : Manager<GameManager>
     {
         UIManager.Instance.GoToPage(pageName);
     }
+    /// <summary>Buys the product of that store id through the store's billing; a paid one is added to the player's products.</summary>
     public void BuyProductByPurchaseId(string purchaseId, int a, float b)
     {
-        throw new System.NotImplementedException("Special event enter page: UISpecialEventEnterPage");
+        Stubs.BillingService.Purchase(purchaseId, paid =>
+        {
+            if (paid)
+            {
+                int productId = ConfigurationManager.Instance.GetProductInfo(purchaseId).productId;
+                PlayerData.ProductInfo owned = PlayerData.Instance.GetProductInfo(productId);
+                PlayerData.Instance.SetProducts(new List<soccer.product_info> { new soccer.product_info { id = productId, quantity = (owned == null ? 0 : owned.quantity) + 1 } });
+            }
+        });
     }
 }

@@ -202,6 +202,8 @@ public class ServerConnection : Manager<ServerConnection>
         switch (reply.type)
         {
             case soccer.req.req_type.create_session:
+                if (Manager<SpecialEventsManager>.Get() != null)
+                    Manager<SpecialEventsManager>.Get().freeTicketAvailable = reply.free_ticket_available;
                 PlayerData.Instance.OnSessionCreated(reply.create_session);
                 break;
             case soccer.req.req_type.user_data:

@@ -15,6 +15,8 @@ public class SpecialEventsManager : Manager<SpecialEventsManager>
     public event System.EventHandler EventConfigured;
     public event System.Action<string, SpecialEventExtraDataSO> OnExtraDataLoaded;
 
+    /// <summary>Whether the server gives the player a free entry, as the login reply says; configured events start with it.</summary>
+    public bool freeTicketAvailable;
     private List<ActiveEventState> events = new List<ActiveEventState>();
     private Dictionary<int, SpecialEventDataSO> eventRamData = new Dictionary<int, SpecialEventDataSO>();
     private Dictionary<int, SpecialEventCupSO> cupRamData = new Dictionary<int, SpecialEventCupSO>();
@@ -57,7 +59,7 @@ public class SpecialEventsManager : Manager<SpecialEventsManager>
                 uiEnd = Convert.ToSingle(item["uiEnd"]),
                 end = Convert.ToSingle(item["end"])
             };
-            events.Add(new ActiveEventState(description, TimeManager.time));
+            events.Add(new ActiveEventState(description, TimeManager.time) { freeTicketAvalable = freeTicketAvailable });
         }
         if (EventConfigured != null)
         {

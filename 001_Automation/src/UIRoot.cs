@@ -12,9 +12,11 @@ public class UIRoot : Manager<UIRoot>
     {
         IngamePage.continuePlayPanel.Show(reason);
     }
+    /// <summary>Opens the yes-or-no dialog on the localized title and question; the callback gets the answer.</summary>
     public void ShowYesOrNo(string title, string description, object a, object b, System.Action<bool> callback)
     {
-        throw new System.NotImplementedException("Special event enter page: UISpecialEventEnterPage");
+        UIManager.Instance.PushPopup("YesOrNoPopup");
+        UIManager.Instance.FrontPopup.GetComponent<UIYesOrNoPopup>().Show(title, description, callback);
     }
     public void RemoveCupPresentation(bool flag)
     {

@@ -5,7 +5,7 @@ using UnityEngine.UI;
 
 public abstract class UISpecialEventProgressPage : MonoBehaviour
 {
-    public static bool AnimateEntrance;
+    public static bool AnimateEntrance = true;
     public ActiveEventState activeEvent;
     public SpecialEventDataSO so;
     public bool setupedUi;

@@ -155,6 +155,7 @@ namespace Stubs
                     reply.error = "no player " + request.create_session.user_name;
                 else
                     reply.create_session = Session(session);
+                reply.free_ticket_available = session != null && session.attempts < Data.special_event.free_entries;
                 return reply;
             }
             if (session == null)
