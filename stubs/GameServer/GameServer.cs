@@ -312,16 +312,23 @@ namespace Stubs
                 bool known;
                 lock (Data)
                     known = id == "default" || Data.players.Any(p => p.id == id);
-                if (known)
+                try
                 {
-                    int size;
-                    byte[] png = BlankPng(int.TryParse(context.Request.QueryString["size"], out size) ? size : 128);
-                    context.Response.ContentType = "image/png";
-                    context.Response.OutputStream.Write(png, 0, png.Length);
+                    if (known)
+                    {
+                        int size;
+                        byte[] png = BlankPng(int.TryParse(context.Request.QueryString["size"], out size) ? size : 128);
+                        context.Response.ContentType = "image/png";
+                        context.Response.OutputStream.Write(png, 0, png.Length);
+                    }
+                    else
+                        context.Response.StatusCode = 404;
+                    context.Response.Close();
                 }
-                else
-                    context.Response.StatusCode = 404;
-                context.Response.Close();
+                catch (Exception e) when (e is HttpListenerException || e is ObjectDisposedException)
+                {
+                    // Stopped while answering.
+                }
             }
         }
 

@@ -17,8 +17,6 @@ public class EnterPageTests
 
     private static string Text(string name) => EventPages.Find<Text>(name).text;
 
-    private static ServerData.Product Ticket(int quantity) => new ServerData.Product { id = 900, quantity = quantity };
-
     [Fact]
     public void FreeEntryFromTheStartReachesTheProgressPage()
     {
@@ -36,6 +34,86 @@ public class EnterPageTests
             Assert.Contains("Analytics: cup_event_start_free", game.Log.ToString());
             Assert.Equal("WCProgressPage", EventPages.Page);
             Assert.Empty(EngineHost.Exceptions);
+        }
+    }
+
+    [Fact]
+    public void BelowTheMinimumLevelTheEnterButtonIsLocked()
+    {
+        using (EventPages game = new EventPages(p => p.level = 2))
+        {
+            EventPages.Tap("SpecialEventButton");
+            Assert.Equal((State.SpecialEventEnterPage, "LevelTooLow"), (AppStateManager.Instance.CurrentState, AppStateManager.Instance.CurrentSubState));
+            Assert.False(EventPages.Find<Button>("enterBtn").interactable);
+            Assert.Equal("Level 3", Text("requiresValue"));
+            GameScene.Tap("lockedButton");
+            EngineHost.RunFrame();
+            Assert.True(GameUtils.IsPlaying(EventPages.Find<Animator>("lockedButton"), "locked_feedback"));
+        }
+    }
+
+    [Fact]
+    public void WithoutTicketEnterAsksToBuyOneAndOnlyAPaidPurchaseGrantsIt()
+    {
+        using (EventPages game = new EventPages(p => { p.products.Clear(); p.attempts = 1; }))
+        {
+            EventPages.Tap("SpecialEventButton");
+            Assert.Equal("PayToEnter", AppStateManager.Instance.CurrentSubState);
+            Assert.Equal("20", Text("btEnterValue"));
+            EventPages.Tap("enterBtn");
+            Assert.Contains("Billing: purchase of wc_ticket unpaid", game.Log.ToString());
+            Assert.False(PlayerData.Instance.OwnProduct(900));
+            Assert.Equal(0, game.Answered(soccer.req.req_type.special_event_entry));
+            Assert.Equal("SpecialEventEnterPage", EventPages.Page);
+
+            BillingService.PayNextPurchase();
+            EventPages.Tap("enterBtn");
+            Assert.Equal(1, PlayerData.Instance.GetProductInfo(900).quantity);
+        }
+    }
+
+    [Fact]
+    public void UnderTenMinutesEnterAsksFirstAndATicketIsTakenOnYes()
+    {
+        using (EventPages game = new EventPages(p => { p.products[0].quantity = 2; p.attempts = 1; }))
+        {
+            TimeManager.Instance.MasterSource.TotalTime = 3300f;
+            EventPages.Tap("SpecialEventButton");
+            Assert.Equal("Last chance!", Text("endLabel"));
+            EventPages.Tap("enterBtn");
+            Assert.Equal("YesOrNoPopup", UIManager.Instance.FrontPopup.name);
+            EventPages.Tap("NoButton");
+            Assert.Null(UIManager.Instance.FrontPopup);
+            Assert.Equal(0, game.Answered(soccer.req.req_type.special_event_entry));
+
+            EventPages.Tap("enterBtn");
+            EventPages.Tap("YesButton");
+            Assert.Equal(1, PlayerData.Instance.GetProductInfo(900).quantity);
+            Assert.Equal(1, game.Answered(soccer.req.req_type.special_event_entry));
+            Assert.Equal("WCProgressPage", EventPages.Page);
+        }
+    }
+
+    [Fact]
+    public void WhileInputIsDisabledTheButtonsDoNothing()
+    {
+        using (EventPages game = new EventPages())
+        {
+            EventPages.Tap("SpecialEventButton");
+            UIRoot.InputsEnabled = false;
+            foreach (string button in new[] { "enterBtn", "InfoButton", "BackButton" })
+            {
+                EventPages.Tap(button);
+            }
+            Assert.Equal("SpecialEventEnterPage", EventPages.Page);
+            Assert.Null(UIManager.Instance.FrontPopup);
+            Assert.Equal(0, game.Answered(soccer.req.req_type.special_event_entry));
+
+            UIRoot.InputsEnabled = true;
+            EventPages.Tap("InfoButton");
+            Assert.Equal("wcInfoPopup", UIManager.Instance.FrontPopup.name);
+            EventPages.Tap("BackButton");
+            Assert.Equal("MainPage", EventPages.Page);
         }
     }
 }
