@@ -19,9 +19,7 @@ public sealed class EventPages : IDisposable
         Application.persistentDataPath = Directory.CreateTempSubdirectory().FullName;
         Server.Data.awards.Clear();
         setup?.Invoke(Server.Data.players[0]);
-        GameScene.Build();
-        ServerConnection.Instance.serverPort = Server.Port;
-        ServerConnection.Instance.avatarAddress = Server.AvatarAddress;
+        GameScene.Build(Server);
         UIRoot.IsInputValid = true;
         Wait(() => Page == "MainPage");
     }
