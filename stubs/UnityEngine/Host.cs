@@ -89,7 +89,7 @@ public static class EngineHost
 
     /// <summary>
     /// Forgets every object (marked destroyed, no messages sent), coroutine, queued action and caught exception;
-    /// resets Time, Random (seed 0), PlayerPrefs' loaded copy (read again from the file), the Resources cache,
+    /// turns RethrowExceptions off; resets Time, Random (seed 0), PlayerPrefs' loaded copy (read again from the file), the Resources cache,
     /// layer names, Screen size and internetReachability. Paths set by the host are kept.
     /// </summary>
     public static void Reset()
@@ -105,6 +105,7 @@ public static class EngineHost
         Coroutines.running.Clear();
         while (posted.TryDequeue(out _)) { }
         exceptions.Clear();
+        RethrowExceptions = false;
         Time.ResetClock();
         fixedAccumulator = 0;
         Random.InitState(0);

@@ -17,6 +17,8 @@ public sealed class EventPages : IDisposable
         EngineHost.Reset();
         EngineHost.LogWriter = Log;
         Application.persistentDataPath = Directory.CreateTempSubdirectory().FullName;
+        // A fresh game has consumed no award (the end reward page keeps that in a static).
+        UIWCEndRewardPage.AwardConsumed = false;
         Server.Data.awards.Clear();
         setup?.Invoke(Server.Data.players[0]);
         GameScene.Build(Server);

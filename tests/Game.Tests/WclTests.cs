@@ -82,6 +82,8 @@ public class WclTests
             WclCountryRankPanel panel = WclStart.Panel<WclCountryRankPanel>("WCEndRewardPage");
             UIManager.Instance.GoToPage("WCEndRewardPage");
             Assert.True(WclStart.Wait(() => panel.controller.GetItemAt(1) != null && !WclManager.Instance.leaderboardUpdateRequested));
+            // The page and its panel each asked for the leaderboard: the later reply comes in too.
+            WclStart.Wait(() => false, 0.5f);
             UIManager.Instance.GoToPage("MainPage");
 
             WclManager.Instance.OnPlayerPointsScored(6);
@@ -126,10 +128,10 @@ public class WclTests
                 Assert.Equal((winnings, rank), (wcl.userCountry.winnings, wcl.userCountry.rank));
             }
 
-            // Tickets: the two the player owns, and one more while a free entry is available.
-            Assert.Equal(2, wcl.GetTicketsQuantity());
-            SpecialEventsManager.Instance.GetActiveEvent().freeTicketAvalable = true;
+            // Tickets: the two the player owns, and one more while a free entry is available (the login's).
             Assert.Equal(3, wcl.GetTicketsQuantity());
+            SpecialEventsManager.Instance.GetActiveEvent().freeTicketAvalable = false;
+            Assert.Equal(2, wcl.GetTicketsQuantity());
 
             // The server's refresh interval (60 s) gates the next request.
             Assert.False(wcl.OnDesireLeaderboardUpdate());
@@ -146,6 +148,8 @@ public class WclTests
         {
             WclStart.Start(server);
             Assert.True(WclStart.Wait(() => UIManager.Instance.ActivePage.name == "WCEndRewardPage" && !WclManager.Instance.leaderboardUpdateRequested));
+            // The page and its panel each asked for the leaderboard: the later reply comes in too.
+            WclStart.Wait(() => false, 0.5f);
             UIManager.Instance.GoToPage("MainPage");
             EngineHost.RunFor(1f);
             Assert.Equal("MainPage", UIManager.Instance.ActivePage.name);
