@@ -5,28 +5,43 @@ using UnityEngine.UI;
 
 namespace StateManagement
 {
+    /// <summary>
+    /// The app's current state (the screen shown) and sub-state (what that screen is in), with the history of the
+    /// earlier ones that Back returns through.
+    /// </summary>
     public class AppStateManager : Manager<AppStateManager>
     {
+        public State CurrentState;
+        public string CurrentSubState;
+        private readonly Stack<KeyValuePair<State, string>> history = new Stack<KeyValuePair<State, string>>();
+
+        /// <summary>Changing to the state and sub-state already current changes nothing.</summary>
         public void ChangeState(StateManagement.State state, string subState = null)
         {
-            throw new System.NotImplementedException("Special event enter page: UISpecialEventEnterPage");
+            if (state == CurrentState && subState == CurrentSubState)
+            {
+                return;
+            }
+            history.Push(new KeyValuePair<State, string>(CurrentState, CurrentSubState));
+            CurrentState = state;
+            CurrentSubState = subState;
         }
-        // The minor states (popups) entered over the current state, the last one on top.
-        private readonly List<string> minorStates = new List<string>();
 
+        /// <summary>A sub-state of the current state, such as a popup opened on the screen.</summary>
         public void ChangeMinorState(string minorState)
         {
-            minorStates.Add(minorState);
+            ChangeState(CurrentState, minorState);
         }
 
-        /// <summary>Leaves the last minor state; going back from a state itself belongs to ChangeState.</summary>
+        /// <summary>Returns to the state and sub-state before the last change (nothing happens without one).</summary>
         public void Back(bool a, bool b, bool c)
         {
-            if (minorStates.Count == 0)
+            if (history.Count > 0)
             {
-                throw new System.NotImplementedException("Special event enter page: UISpecialEventEnterPage");
+                KeyValuePair<State, string> previous = history.Pop();
+                CurrentState = previous.Key;
+                CurrentSubState = previous.Value;
             }
-            minorStates.RemoveAt(minorStates.Count - 1);
         }
     }
 }
