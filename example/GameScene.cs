@@ -67,6 +67,20 @@ public static class GameScene
         { "zoomedImageContent", new[] { typeof(CanvasGroup) } },
     };
 
+    /// <summary>How a screen's scene nests the objects its fields name: "Screen/parent", then the children (every object of each name).</summary>
+    private static readonly string[,] Nesting =
+    {
+        // Each a direct child of the screen, as the page's fields make them.
+        { "WCEndRewardPage/rootGo", "verticalGroup eventName endLabel bannerImage logoBgs0 logoBgs1 logoBgs2" },
+        { "WCEndRewardPage/verticalGroup", "topEmptySpace logoContainer logoSmallContainer leaderboardContainer rewardContainer bottomTextContainer" },
+        { "WCEndRewardPage/logoContainer", "logo" },
+        { "WCEndRewardPage/logoSmallContainer", "logoSmall" },
+        { "WCEndRewardPage/leaderboardContainer", "top3Canvas flag countryName rankPanel countryRank userFlag userCountry userAvatar loadingAvatar userRank userPoints noContribution yesContribution" },
+        { "WCEndRewardPage/rewardContainer", "cashIcon wonCashCount collectButton" },
+        { "WCEndRewardPage/bottomTextContainer", "timerContainer noWaitForNextPhaseContainer tfBottomText" },
+        { "WCEndRewardPage/timerContainer", "firstPartTf endTimer secondPartTf" },
+    };
+
     /// <summary>Managers that live on objects of their own rather than on the managers object.</summary>
     private static readonly Type[] NotOnManagers = { typeof(UIManager), typeof(UIRoot), typeof(UIBackgroundCamera), typeof(BoxTakedownChallengeManager) };
 
@@ -96,6 +110,19 @@ public static class GameScene
             if (screen.type != null)
             {
                 Fill(go.AddComponent(screen.type), 1);
+            }
+        }
+        for (int i = 0; i < Nesting.GetLength(0); i++)
+        {
+            string[] parent = Nesting[i, 0].Split('/');
+            Transform screen = ui.transform.Find(parent[0]);
+            Transform to = Descendant(screen, parent[1]);
+            foreach (string name in Nesting[i, 1].Split(' '))
+            {
+                foreach (Transform child in screen.Cast<Transform>().Where(t => t.name == name).ToArray())
+                {
+                    child.SetParent(to, false);
+                }
             }
         }
         for (int i = 0; i < Buttons.GetLength(0); i++)
