@@ -76,7 +76,7 @@ public static class GameScene
         { "WCEndRewardPage/verticalGroup", "topEmptySpace logoContainer logoSmallContainer leaderboardContainer rewardContainer bottomTextContainer" },
         { "WCEndRewardPage/logoContainer", "logo" },
         { "WCEndRewardPage/logoSmallContainer", "logoSmall" },
-        { "WCEndRewardPage/leaderboardContainer", "top3Canvas flag countryName rankPanel countryRank userFlag userCountry userAvatar loadingAvatar userRank userPoints noContribution yesContribution" },
+        { "WCEndRewardPage/leaderboardContainer", "top3Canvas flag countryName countryRank userFlag userCountry userAvatar loadingAvatar userRank userPoints noContribution yesContribution" },
         { "WCEndRewardPage/rewardContainer", "cashIcon wonCashCount collectButton" },
         { "WCEndRewardPage/bottomTextContainer", "timerContainer noWaitForNextPhaseContainer tfBottomText" },
         { "WCEndRewardPage/timerContainer", "firstPartTf endTimer secondPartTf" },
