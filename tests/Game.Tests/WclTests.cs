@@ -88,6 +88,9 @@ public class WclTests
             server.Data.awards.Clear();
             server.Data.countries[0].winnings = 5405;
             WclStart.Start(server);
+            // Shown here for the running event, the page's countdown to its start is at zero, which acts as back
+            // when input is valid: the page is kept open.
+            UIRoot.IsInputValid = false;
             WclCountryRankPanel panel = WclStart.Panel<WclCountryRankPanel>("WCEndRewardPage");
             UIManager.Instance.GoToPage("WCEndRewardPage");
             Assert.True(WclStart.Wait(() => panel.controller.GetItemAt(1) != null && !WclManager.Instance.leaderboardUpdateRequested));
