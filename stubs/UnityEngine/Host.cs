@@ -89,7 +89,7 @@ public static class EngineHost
 
     /// <summary>
     /// Forgets every object (marked destroyed, no messages sent), coroutine, queued action and caught exception;
-    /// turns RethrowExceptions off; resets Time, Random (seed 0), PlayerPrefs' loaded copy (read again from the file), the Resources cache,
+    /// turns RethrowExceptions off; resets Time, Random (seed 0), PlayerPrefs (emptied, as on a fresh install), the Resources cache,
     /// layer names, Screen size and internetReachability. Paths set by the host are kept.
     /// </summary>
     public static void Reset()
@@ -109,7 +109,7 @@ public static class EngineHost
         Time.ResetClock();
         fixedAccumulator = 0;
         Random.InitState(0);
-        PlayerPrefs.Forget();
+        PlayerPrefs.DeleteAll();
         Resources.ClearCache();
         Array.Clear(layerNames, 0, layerNames.Length);
         Array.Copy(defaultLayers, layerNames, defaultLayers.Length);

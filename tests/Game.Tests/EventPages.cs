@@ -17,8 +17,9 @@ public sealed class EventPages : IDisposable
         EngineHost.Reset();
         EngineHost.LogWriter = Log;
         Application.persistentDataPath = Directory.CreateTempSubdirectory().FullName;
-        // A fresh game has consumed no award (the end reward page keeps that in a static).
-        UIWCEndRewardPage.AwardConsumed = false;
+        // A fresh game: no award asked, received or consumed, and MainPage not yet loaded (statics of the game).
+        UIWCEndRewardPage.SendServerRequest = UIWCEndRewardPage.AwardReceived = UIWCEndRewardPage.AwardConsumed = false;
+        WclManager.MainPageLoaded = false;
         Server.Data.awards.Clear();
         setup?.Invoke(Server.Data.players[0]);
         GameScene.Build(Server);

@@ -15,6 +15,8 @@ internal static class WclStart
     public static void Start(GameServer server)
     {
         EngineHost.Reset();
+        UIWCEndRewardPage.SendServerRequest = UIWCEndRewardPage.AwardReceived = UIWCEndRewardPage.AwardConsumed = false;
+        WclManager.MainPageLoaded = false;
         Application.persistentDataPath = Directory.CreateTempSubdirectory().FullName;
         GameScene.Build(server);
         Assert.True(Wait(() => UIManager.Instance.ActivePage != null && WclManager.Instance.hasData));
