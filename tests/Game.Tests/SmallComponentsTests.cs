@@ -266,14 +266,14 @@ public class SmallComponentsTests
         UnityEngine.Random.InitState(42);
         var promo = new PromoTriggerPoint("starter_pack", "Shop", 2, 5, 101);
 
+        promo.SetEnabled(false);
+        Assert.False(promo.OnTrigger("Shop"));
+        promo.SetEnabled(true);
         for (int visit = 1; visit < threshold; visit++)
         {
             Assert.False(promo.OnTrigger("Shop"));
             Assert.False(promo.OnTrigger("Career"));
         }
-        promo.SetEnabled(false);
-        Assert.False(promo.OnTrigger("Shop"));
-        promo.SetEnabled(true);
         Assert.True(promo.OnTrigger("Shop"));
         Assert.False(promo.OnTrigger("Shop"));
     }
