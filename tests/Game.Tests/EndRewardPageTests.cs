@@ -1,29 +1,19 @@
 using System;
-using System.IO;
 using System.Linq;
-using System.Threading;
-using Stubs;
 using UnityEngine;
 using Xunit;
 
-public class EndRewardPageTests : IDisposable
+public class EndRewardPageTests
 {
-    // The taps count as the scene's inputs (UIRoot's own setting of this is not in this branch); other tests start without.
-    public void Dispose()
-    {
-        UIRoot.IsInputValid = false;
-        Directory.Delete(Application.persistentDataPath, true);
-    }
-
-    // The network answers in real time, so each frame waits a little.
+    // The tests' waits last up to 60 s.
     private static bool Wait(Func<bool> condition)
     {
-        return EngineHost.RunUntil(() => { if (condition()) return true; Thread.Sleep(5); return false; }, 60f);
+        return EventPages.Wait(condition, 60f);
     }
 
     private static bool Shown(string pageName)
     {
-        return UIManager.Instance.ActivePage != null && UIManager.Instance.ActivePage.name == pageName;
+        return EventPages.Page == pageName;
     }
 
     private static bool Active(string name)
@@ -44,32 +34,27 @@ public class EndRewardPageTests : IDisposable
     }
 
     // The game started by its scene on the stand-in, its clock past the group phase wc_season_1 (the final phase
-    // starts 250 s later), up to MainPage.
-    private static UIWCEndRewardPage Start(GameServer server)
+    // starts 250 s later), up to MainPage; the award waiting is kept unless told.
+    private static EventPages Start(bool keepAwards = true)
     {
-        UIWCEndRewardPage.SendServerRequest = UIWCEndRewardPage.AwardReceived = UIWCEndRewardPage.AwardConsumed = false;
-        WclManager.MainPageLoaded = false;
-        // A new device: no prefs kept from other runs.
-        Application.persistentDataPath = Directory.CreateTempSubdirectory("endr").FullName;
-        GameScene.Build(server);
-        UIRoot.IsInputValid = true;
-        TimeManager.Instance.MasterSource.Advance(3950f);
-        Assert.True(Wait(() => Shown("MainPage")));
+        return new EventPages(keepAwards: keepAwards, built: ui => TimeManager.Instance.MasterSource.Advance(3950f), seconds: 60f);
+    }
+
+    private static UIWCEndRewardPage EndRewardPage()
+    {
         return UIManager.Instance.GetPage("WCEndRewardPage").GetComponent<UIWCEndRewardPage>();
     }
 
     [Fact]
     public void AnAwardWaitingIsCollectedThenBackReachesMainPage()
     {
-        EngineHost.Reset();
-        using (GameServer server = new GameServer())
+        // The stand-in reports the award with the leaderboard: WclManager shows the page once MainPage is up,
+        // its request armed, and the page asks for the award.
+        using (EventPages game = Start())
         {
-            // The stand-in reports the award with the leaderboard: WclManager shows the page once MainPage is up,
-            // its request armed, and the page asks for the award.
-            Start(server);
             Assert.True(Wait(() => Shown("WCEndRewardPage") && Layout() == "collect"));
             Assert.Contains("wonCashCount: 250", GameScene.Texts());
-            Assert.Empty(server.Data.awards);
+            Assert.Empty(game.Server.Data.awards);
 
             int hard = PlayerData.Instance.hardCurrency;
             Assert.True(GameScene.Tap("collectButton"));
@@ -88,11 +73,9 @@ public class EndRewardPageTests : IDisposable
     [Fact]
     public void WithoutAnAwardThePlainLayoutShowsTheTopThreeAndFireworksOnlyOnce()
     {
-        EngineHost.Reset();
-        using (GameServer server = new GameServer())
+        using (Start(keepAwards: false))
         {
-            server.Data.awards.Clear();
-            UIWCEndRewardPage page = Start(server);
+            UIWCEndRewardPage page = EndRewardPage();
             for (int show = 0; show < 2; show++)
             {
                 // As the progress page opens it when the event ends.
@@ -117,10 +100,8 @@ public class EndRewardPageTests : IDisposable
     [Fact]
     public void BackIsRefusedUntilTheDataArrivesCollectsAWaitingPrizeAndTheCountdownLeaves()
     {
-        EngineHost.Reset();
-        using (GameServer server = new GameServer())
+        using (Start())
         {
-            Start(server);
             Assert.True(Wait(() => Shown("WCEndRewardPage")));
             Assert.True(GameScene.Tap("BackButton"));
             Assert.True(Shown("WCEndRewardPage"));

@@ -20,7 +20,7 @@ public class EnterPageTests
     [Fact]
     public void FreeEntryFromTheStartReachesTheProgressPage()
     {
-        using (EventPages game = new EventPages(p => p.products.Clear()))
+        using (EventPages game = new EventPages(d => d.players[0].products.Clear()))
         {
             EventPages.Tap("SpecialEventButton");
             output.WriteLine(GameScene.Texts());
@@ -40,7 +40,7 @@ public class EnterPageTests
     [Fact]
     public void BelowTheMinimumLevelTheEnterButtonIsLocked()
     {
-        using (EventPages game = new EventPages(p => p.level = 2))
+        using (EventPages game = new EventPages(d => d.players[0].level = 2))
         {
             EventPages.Tap("SpecialEventButton");
             Assert.Equal((State.SpecialEventEnterPage, "LevelTooLow"), (AppStateManager.Instance.CurrentState, AppStateManager.Instance.CurrentSubState));
@@ -55,7 +55,7 @@ public class EnterPageTests
     [Fact]
     public void WithoutTicketEnterAsksToBuyOneAndOnlyAPaidPurchaseGrantsIt()
     {
-        using (EventPages game = new EventPages(p => { p.products.Clear(); p.attempts = 1; }))
+        using (EventPages game = new EventPages(d => { d.players[0].products.Clear(); d.players[0].attempts = 1; }))
         {
             EventPages.Tap("SpecialEventButton");
             Assert.Equal("PayToEnter", AppStateManager.Instance.CurrentSubState);
@@ -75,7 +75,7 @@ public class EnterPageTests
     [Fact]
     public void UnderTenMinutesEnterAsksFirstAndATicketIsTakenOnYes()
     {
-        using (EventPages game = new EventPages(p => { p.products[0].quantity = 2; p.attempts = 1; }))
+        using (EventPages game = new EventPages(d => { d.players[0].products[0].quantity = 2; d.players[0].attempts = 1; }))
         {
             TimeManager.Instance.MasterSource.TotalTime = 3300f;
             EventPages.Tap("SpecialEventButton");

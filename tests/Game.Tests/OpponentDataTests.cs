@@ -1,33 +1,29 @@
 using System;
-using System.Threading;
 using soccer;
-using Stubs;
 using UnityEngine;
 using Xunit;
 
 /// <summary>The game started from its scene against the server stand-in and logged in as the stand-in's player (Ana_4821, PT, level 12).</summary>
 internal static class StartedGame
 {
-    public static GameServer Start()
+    public static EventPages Start()
     {
-        EngineHost.Reset();
-        GameServer server = new GameServer();
-        GameObject ui = GameScene.Build();
-        ServerConnection.Instance.serverPort = server.Port;
-        ServerConnection.Instance.avatarAddress = server.AvatarAddress;
-        // The ingame page, which the scene's UIRoot refers to.
+        return new EventPages(keepAwards: true, built: AddIngamePage, until: () => PlayerData.Instance.dataPlayerReady, seconds: 30f);
+    }
+
+    // The ingame page, which the scene's UIRoot refers to.
+    private static void AddIngamePage(GameObject ui)
+    {
         GameObject page = new GameObject("IngamePage");
         page.SetActive(false);
         page.transform.SetParent(ui.transform, false);
         UIRoot.Instance.IngamePage = page.AddComponent<UIIngamePage>();
-        Assert.True(Wait(() => PlayerData.Instance.dataPlayerReady));
-        return server;
     }
 
-    // The network answers in real time, so each frame waits a little.
+    // The tests' waits last up to 30 s.
     public static bool Wait(Func<bool> condition)
     {
-        return EngineHost.RunUntil(() => { if (condition()) return true; Thread.Sleep(5); return false; }, 30f);
+        return EventPages.Wait(condition, 30f);
     }
 
     public static void EndMatch(ServerConnection.EndGameStatus status, int playerPoints, int opponentPoints)

@@ -28,7 +28,7 @@ public class ProgressPageTests
     [Fact]
     public void AfterAnEntryThePageShowsTheEventAndTheInfoPopupOnTheFirstVisitOnly()
     {
-        using (EventPages game = new EventPages(p => p.products[0].quantity = 1))
+        using (EventPages game = new EventPages(d => d.players[0].products[0].quantity = 1))
         {
             Enter();
             output.WriteLine(GameScene.Texts());

@@ -1,35 +1,22 @@
 using System;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Text.RegularExpressions;
-using System.Threading;
-using Stubs;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
 public class RewardPickerTests
 {
-    // The network answers in real time, so each frame waits a little.
+    // The tests' waits last up to 60 s.
     private static bool Wait(Func<bool> condition)
     {
-        return EngineHost.RunUntil(() => { if (condition()) return true; Thread.Sleep(5); return false; }, 60f);
+        return EventPages.Wait(condition, 60f);
     }
 
     private static bool Shown(string pageName)
     {
-        return UIManager.Instance.ActivePage != null && UIManager.Instance.ActivePage.name == pageName;
-    }
-
-    // The game started by its scene on the stand-in, up to MainPage.
-    private static void StartGame(GameServer server)
-    {
-        // No award waiting, which would take the player to the end reward page.
-        server.Data.awards.Clear();
-        GameScene.Build();
-        ServerConnection.Instance.serverPort = server.Port;
-        Assert.True(Wait(() => Shown("MainPage")));
+        return EventPages.Page == pageName;
     }
 
     private static void Tap(params string[] cards)
@@ -53,13 +40,11 @@ public class RewardPickerTests
     [Fact]
     public void PickingTheCardsGetsThemGrantedAndGoesBackToMainPage()
     {
-        EngineHost.Reset();
-        StringWriter log = new StringWriter();
-        EngineHost.LogWriter = log;
-        using (GameServer server = new GameServer())
+        // The game started by its scene on the stand-in, up to MainPage (no award waiting, which would take the
+        // player to the end reward page).
+        using (EventPages game = new EventPages(seconds: 60f))
         {
             // The active promotion's reward: two balls (two picks) and one skill, for three cards.
-            StartGame(server);
             Tap("PomButton");
             UIRewardPickerPage page = UIManager.Instance.ActivePage.GetComponent<UIRewardPickerPage>();
             Assert.Equal(new[] { "Balls 0/2", "Skills 0/1" }, Counters());
@@ -74,19 +59,17 @@ public class RewardPickerTests
             Tap("confirmButton");
             Assert.True(Wait(() => Shown("MainPage")));
             Assert.True(new[] { 5002, 5003, 201 }.All(PlayerData.Instance.OwnProduct));
-            Assert.Contains("Achievement event ball_collected: ballId=5002, ballType=1, ballLevel=2", log.ToString());
-            Assert.Contains("Achievement event ball_collected: ballId=5003", log.ToString());
-            Assert.DoesNotContain("ballId=201", log.ToString());
+            Assert.Contains("Achievement event ball_collected: ballId=5002, ballType=1, ballLevel=2", game.Log.ToString());
+            Assert.Contains("Achievement event ball_collected: ballId=5003", game.Log.ToString());
+            Assert.DoesNotContain("ballId=201", game.Log.ToString());
         }
     }
 
     [Fact]
     public void PickLimitsCountersAndTheNextPage()
     {
-        EngineHost.Reset();
-        using (GameServer server = new GameServer())
+        using (new EventPages(seconds: 60f))
         {
-            StartGame(server);
             UIRewardPickerPage page = UIManager.Instance.GetPage("RewardPickerPage").GetComponent<UIRewardPickerPage>();
             // Customization cards want the hub's Customization panel, as the scene sets them.
             GameObject itemCard = (GameObject)typeof(UIRewardPickerPage).GetField("itemPickerGoPrefab", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(page);

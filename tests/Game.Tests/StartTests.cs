@@ -1,5 +1,3 @@
-using System.Threading;
-using Stubs;
 using UnityEngine;
 using Xunit;
 
@@ -9,12 +7,8 @@ public class StartTests
     [Fact]
     public void SceneStartsTheGameUpToMainPage()
     {
-        EngineHost.Reset();
-        using (GameServer server = new GameServer())
+        using (new EventPages(keepAwards: true, until: () => EventPages.Page != null, seconds: 30f))
         {
-            GameScene.Build(server);
-
-            Assert.True(EngineHost.RunUntil(() => { Thread.Sleep(2); return UIManager.Instance.ActivePage != null; }, 30f));
             Assert.True(PlayerData.Instance.dataPlayerReady);
             Assert.Equal("u1001", PlayerData.Instance.userData.id);
             Assert.Equal("MainPage", UIManager.Instance.ActivePage.name);

@@ -18,14 +18,12 @@ public class TopContributorsTests
     [Fact]
     public void PopupListsThePlayersCountryContributorsAndClosesOnBack()
     {
-        using (GameServer server = new GameServer())
+        using (WclStart.Start())
         {
-            server.Data.awards.Clear();
-            WclStart.Start(server);
             UIManager.Instance.PushPopup("TopContributorsPopup");
             WclTopContributorsPopup popup = UIManager.Instance.FrontPopup.GetComponent<WclTopContributorsPopup>();
             Assert.Equal("PT", popup.headerFlag.sprite.name);
-            Assert.True(WclStart.Wait(() => popup.controller.GetItemAt(1) != null));
+            Assert.True(EventPages.Wait(() => popup.controller.GetItemAt(1) != null, 30f));
             EngineHost.RunFor(1f);
             output.WriteLine(GameScene.Texts());
 
@@ -37,7 +35,7 @@ public class TopContributorsTests
             Assert.False(popup.footer.content.gameObject.activeSelf);
 
             Assert.True(GameScene.Tap("BackButton"));
-            Assert.True(WclStart.Wait(() => UIManager.Instance.FrontPopup == null, 5f));
+            Assert.True(EventPages.Wait(() => UIManager.Instance.FrontPopup == null, 5f));
             Assert.False(popup.gameObject.activeSelf);
         }
     }
@@ -47,10 +45,8 @@ public class TopContributorsTests
     [Fact]
     public void RowBadgeAndNameRules()
     {
-        using (GameServer server = new GameServer())
+        using (WclStart.Start())
         {
-            server.Data.awards.Clear();
-            WclStart.Start(server);
             seasonal_leaderboard_country_result result = new seasonal_leaderboard_country_result { country_code = "PT" };
             foreach ((uint rank, string name) in new[] { (1u, "guest#7"), (4u, "Zoe#77"), (101u, "Max"), (10001u, "Lu#a#b") })
                 result.top_contributors.Add(new leaderboard_entry { user_id = "x" + rank, display_name = name, country_code = "PT", level = 3, rank = rank });

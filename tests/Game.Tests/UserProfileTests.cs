@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Threading;
 using soccer;
 using Stubs;
 using UnityEngine;
@@ -9,28 +8,29 @@ using Xunit;
 
 public class UserProfileTests
 {
-    // The network answers in real time, so each frame waits a little.
+    // The tests' waits last up to 60 s unless told.
     private static bool Wait(Func<bool> condition, float seconds = 60f)
     {
-        return EngineHost.RunUntil(() => { if (condition()) return true; Thread.Sleep(5); return false; }, seconds);
+        return EventPages.Wait(condition, seconds);
     }
 
-    // The game started by its scene, logged in to the stand-in, on MainPage (no award waiting to take it to the
-    // end reward page); zoomFor is the "otherZoomType" parameter.
-    private static UIUserDataPanel Start(GameServer server, int zoomFor)
+    // The game started by its scene, logged in to the stand-in, its first page up (no award waiting to take it to
+    // the end reward page); setup changes the stand-in's data first.
+    private static EventPages Start(Action<ServerData> setup = null)
     {
-        server.Data.awards.Clear();
-        GameScene.Build();
-        ServerConnection.Instance.serverPort = server.Port;
-        ServerConnection.Instance.avatarAddress = server.AvatarAddress;
-        Assert.True(Wait(() => UIManager.Instance.ActivePage != null));
+        return new EventPages(setup, until: () => EventPages.Page != null, seconds: 60f);
+    }
+
+    // The profile popup, zoomFor being the "otherZoomType" parameter.
+    private static UIUserDataPanel Panel(int zoomFor)
+    {
         ((Dictionary<string, object>)ConfigurationManager.Instance.Data["generalParameters"])["otherZoomType"] = (double)zoomFor;
         return UIManager.Instance.GetComponentInChildren<UIUserDataPanel>(true);
     }
 
-    private static UIUserDataPanel Open(GameServer server, string userId, int zoomFor)
+    private static UIUserDataPanel Open(string userId, int zoomFor)
     {
-        UIUserDataPanel panel = Start(server, zoomFor);
+        UIUserDataPanel panel = Panel(zoomFor);
         UIRoot.Instance.ShowUserInfoPanelForUserId(userId);
         return panel;
     }
@@ -50,10 +50,9 @@ public class UserProfileTests
     [Fact]
     public void ProfileOpensFilledAndClosesOnTwoBacksAfterAZoom()
     {
-        EngineHost.Reset();
-        using (GameServer server = new GameServer())
+        using (Start())
         {
-            UIUserDataPanel panel = Open(server, "u1003", 0);
+            UIUserDataPanel panel = Open("u1003", 0);
             UIUserDataHeader header = panel.userDataHeader;
             Assert.Same(panel, UIManager.Instance.FrontPopup.GetComponent<UIUserDataPanel>());
             Assert.True(Wait(() => header.tfName.text.Length > 0 && !header.loadingEventCups.activeSelf));
@@ -85,16 +84,17 @@ public class UserProfileTests
     [Fact]
     public void CupsComeInTierOrderAndTheirArtAsTheyScrollIn()
     {
-        EngineHost.Reset();
-        using (GameServer server = new GameServer())
+        // Tier 3 first (higher id first), then 2, then 1; cup 999 is of no event.
+        using (Start(d =>
         {
-            // Tier 3 first (higher id first), then 2, then 1; cup 999 is of no event.
-            List<ServerData.Product> cups = server.Data.players.First(p => p.id == "u1005").cups;
+            List<ServerData.Product> cups = d.players.First(p => p.id == "u1005").cups;
             foreach (int[] cup in new[] { new[] { 801, 1 }, new[] { 800, 3 }, new[] { 999, 3 }, new[] { 802, 2 }, new[] { 803, 3 } })
             {
                 cups.Add(new ServerData.Product { id = cup[0], quantity = cup[1] });
             }
-            UIUserDataPanel panel = Start(server, 0);
+        }))
+        {
+            UIUserDataPanel panel = Panel(0);
             UIUserDataHeader header = panel.userDataHeader;
             UISliderComponent slider = header.scrollerRoot.GetComponent<UISliderComponent>();
             slider.maxVisibleElements = 2;
@@ -124,10 +124,9 @@ public class UserProfileTests
     [Fact]
     public void AReplyForAnotherUserIsDroppedAndTenSecondsWithoutDataLeaveThePopupUnfilled()
     {
-        EngineHost.Reset();
-        using (GameServer server = new GameServer())
+        using (Start())
         {
-            UIUserDataPanel panel = Start(server, 0);
+            UIUserDataPanel panel = Panel(0);
             // Cleo's reply comes first, while the popup waits for Ben's.
             ServerConnection.Instance.GetOpponentInfo("u1004", true);
             UIRoot.Instance.ShowUserInfoPanelForUserId("u1003");
@@ -149,17 +148,15 @@ public class UserProfileTests
     [Fact]
     public void ZoomIsNeverOfferedForAGuestAndOnlyForFriendsWhenSoSet()
     {
-        EngineHost.Reset();
-        using (GameServer server = new GameServer())
+        using (Start())
         {
-            Assert.False(ZoomOffered(Open(server, "u1002", 0)));
+            Assert.False(ZoomOffered(Open("u1002", 0)));
         }
         foreach (bool friend in new[] { true, false })
         {
-            EngineHost.Reset();
-            using (GameServer server = new GameServer())
+            using (Start())
             {
-                UIUserDataPanel panel = Start(server, 1);
+                UIUserDataPanel panel = Panel(1);
                 if (friend)
                 {
                     PlayWithFriendsManager.Instance.Friends.Add(new friend_info { user_id = "u1004" });

@@ -1,7 +1,5 @@
 using System;
-using System.IO;
 using System.Linq;
-using System.Threading;
 using soccer;
 using Stubs;
 using UI.SmartScroller;
@@ -9,23 +7,13 @@ using UnityEngine;
 using Xunit;
 using Xunit.Abstractions;
 
-// The game started from its scene (GameScene) against the server stand-in, as the tests of the leaderboard use it.
+// The game started from its scene (GameScene) against the server stand-in, as the tests of the leaderboard use it:
+// up to the first page and the leaderboard's data.
 internal static class WclStart
 {
-    public static void Start(GameServer server)
+    public static EventPages Start(Action<ServerData> setup = null, bool keepAwards = false)
     {
-        EngineHost.Reset();
-        UIWCEndRewardPage.SendServerRequest = UIWCEndRewardPage.AwardReceived = UIWCEndRewardPage.AwardConsumed = false;
-        WclManager.MainPageLoaded = false;
-        Application.persistentDataPath = Directory.CreateTempSubdirectory().FullName;
-        GameScene.Build(server);
-        Assert.True(Wait(() => UIManager.Instance.ActivePage != null && WclManager.Instance.hasData));
-    }
-
-    // Frames run until the condition holds; the network answers in real time, so each frame waits a little.
-    public static bool Wait(Func<bool> condition, float seconds = 30f)
-    {
-        return EngineHost.RunUntil(() => { if (condition()) return true; Thread.Sleep(2); return false; }, seconds);
+        return new EventPages(setup, keepAwards, until: () => EventPages.Page != null && WclManager.Instance.hasData, seconds: 30f);
     }
 
     public static T Panel<T>(string page) where T : Component
@@ -53,13 +41,11 @@ public class WclTests
     [Fact]
     public void EnterPageRankPanelListsTheCountriesSortedWithThePlayersRank()
     {
-        using (GameServer server = new GameServer())
+        using (WclStart.Start())
         {
-            server.Data.awards.Clear();
-            WclStart.Start(server);
             Assert.True(GameScene.Tap("SpecialEventButton"));
             WclCountryRankPanel panel = WclStart.Panel<WclCountryRankPanel>("SpecialEventEnterPage");
-            Assert.True(WclStart.Wait(() => panel.controller.GetItemAt(0) != null));
+            Assert.True(EventPages.Wait(() => panel.controller.GetItemAt(0) != null, 30f));
             EngineHost.RunFor(2f);
             output.WriteLine(GameScene.Texts());
 
@@ -85,19 +71,16 @@ public class WclTests
     [Fact]
     public void PointsHeldWhileUpdatesAreOffClimbToTheNewRankWhenReleased()
     {
-        using (GameServer server = new GameServer())
+        using (WclStart.Start(d => d.countries[0].winnings = 5405))
         {
-            server.Data.awards.Clear();
-            server.Data.countries[0].winnings = 5405;
-            WclStart.Start(server);
             // Shown here for the running event, the page's countdown to its start is at zero, which acts as back
             // when input is valid: the page is kept open.
             UIRoot.IsInputValid = false;
             WclCountryRankPanel panel = WclStart.Panel<WclCountryRankPanel>("WCEndRewardPage");
             UIManager.Instance.GoToPage("WCEndRewardPage");
-            Assert.True(WclStart.Wait(() => panel.controller.GetItemAt(1) != null && !WclManager.Instance.leaderboardUpdateRequested));
+            Assert.True(EventPages.Wait(() => panel.controller.GetItemAt(1) != null && !WclManager.Instance.leaderboardUpdateRequested, 30f));
             // The page and its panel each asked for the leaderboard: the later reply comes in too.
-            WclStart.Wait(() => false, 0.5f);
+            EventPages.Wait(() => false, 0.5f);
             UIManager.Instance.GoToPage("MainPage");
 
             WclManager.Instance.OnPlayerPointsScored(6);
@@ -109,7 +92,7 @@ public class WclTests
             panel.controller.OnMoveItem += (from, to, duration, delay, finished) => { if (finished) moves.Add(from + ">" + to + " after " + delay); };
             UIManager.Instance.GoToPage("WCEndRewardPage");
             Assert.False(panel.controller.scrollRect.enabled);
-            Assert.True(WclStart.Wait(() => moves.Count > 0 && panel.controller.scrollRect.enabled, 10f));
+            Assert.True(EventPages.Wait(() => moves.Count > 0 && panel.controller.scrollRect.enabled, 10f));
             EngineHost.RunFor(1f);
             output.WriteLine(GameScene.Texts());
 
@@ -123,10 +106,8 @@ public class WclTests
     [Fact]
     public void LeaderboardRulesOnTheStandInsCountries()
     {
-        using (GameServer server = new GameServer())
+        using (WclStart.Start())
         {
-            server.Data.awards.Clear();
-            WclStart.Start(server);
             WclManager wcl = WclManager.Instance;
 
             // Above the top, below the bottom, ties keep the starting place, rank 0 starts from the top.
@@ -138,7 +119,7 @@ public class WclTests
             {
                 PlayerPrefs.SetInt("u1001_wc_season_1PTCScore", device);
                 wcl.OnRequestLeaderboardUpdate();
-                Assert.True(WclStart.Wait(() => !wcl.leaderboardUpdateRequested));
+                Assert.True(EventPages.Wait(() => !wcl.leaderboardUpdateRequested, 30f));
                 Assert.Equal((winnings, rank), (wcl.userCountry.winnings, wcl.userCountry.rank));
             }
 
@@ -158,12 +139,11 @@ public class WclTests
     [Fact]
     public void EndOfEventAwardShowsTheEndRewardPageOnceMainPageHasLoaded()
     {
-        using (GameServer server = new GameServer())
+        using (WclStart.Start(keepAwards: true))
         {
-            WclStart.Start(server);
-            Assert.True(WclStart.Wait(() => UIManager.Instance.ActivePage.name == "WCEndRewardPage" && !WclManager.Instance.leaderboardUpdateRequested));
+            Assert.True(EventPages.Wait(() => UIManager.Instance.ActivePage.name == "WCEndRewardPage" && !WclManager.Instance.leaderboardUpdateRequested, 30f));
             // The page and its panel each asked for the leaderboard: the later reply comes in too.
-            WclStart.Wait(() => false, 0.5f);
+            EventPages.Wait(() => false, 0.5f);
             UIManager.Instance.GoToPage("MainPage");
             EngineHost.RunFor(1f);
             Assert.Equal("MainPage", UIManager.Instance.ActivePage.name);
