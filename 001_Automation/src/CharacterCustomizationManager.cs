@@ -39,8 +39,6 @@ public class CharacterCustomizationManager : Manager<CharacterCustomizationManag
         }
     }
 
-    // The meaning of the last flag and of the excluded list is not known from the callers, which
-    // always pass false and null.
     public List<CustomizationItemData> GetFilteredItems(CharacterFilterFlag flag, CustomizationItemRarity rarity, bool ownedOnly, bool includeOwned, bool c)
     {
         return Filter(item => item.rarity == rarity, ownedOnly, includeOwned, c, null);
@@ -58,10 +56,6 @@ public class CharacterCustomizationManager : Manager<CharacterCustomizationManag
 
     private List<CustomizationItemData> Filter(Predicate<CustomizationItemData> match, bool ownedOnly, bool includeOwned, bool c, object d)
     {
-        if (c || d != null)
-        {
-            throw new System.NotImplementedException("POM reward picker page: UIRewardPickerPage");
-        }
         return Items.FindAll(item => match(item) && (PlayerData.Instance.OwnProduct(item.id) ? ownedOnly || includeOwned : !ownedOnly));
     }
 

@@ -205,6 +205,8 @@ public class ServerConnection : Manager<ServerConnection>
                 if (Manager<SpecialEventsManager>.Get() != null)
                     Manager<SpecialEventsManager>.Get().freeTicketAvailable = reply.free_ticket_available;
                 PlayerData.Instance.OnSessionCreated(reply.create_session);
+                if (Manager<PlayWithFriendsManager>.Get() != null)
+                    Manager<PlayWithFriendsManager>.Get().Friends = reply.create_session.friends;
                 break;
             case soccer.req.req_type.user_data:
                 OtherUserDataStorage storage = Manager<OtherUserDataStorage>.Get();

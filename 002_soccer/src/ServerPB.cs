@@ -197,6 +197,12 @@ namespace soccer {
     [ProtoBuf.ProtoMember(10, IsRequired = false, Name = @"soft_currency", DataFormat = ProtoBuf.DataFormat.TwosComplement)]
     public int soft_currency { get; set; }
 
+    [ProtoBuf.ProtoMember(11, Name = @"friends", DataFormat = ProtoBuf.DataFormat.Default)]
+    public List<friend_info> friends { get; } = new List<friend_info>();
+
+    [ProtoBuf.ProtoMember(12, Name = @"equipped_items", DataFormat = ProtoBuf.DataFormat.Default)]
+    public List<customization_info> equipped_items { get; } = new List<customization_info>();
+
     [ProtoBuf.ProtoContract(Name = @"realm_enum")]
     public enum realm_enum {
       [ProtoBuf.ProtoEnum(Name = @"email")]

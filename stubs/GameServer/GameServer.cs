@@ -26,7 +26,9 @@ namespace Stubs
         public class Player
         {
             public string id, user_name, display_name, country_code, realm;
-            public int level, xp, hard_currency, soft_currency, attempts;
+            public int level, xp, hard_currency, soft_currency, attempts, matches_played, matches_won, last_match_score;
+            public ulong winnings;
+            public List<string> friends = new List<string>();
             public List<Product> products = new List<Product>(), cups = new List<Product>();
             public List<Equipped> equipped_items = new List<Equipped>();
         }
@@ -216,6 +218,10 @@ namespace Stubs
                     if (Data.awards.ContainsKey(player.id))
                     {
                         reply.seasonal_leaderboard_result.award = Award(Data.awards[player.id]);
+                        if (Data.awards[player.id].type == "cash")
+                            player.hard_currency += (int)Data.awards[player.id].amount;
+                        else
+                            player.soft_currency += (int)Data.awards[player.id].amount;
                         Data.awards.Remove(player.id);
                     }
                     break;
@@ -247,12 +253,20 @@ namespace Stubs
             };
             foreach (ServerData.Product product in player.products)
                 session.products.Add(new product_info { id = product.id, quantity = product.quantity });
+            foreach (string friend in player.friends)
+                session.friends.Add(new friend_info { user_id = friend });
+            foreach (ServerData.Equipped item in player.equipped_items)
+                session.equipped_items.Add(new customization_info { slot_id = item.slot_id, equipped_items = item.equipped_items });
             return session;
         }
 
         private static user_data UserData(ServerData.Player player, bool fullProfile)
         {
-            user_data data = new user_data { user_id = player.id, display_name = player.display_name, country_code = player.country_code, level = player.level };
+            user_data data = new user_data
+            {
+                user_id = player.id, display_name = player.display_name, country_code = player.country_code, level = player.level,
+                matches_played = player.matches_played, matches_won = player.matches_won, winnings = player.winnings, last_match_score = player.last_match_score,
+            };
             if (fullProfile)
             {
                 foreach (ServerData.Product cup in player.cups)
@@ -263,12 +277,17 @@ namespace Stubs
             return data;
         }
 
-        // The player's standing among their country's contributors (rank 0 when not among them).
+        // The player's standing among their country's contributors (just after the listed ones when not among them,
+        // 1 when the country is not in the data).
         private leaderboard_entry Entry(ServerData.Player player)
         {
             ServerData.Country country = Data.countries.FirstOrDefault(c => c.country_code == player.country_code);
             ServerData.Contributor own = country == null ? null : country.top_contributors.FirstOrDefault(c => c.user_id == player.id);
-            return own != null ? Entry(own, country) : new leaderboard_entry { user_id = player.id, display_name = player.display_name, country_code = player.country_code, level = player.level };
+            return own != null ? Entry(own, country) : new leaderboard_entry
+            {
+                user_id = player.id, display_name = player.display_name, country_code = player.country_code, level = player.level,
+                rank = (uint)(country == null ? 1 : country.top_contributors.Count + 1),
+            };
         }
 
         private leaderboard_entry Entry(ServerData.Contributor contributor, ServerData.Country country)

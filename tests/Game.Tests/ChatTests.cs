@@ -51,7 +51,8 @@ public class ChatTests
             ServerConnection.Instance.CurrentEndGameStatus = new PlayerEndGameStatus { status = ServerConnection.EndGameStatus.Winner };
             Assert.Equal(ChatIDs.invalid, chat.GetFilteredChatId(taunt));
             Assert.Equal(ChatIDs.chat_fk_4, chat.GetFilteredChatId(ChatIDs.chat_fk_4));
-            PlayWithFriendsManager.Instance.Friends.Add(new friend_info { user_id = "u1004" });
+            // Ben is the player's friend in the login reply.
+            OtherUserDataStorage.Instance.SetRealOpponent("u1003", null, "Ben_1290", null, 20);
             Assert.Equal(taunt, chat.GetFilteredChatId(taunt));
 
             // Friends-only chat, with the filter off: on against a friend, off against a stranger.

@@ -66,6 +66,10 @@ public class EndRewardPageTests
 
             Assert.True(GameScene.Tap("BackButton"));
             Assert.True(Shown("MainPage"));
+            // The stand-in credited the award: a new login brings it.
+            ServerConnection.Instance.Connect();
+            Assert.True(Wait(() => PlayerData.Instance.dataPlayerReady));
+            Assert.Equal(hard + 250, PlayerData.Instance.hardCurrency);
             Assert.Empty(EngineHost.Exceptions);
         }
     }

@@ -40,6 +40,21 @@ public class TopContributorsTests
         }
     }
 
+    // A player outside their country's listed contributors is ranked just after them.
+    [Fact]
+    public void APlayerOutsideTheListedContributorsComesAfterThem()
+    {
+        using (WclStart.Start(d => d.countries.First(c => c.country_code == "PT").top_contributors.RemoveAll(c => c.user_id == "u1001")))
+        {
+            UIManager.Instance.PushPopup("TopContributorsPopup");
+            WclTopContributorsPopup popup = UIManager.Instance.FrontPopup.GetComponent<WclTopContributorsPopup>();
+            Assert.True(EventPages.Wait(() => popup.controller.GetItemAt(1) != null, 30f));
+            WclTopContributorItem player = (WclTopContributorItem)popup.controller.GetItemAt(1);
+            Assert.Equal(("Ana_4821", 1), (player.name.text, Array.IndexOf(player.ranksSprites, player.importantRankImage.sprite)));
+            Assert.Empty(EngineHost.Exceptions);
+        }
+    }
+
     // A row's rank badge and name: medals to 3, the medium label to 100, the plain label above, "10000+" past 10000;
     // guest names whole, others cut before the last of the configured limit characters ("#").
     [Fact]

@@ -58,6 +58,8 @@ public class UserProfileTests
             Assert.True(Wait(() => header.tfName.text.Length > 0 && !header.loadingEventCups.activeSelf));
             Assert.Equal(("Ben_1290", "20"), (header.tfName.text, header.tfLevel.text));
             Assert.Contains("id: u1003", header.tfUserId.text);
+            UIUserDataContent record = panel.userDataContent;
+            Assert.Equal(("120", "71", "21000", "4"), (record.tfMatchesPlayed.text, record.tfMatchesWon.text, record.tfWinnings.text, record.tfLastMatchScore.text));
             Assert.Same(Manager<UIData>.Get().GetCountryFlagSprite("BR"), header.userFlag.sprite);
             // Cup 800 (silver, event 1) before cup 801 (bronze, event 2); all fit, so no "+N".
             Assert.Equal(new[] { 1, 2 }, Cups(panel));
@@ -152,17 +154,12 @@ public class UserProfileTests
         {
             Assert.False(ZoomOffered(Open("u1002", 0)));
         }
-        foreach (bool friend in new[] { true, false })
+        // Ben is the player's friend in the login reply, Cleo is not.
+        foreach (string user in new[] { "u1003", "u1004" })
         {
             using (Start())
             {
-                UIUserDataPanel panel = Panel(1);
-                if (friend)
-                {
-                    PlayWithFriendsManager.Instance.Friends.Add(new friend_info { user_id = "u1004" });
-                }
-                UIRoot.Instance.ShowUserInfoPanelForUserId("u1004");
-                Assert.Equal(friend, ZoomOffered(panel));
+                Assert.Equal(user == "u1003", ZoomOffered(Open(user, 1)));
             }
         }
     }
