@@ -77,7 +77,7 @@ public static class GameScene
         { "pickerCounterPrefab", new[] { typeof(UIPickerCounter) } },
     };
 
-    /// <summary>How a screen's scene nests the objects its fields name: "Screen/parent", then the children (every object of each name).</summary>
+    /// <summary>How a screen's scene nests the objects its fields name: "Screen[/object]/parent", then the children of that screen or object (every object of each name).</summary>
     private static readonly string[,] Nesting =
     {
         // Each a direct child of the screen, as the page's fields make them.
@@ -89,6 +89,8 @@ public static class GameScene
         { "WCEndRewardPage/rewardContainer", "cashIcon wonCashCount collectButton" },
         { "WCEndRewardPage/bottomTextContainer", "timerContainer noWaitForNextPhaseContainer tfBottomText" },
         { "WCEndRewardPage/timerContainer", "firstPartTf endTimer secondPartTf" },
+        // The profile's cup row fades in with cupCanvasGroup.
+        { "UserProfilePopup/userDataHeader/cupCanvasGroup", "scrollerRoot" },
     };
 
     /// <summary>Managers that live on objects of their own rather than on the managers object.</summary>
@@ -127,9 +129,9 @@ public static class GameScene
         }
         for (int i = 0; i < Nesting.GetLength(0); i++)
         {
-            string[] parent = Nesting[i, 0].Split('/');
-            Transform screen = ui.transform.Find(parent[0]);
-            Transform to = Descendant(screen, parent[1]);
+            int split = Nesting[i, 0].LastIndexOf('/');
+            Transform screen = ui.transform.Find(Nesting[i, 0].Substring(0, split));
+            Transform to = Descendant(screen, Nesting[i, 0].Substring(split + 1));
             foreach (string name in Nesting[i, 1].Split(' '))
             {
                 foreach (Transform child in screen.Cast<Transform>().Where(t => t.name == name).ToArray())

@@ -273,7 +273,7 @@ public class ServerConnection : Manager<ServerConnection>
     {
         // The server keeps one picture a user and hands out no revisions: every picture is the first.
         revision = 0;
-        return avatarAddress + "/" + Uri.EscapeDataString(userId) + ".png?size=" + GetTextureSize(sizeTier);
+        return avatarAddress + "/" + Uri.EscapeDataString(userId ?? "") + ".png?size=" + GetTextureSize(sizeTier);
     }
 
     public string GetDefaultAvatarUrl()

@@ -36,14 +36,18 @@ public class SpriteCacheManager : Manager<SpriteCacheManager>
     private readonly System.Collections.Concurrent.ConcurrentQueue<Download> finished = new System.Collections.Concurrent.ConcurrentQueue<Download>();
 
     /// <summary>
-    /// Returns the cached sprite of the url at this revision or newer at once. Otherwise returns null, downloads
-    /// it and calls onReceived(sprite, url) or onFailed(url) in a later Update.
+    /// Returns the cached sprite of the url at this revision or newer at once, after calling onReceived(sprite, url)
+    /// with it. Otherwise returns null, downloads it and calls onReceived(sprite, url) or onFailed(url) in a later Update.
     /// </summary>
     public Sprite GetSpriteFromCache(string url, string category, int revision, System.Action<Sprite, string> onReceived, System.Action<string> onFailed)
     {
         CachedSprite cached;
         if (cache.TryGetValue(url, out cached) && cached.revision >= revision)
+        {
+            if (onReceived != null)
+                onReceived(cached.sprite, url);
             return cached.sprite;
+        }
 
         Download download;
         if (!downloads.TryGetValue(url, out download))

@@ -40,8 +40,10 @@ public class UIRoot : Manager<UIRoot>
     {
         UIUserDataHeader header = GetComponentInChildren<UIUserDataHeader>(true);
         header.cupInformationRoot.SetActive(true);
-        header.eventImage.sprite = data.Logo;
-        header.descriptionBgImage.color = data.LogoBgColor;
+        // A cup out of view, or tapped during the row's fade, has no art loaded yet.
+        header.eventImage.sprite = data == null ? null : data.Logo;
+        if (data != null)
+            header.descriptionBgImage.color = data.LogoBgColor;
         header.tfWonTheCup.SetLocalizationId("won_the_cup", "$", "cup_" + cup, false);
     }
 

@@ -238,6 +238,7 @@ public class UIUserDataHeader : MonoBehaviour, ISpecialEventStateListener
 
         tfLevel.text = String.Empty;
         tfName.text = String.Empty;
+        tfUserId.text = String.Empty;
         noCupsText.text = String.Empty;
         cupsCountText.gameObject.SetActive(false);
 
@@ -381,13 +382,6 @@ public class UIUserDataHeader : MonoBehaviour, ISpecialEventStateListener
             elementsWaitingForResponse.Clear();
         }
 
-        // With no cups the empty state is shown at once, because no artwork request will ever
-        // complete to trigger FillCupEvent.
-        if (receivedCupsCount == 0)
-        {
-            FillCupEvent();
-        }
-
         // Removing at index k without stepping back skips the entry that slides into position k,
         // so that entry is only checked again in the next loop, which decrements receivedCupsCount
         // a second time for any unknown event it finds.
@@ -418,6 +412,13 @@ public class UIUserDataHeader : MonoBehaviour, ISpecialEventStateListener
             {
                 InsertEmptyTuple(eventDescription.id, i >= amountPerTuple, allReceivedCups[i].quantity);
             }
+        }
+
+        // With no cups the empty state is shown at once, because no artwork request will ever
+        // complete to trigger FillCupEvent.
+        if (receivedCupsCount == 0)
+        {
+            FillCupEvent();
         }
 
         // Only the first tuples are requested now; the rest are requested by OnElementIsIn when

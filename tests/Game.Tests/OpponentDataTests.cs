@@ -54,6 +54,12 @@ public class OpponentDataTests
             Assert.Equal("PT", profile.country_code);
             Assert.Equal((4, "5000"), (profile.last_match_score, profile.equipped_items[0].equipped_items));
             Assert.Equal((ulong)profile.matches_won * 250, profile.winnings);
+
+            // Its profile fills, with the default avatar, though the bot has no avatar id.
+            UIRoot.Instance.ShowUserInfoPanelForUserId("");
+            UIUserDataHeader header = UIManager.Instance.FrontPopup.GetComponent<UIUserDataPanel>().userDataHeader;
+            Assert.True(StartedGame.Wait(() => !header.loadingAvatar.activeSelf));
+            Assert.Equal(profile.display_name, header.tfName.text);
         }
     }
 
@@ -89,6 +95,12 @@ public class OpponentDataTests
             storage.DownloadUserSprite();
             Assert.True(StartedGame.Wait(() => storage.GetUserSprite() != null));
             Assert.Same(storage.GetUserSprite(), TurnManager.Instance.OpponentAvatarSprite);
+            // A second bot behind that avatar gets it from the cache.
+            Sprite avatar = storage.GetUserSprite();
+            TurnManager.Instance.OpponentAvatarSprite = null;
+            storage.SetBotOpponent("u1003", "Rita_2210", 7, "unknown", 1);
+            storage.DownloadUserSprite();
+            Assert.Same(avatar, TurnManager.Instance.OpponentAvatarSprite);
 
             // A real player shows under their own id, or under the fake avatar they use.
             storage.SetRealOpponent("u1004", null, "Cleo_5540", null, 15);

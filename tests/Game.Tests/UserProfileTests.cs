@@ -124,6 +124,18 @@ public class UserProfileTests
     }
 
     [Fact]
+    public void OwnCupsAllOfUnconfiguredEventsShowTheEmptyState()
+    {
+        // Cup 999 is of no configured event.
+        using (Start(d => d.players.First(p => p.id == "u1001").cups[0].id = 999))
+        {
+            UIUserDataHeader header = Open("u1001", 0).userDataHeader;
+            Assert.True(Wait(() => !header.loadingEventCups.activeSelf, 5f));
+            Assert.Equal("Play special events to win cups", header.noCupsText.text);
+        }
+    }
+
+    [Fact]
     public void AReplyForAnotherUserIsDroppedAndTenSecondsWithoutDataLeaveThePopupUnfilled()
     {
         using (Start())
@@ -142,7 +154,7 @@ public class UserProfileTests
             EngineHost.RunFor(10.2f);
             panel.OnDataReceived(new user_data { user_id = "u9999", display_name = "Late", country_code = "PT" });
             EngineHost.RunFor(0.5f);
-            Assert.Equal("", panel.userDataHeader.tfName.text);
+            Assert.Equal(("", ""), (panel.userDataHeader.tfName.text, panel.userDataHeader.tfUserId.text));
             Assert.True(panel.userDataHeader.loadingEventCups.activeSelf);
         }
     }
