@@ -125,6 +125,12 @@ public static class GameScene
                 Fill(go.AddComponent(screen.type), 1);
             }
         }
+        // The ingame page, which UIRoot refers to: its points notices go under a container, its continue offer waits hidden.
+        GameObject ingame = Child(ui.transform, "IngamePage", false);
+        UIIngamePage ingamePage = ui.GetComponent<UIRoot>().IngamePage = ingame.AddComponent<UIIngamePage>();
+        Fill(ingamePage, 1);
+        ingamePage.scorePlusContainer = Child(ingame.transform, "scorePlusContainer", true).AddComponent<Image>();
+        ingamePage.continuePlayPanel.gameObject.SetActive(false);
         for (int i = 0; i < Nesting.GetLength(0); i++)
         {
             string[] parent = Nesting[i, 0].Split('/');

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Reflection;
 using Soccer;
@@ -8,11 +9,10 @@ using Rule = BoxTakedownChallengeManager.BoxTakedownRuleType;
 
 public class BoxTakedownTests
 {
-    private class Holder : MonoBehaviour { }
-
-    // The objects of a career stage with the box takedown minigame, as its scene holds them.
-    private class Stage
+    // The objects of a career stage with the box takedown minigame, as its scene holds them, in the started game.
+    private class Stage : IDisposable
     {
+        public EventPages Game = new EventPages();
         public BoxTakedownChallengeManager Manager;
         public MiniGameData Data;
         public CareerStageData StageData;
@@ -25,6 +25,7 @@ public class BoxTakedownTests
         public MinigameBox[] Boxes => Container.GetComponentsInChildren<MinigameBox>();
         public void Hit(MinigameBox box) => box.SendMessage("OnCollisionEnter", new Collision(BallCollider, Vector3.forward));
         public void Land(MinigameBox box) => box.SendMessage("OnCollisionEnter", new Collision(Ground, Vector3.down));
+        public void Dispose() => Game.Dispose();
     }
 
     private static GameObject Child(GameObject parent, string name, bool active = true)
@@ -38,26 +39,18 @@ public class BoxTakedownTests
     private static void Set(object target, string field, object value)
         => target.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(target, value);
 
-    private static Text NewText(GameObject parent, string name, bool active = true) => Child(parent, name, active).AddComponent<Text>();
-
     // Builds the stage (one box set "Set" whose boxes stand side by side 3 units ahead, red where asked),
-    // configures the minigame with its rule and lives (none: no life limit) and starts it.
+    // configures the minigame with its rule and lives (none: no life limit) and starts it on the scene's ingame page.
     private static Stage Start(Rule rule, int lifes, int[] stars, params bool[] reds)
     {
-        EngineHost.Reset();
-        EngineHost.RethrowExceptions = true;
-        EngineHost.SetLayerName(8, "Hittable");
         var s = new Stage();
+        EngineHost.RethrowExceptions = true;
         var root = new GameObject("Game");
         root.SetActive(false);
 
         s.StageData = new CareerStageData { StarsDataList = new List<StarsData>() };
         foreach (int v in stars) s.StageData.StarsDataList.Add(new StarsData { value = v });
-        root.AddComponent<GameManager>().CurrentCareerStageData = s.StageData;
-        root.AddComponent<GameAudioManager>();
-        root.AddComponent<TimeManager>();
-        root.AddComponent<LocalizationManager>();
-        Set(root.AddComponent<CrowdManager>(), "crowdAnimators", new[] { Child(root, "Crowd").AddComponent<Animator>() });
+        GameManager.Instance.CurrentCareerStageData = s.StageData;
 
         GameObject camera = Child(root, "Camera");
         var cameraManager = camera.AddComponent<CameraManager>();
@@ -68,20 +61,15 @@ public class BoxTakedownTests
             boxTakedownConfig = new BoxTakedownChallengeConfig { boxTakedownSets = new List<string> { "set" }, RuleType = rule, boxPoint = 3, redBoxPoints = -5 },
             useLifesLimit = lifes > 0, lifesLimit = lifes, lifesRemaining = lifes
         };
-        Set(root.AddComponent<GameplayManager>(), "stateData",
+        Set(GameplayManager.Instance, "stateData",
             new GameplayStateData { cameraManager = cameraManager, miniGameData = s.Data, playerInputs = s.Inputs });
 
-        GameObject pageObject = Child(root, "IngamePage");
-        var page = pageObject.AddComponent<UIIngamePage>();
-        root.AddComponent<UIRoot>().IngamePage = page;
-        page.scorePlusContainer = Child(pageObject, "ScorePlus").AddComponent<Holder>();
-        Set(page, "pointsText", s.Points = NewText(pageObject, "Points"));
-        Set(page, "lifesText", s.Lifes = NewText(pageObject, "Lifes"));
-        Set(page, "generalNoticeText", s.Notice = NewText(pageObject, "Notice", false));
-        Set(page, "scorePlusPrefab", NewText(pageObject, "ScorePlusNotice", false));
-        s.Panel = Child(pageObject, "ContinuePanel", false);
-        page.continuePlayPanel = s.Panel.AddComponent<UIContinuePlayPanel>();
-        Set(page.continuePlayPanel, "reasonText", s.Reason = NewText(s.Panel, "Reason"));
+        UIManager.Instance.GoToPage("IngamePage");
+        s.Points = EventPages.Find<Text>("pointsText");
+        s.Lifes = EventPages.Find<Text>("lifesText");
+        s.Notice = EventPages.Find<Text>("generalNoticeText");
+        s.Panel = UIRoot.Instance.IngamePage.continuePlayPanel.gameObject;
+        s.Reason = EventPages.Find<Text>("reasonText");
 
         GameObject game = Child(root, "BoxTakedown");
         s.Manager = game.AddComponent<BoxTakedownChallengeManager>();
@@ -121,7 +109,7 @@ public class BoxTakedownTests
     [Fact]
     public void TakeAllDownWithBothBoxesDownInOneShotEndsWithThreeStars()
     {
-        Stage s = Start(Rule.TakeAllDown, 3, new[] { 1, 2 }, false, false);
+        using Stage s = Start(Rule.TakeAllDown, 3, new[] { 1, 2 }, false, false);
         Assert.False(s.Goal.activeSelf);
         MinigameBox[] boxes = s.Boxes;
         Assert.Equal(2, boxes.Length);
@@ -142,7 +130,7 @@ public class BoxTakedownTests
         // Two ordinary boxes worth 3 each and a red one; thresholds 2, 4 and 6 points.
         for (int fallen = 0; fallen <= 2; fallen++)
         {
-            Stage s = Start(Rule.KeepRedsUp, 0, new[] { 2, 4, 6 }, false, false, true);
+            using Stage s = Start(Rule.KeepRedsUp, 0, new[] { 2, 4, 6 }, false, false, true);
             MinigameBox[] boxes = s.Boxes;
             s.Manager.OnShotStart();
             s.Hit(boxes[0]);
@@ -165,7 +153,7 @@ public class BoxTakedownTests
     [Fact]
     public void ShotsFirstHittingARedBoxAreMissesAndTheLastLifeWaitsForTheBoxesToSettle()
     {
-        Stage s = Start(Rule.TakeAllDown, 2, new[] { 1, 2 }, true, false);
+        using Stage s = Start(Rule.TakeAllDown, 2, new[] { 1, 2 }, true, false);
         MinigameBox[] boxes = s.Boxes;
         s.Manager.OnShotStart();
         s.Hit(boxes[0]);
@@ -191,7 +179,7 @@ public class BoxTakedownTests
     [Fact]
     public void PointsModeClampsANegativeRedBoxAtZero()
     {
-        Stage s = Start(Rule.Points, 0, new[] { 1 }, false, true);
+        using Stage s = Start(Rule.Points, 0, new[] { 1 }, false, true);
         MinigameBox[] boxes = s.Boxes;
         s.Manager.OnShotStart();
         s.Hit(boxes[0]);
@@ -206,7 +194,7 @@ public class BoxTakedownTests
     [Fact]
     public void TheRaySweepSnapsTheBallOntoTheBoxItPassedThroughOnceAShot()
     {
-        Stage s = Start(Rule.TakeAllDown, 3, new[] { 1, 2 }, false);
+        using Stage s = Start(Rule.TakeAllDown, 3, new[] { 1, 2 }, false);
         s.Ball.transform.position = new Vector3(0f, 0f, 2f);
         s.Manager.OnShotStart();
         Assert.False(s.BallCollider.enabled);

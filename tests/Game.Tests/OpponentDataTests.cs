@@ -1,6 +1,5 @@
 using System;
 using soccer;
-using UnityEngine;
 using Xunit;
 
 /// <summary>The game started from its scene against the server stand-in and logged in as the stand-in's player (Ana_4821, PT, level 12).</summary>
@@ -8,16 +7,7 @@ internal static class StartedGame
 {
     public static EventPages Start()
     {
-        return new EventPages(keepAwards: true, built: AddIngamePage, until: () => PlayerData.Instance.dataPlayerReady, seconds: 30f);
-    }
-
-    // The ingame page, which the scene's UIRoot refers to.
-    private static void AddIngamePage(GameObject ui)
-    {
-        GameObject page = new GameObject("IngamePage");
-        page.SetActive(false);
-        page.transform.SetParent(ui.transform, false);
-        UIRoot.Instance.IngamePage = page.AddComponent<UIIngamePage>();
+        return new EventPages(keepAwards: true, until: () => PlayerData.Instance.dataPlayerReady, seconds: 30f);
     }
 
     // The tests' waits last up to 30 s.
