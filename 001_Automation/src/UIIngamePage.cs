@@ -38,7 +38,7 @@ public class UIIngamePage : UIPage
         generalNoticeText.gameObject.SetActive(true);
         StartCoroutine(RemoveAfter(generalNoticeText.gameObject, seconds, false));
     }
-    // Each call adds its own points notice at the hit point, under scorePlusContainer, which runs its removal.
+    // Each call adds its own points notice at the hit point, under scorePlusContainer; it goes after its seconds.
     // The second argument is 0 in the minigame and not used.
     public void ShowMultiplePlayerPointsNotice(int points, int a, Soccer.Targets.TargetHit hit, float seconds)
     {
@@ -46,7 +46,7 @@ public class UIIngamePage : UIPage
         notice.text = points > 0 ? "+" + points : points.ToString();
         notice.transform.position = hit.point;
         notice.gameObject.SetActive(true);
-        scorePlusContainer.StartCoroutine(RemoveAfter(notice.gameObject, seconds, true));
+        Destroy(notice.gameObject, seconds);
     }
 
     private IEnumerator RemoveAfter(GameObject notice, float seconds, bool destroy)

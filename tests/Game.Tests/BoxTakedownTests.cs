@@ -189,6 +189,11 @@ public class BoxTakedownTests
         Assert.Equal(0, s.Manager.Points);
         Assert.Equal("0", s.Points.text);
         Assert.Equal(0, s.StageData.starsWon);
+
+        // Their notices go after their second, though the challenge ends before.
+        s.Manager.EndChallenge();
+        EngineHost.RunFor(1.1f);
+        Assert.Empty(UIRoot.Instance.IngamePage.scorePlusContainer.GetComponentsInChildren<Text>(true));
     }
 
     [Fact]
