@@ -299,6 +299,7 @@ public class ChatManager : Manager<ChatManager>
 
 	public void InitializeRewardChat()
 	{
+		botChatAI = null;
 		// With friends-only chat, a missing or non-friend opponent turns local chat off for this
 		// match.
 		if (chatOnlyForFriends && (TurnManager.Instance.RealOpponentId == null || Manager<PlayWithFriendsManager>.Get().GetFriend(TurnManager.Instance.RealOpponentId) == null))

@@ -30,6 +30,18 @@ public class ChatTests
             Assert.Contains(((ChatIDs)received[0].chat_id).ToString(), chat.GetPhrasesList(ChatManager.ChatCategories.chat_fk));
             Assert.Equal(OtherUserDataStorage.Instance.GetOpponentIdForServer(), received[0].user_id);
 
+            // A real match after it gets no answer from that bot.
+            GameManager.BotEnabled = false;
+            OtherUserDataStorage.Instance.SetRealOpponent("u1004", null, "Cleo_5540", null, 15);
+            chat.InitializeRewardChat();
+            chat.NotifyBotChat((int)ChatIDs.chat_sr_4);
+            EngineHost.RunFor(5f);
+            Assert.Single(received);
+
+            // Back against a bot, which a rematch request silences.
+            GameManager.BotEnabled = true;
+            OtherUserDataStorage.Instance.SetBotOpponent(null, null, 5, "easy", 1);
+            chat.InitializeRewardChat();
             chat.NotifyPlayerRematchRequested();
             chat.NotifyBotChat((int)ChatIDs.emoticon_1);
             EngineHost.RunFor(5f);
