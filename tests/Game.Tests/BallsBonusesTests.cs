@@ -53,5 +53,6 @@ public class BallsBonusesTests
         Assert.Equal(80f, bonuses.GetBallCategoryBonusValue(Category.premium));
         Assert.Equal(20f, bonuses.GetBallCategoryBonusValue(Category.vip));
         Assert.Equal(-20f, bonuses.GetBallCategoryBonusValue(Category.legendary));
+        Assert.Equal("20% less loss", bonuses.GetBallCategoryBonusTexts(Category.legendary).perk);
     }
 }
