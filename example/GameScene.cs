@@ -268,7 +268,8 @@ public static class GameScene
         Type element = type.IsArray ? type.GetElementType() : type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>) ? type.GetGenericArguments()[0] : null;
         if (element != null)
         {
-            int length = sized != null && sized.Length > 0 ? sized.Length : ListLength;
+            // The perk icons: one for each BallsBonuses.BallBonusType.
+            int length = sized != null && sized.Length > 0 ? sized.Length : name == "perkIcons" ? Enum.GetNames(typeof(BallsBonuses.BallBonusType)).Length : ListLength;
             object[] items = Enumerable.Range(0, length).Select(i => Make(element, name + i, host, depth)).ToArray();
             if (items.Any(item => item == null))
             {
