@@ -127,6 +127,12 @@ public static class GameScene
                 Fill(go.AddComponent(screen.type), 1);
             }
         }
+        // The ingame page, which UIRoot refers to: its points notices go under a container, its continue offer waits hidden.
+        GameObject ingame = Child(ui.transform, "IngamePage", false);
+        UIIngamePage ingamePage = ui.GetComponent<UIRoot>().IngamePage = ingame.AddComponent<UIIngamePage>();
+        Fill(ingamePage, 1);
+        ingamePage.scorePlusContainer = Child(ingame.transform, "scorePlusContainer", true).AddComponent<Image>();
+        ingamePage.continuePlayPanel.gameObject.SetActive(false);
         for (int i = 0; i < Nesting.GetLength(0); i++)
         {
             int split = Nesting[i, 0].LastIndexOf('/');
@@ -264,7 +270,8 @@ public static class GameScene
         Type element = type.IsArray ? type.GetElementType() : type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>) ? type.GetGenericArguments()[0] : null;
         if (element != null)
         {
-            int length = sized != null && sized.Length > 0 ? sized.Length : ListLength;
+            // The perk icons: one for each BallsBonuses.BallBonusType.
+            int length = sized != null && sized.Length > 0 ? sized.Length : name == "perkIcons" ? Enum.GetNames(typeof(BallsBonuses.BallBonusType)).Length : ListLength;
             object[] items = Enumerable.Range(0, length).Select(i => Make(element, name + i, host, depth)).ToArray();
             if (items.Any(item => item == null))
             {
