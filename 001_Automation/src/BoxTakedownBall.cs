@@ -5,7 +5,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// The ball of the box takedown minigame, on the playing entity object that BoxTakedownChallengeManager
-/// plays with. Each shot starts on the kick spot, where it stood when the challenge was configured.
+/// plays with. Between shots it waits on the kick spot, where it stood when the challenge was configured.
 /// </summary>
 public class BoxTakedownBall : MonoBehaviour, IBoxTakedownPlayableEntity
 {
@@ -70,7 +70,6 @@ public class BoxTakedownBall : MonoBehaviour, IBoxTakedownPlayableEntity
 
     public void OnShotStarting()
     {
-        transform.position = kickPosition;
         previousPosition = transform.position;
     }
 

@@ -236,6 +236,8 @@ public class BoxTakedownChallengeManager : Manager<BoxTakedownChallengeManager>
 		}
 		
 		playingEntity.OnShotEnded();
+		// The ball is back on its kick spot: the sweep goes on from there, not back across a box to it.
+		previousEntityPosition = playingEntity.GetEntityPosition();
 
 		if (this.OnShotEnded != null)
 		{

@@ -200,11 +200,10 @@ public class BoxTakedownTests
     public void TheRaySweepSnapsTheBallOntoTheBoxItPassedThroughOnceAShot()
     {
         using Stage s = Start(Rule.TakeAllDown, 3, new[] { 1, 2 }, false);
+        s.Ball.transform.position = new Vector3(0f, 0f, 2f);
         s.Manager.OnShotStart();
         Assert.False(s.BallCollider.enabled);
 
-        s.Ball.transform.position = new Vector3(0f, 0f, 2f);
-        EngineHost.RunFrame();
         s.Ball.transform.position = new Vector3(0f, 0f, 4f);
         EngineHost.RunFrame();
         Assert.Equal(new Vector3(0f, 0f, 2.5f), s.Ball.transform.position);
@@ -216,7 +215,7 @@ public class BoxTakedownTests
         EngineHost.RunFrame();
         Assert.Equal(new Vector3(0f, 0f, 4f), s.Ball.transform.position);
 
-        // A shot over the box that stops behind it touches nothing and ends as a miss: the next starts on the kick spot.
+        // A shot over the box that stops behind it touches nothing and ends as a miss: the ball waits on the kick spot.
         s.Manager.OnShotStart();
         s.Ball.transform.position = new Vector3(0f, 2f, 4f);
         EngineHost.RunFrame();
@@ -224,7 +223,6 @@ public class BoxTakedownTests
         EngineHost.RunFrame();
         s.Manager.OnShotMiss();
         EngineHost.RunFrame();
-        s.Manager.OnShotStart();
         Assert.Equal(Vector3.zero, s.Ball.transform.position);
     }
 }

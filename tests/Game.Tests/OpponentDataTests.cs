@@ -1,5 +1,6 @@
 using System;
 using soccer;
+using UnityEngine;
 using Xunit;
 
 /// <summary>The game started from its scene against the server stand-in and logged in as the stand-in's player (Ana_4821, PT, level 12).</summary>
