@@ -36,7 +36,7 @@ public class UIIngamePage : UIPage
     {
         generalNoticeText.text = LocalizationManager.Instance.GetLocaleString(key);
         generalNoticeText.gameObject.SetActive(true);
-        StartCoroutine(RemoveAfter(generalNoticeText.gameObject, seconds, false));
+        StartCoroutine(RemoveAfter(generalNoticeText.gameObject, seconds));
     }
     // Each call adds its own points notice at the hit point, under scorePlusContainer; it goes after its seconds.
     // The second argument is 0 in the minigame and not used.
@@ -49,17 +49,10 @@ public class UIIngamePage : UIPage
         Destroy(notice.gameObject, seconds);
     }
 
-    private IEnumerator RemoveAfter(GameObject notice, float seconds, bool destroy)
+    private IEnumerator RemoveAfter(GameObject notice, float seconds)
     {
         yield return new WaitForSeconds(seconds);
-        if (destroy)
-        {
-            Destroy(notice);
-        }
-        else
-        {
-            notice.SetActive(false);
-        }
+        notice.SetActive(false);
     }
 
     public enum GeneralNoticeTypes
