@@ -217,11 +217,12 @@ namespace Stubs
                     reply.seasonal_leaderboard_result = new seasonal_leaderboard_result { user_leaderboard = Entry(player) };
                     if (Data.awards.ContainsKey(player.id))
                     {
-                        reply.seasonal_leaderboard_result.award = Award(Data.awards[player.id]);
-                        if (Data.awards[player.id].type == "cash")
-                            player.hard_currency += (int)Data.awards[player.id].amount;
+                        ServerData.Award award = Data.awards[player.id];
+                        reply.seasonal_leaderboard_result.award = Award(award);
+                        if (award.type == "cash")
+                            player.hard_currency += (int)award.amount;
                         else
-                            player.soft_currency += (int)Data.awards[player.id].amount;
+                            player.soft_currency += (int)award.amount;
                         Data.awards.Remove(player.id);
                     }
                     break;
@@ -255,8 +256,7 @@ namespace Stubs
                 session.products.Add(new product_info { id = product.id, quantity = product.quantity });
             foreach (string friend in player.friends)
                 session.friends.Add(new friend_info { user_id = friend });
-            foreach (ServerData.Equipped item in player.equipped_items)
-                session.equipped_items.Add(new customization_info { slot_id = item.slot_id, equipped_items = item.equipped_items });
+            session.equipped_items.AddRange(EquippedItems(player));
             return session;
         }
 
@@ -271,10 +271,14 @@ namespace Stubs
             {
                 foreach (ServerData.Product cup in player.cups)
                     data.cups.Add(new product_info { id = cup.id, quantity = cup.quantity });
-                foreach (ServerData.Equipped item in player.equipped_items)
-                    data.equipped_items.Add(new customization_info { slot_id = item.slot_id, equipped_items = item.equipped_items });
+                data.equipped_items.AddRange(EquippedItems(player));
             }
             return data;
+        }
+
+        private static IEnumerable<customization_info> EquippedItems(ServerData.Player player)
+        {
+            return player.equipped_items.Select(item => new customization_info { slot_id = item.slot_id, equipped_items = item.equipped_items });
         }
 
         // The player's standing among their country's contributors (just after the listed ones when not among them,
