@@ -32,6 +32,7 @@ public class BoxTakedownChallengeManager : Manager<BoxTakedownChallengeManager>
 	private int currentSetIndex = -1;
 	private bool challengeOngoing;
 	private Coroutine activeCoroutine;
+	private bool redFellThisShot;
 	private List<MinigameBox> activeBoxes;
 	private List<MinigameBox> hittedBoxes = new List<MinigameBox>();
 	private List<MinigameBox> markedBoxes = new List<MinigameBox>();
@@ -467,6 +468,7 @@ public class BoxTakedownChallengeManager : Manager<BoxTakedownChallengeManager>
 		}
 
 		firstHitThisShot = true;
+		redFellThisShot = false;
 		if (hittedBoxes != null)
 		{
 			hittedBoxes.Clear();
@@ -617,10 +619,18 @@ public class BoxTakedownChallengeManager : Manager<BoxTakedownChallengeManager>
 		switch (currentRuleType)
 		{
 				case BoxTakedownRuleType.TakeAllDown:
-				// In TakeAllDown, a red box falling costs a life, the same as a miss.
+				// In TakeAllDown, a red box falling costs a life, the same as a miss. While the shot's
+				// settle coroutine waits, the shot ends there as that miss, so it ends once.
 				if (minigameData.useLifesLimit && lastFallen != null && lastFallen.ShouldntFall)
 				{
-					OnShotMiss();
+					if (activeCoroutine != null)
+					{
+						redFellThisShot = true;
+					}
+					else
+					{
+						OnShotMiss();
+					}
 				}
 				else if (activeBoxes.Count == 0)
 				{
@@ -854,9 +864,9 @@ public class BoxTakedownChallengeManager : Manager<BoxTakedownChallengeManager>
 
 		activeCoroutine = null;
 		
-		// The shot counts as a miss when nothing was hit off the ground, or when the first box hit
-		// was a red box or a base. Otherwise it ends normally.
-		if (hittedBoxes.Count == 0 || (hittedBoxes.Count>0 && (hittedBoxes[0].ShouldntFall || hittedBoxes[0].IsBase )))
+		// The shot counts as a miss when a red box fell, when nothing was hit off the ground, or when
+		// the first box hit was a red box or a base. Otherwise it ends normally.
+		if (redFellThisShot || hittedBoxes.Count == 0 || (hittedBoxes.Count>0 && (hittedBoxes[0].ShouldntFall || hittedBoxes[0].IsBase )))
 		{
 			OnShotMiss();
 		}

@@ -86,6 +86,11 @@ public class UISpecialEventEnterPage : MonoBehaviour
         Manager<WclManager>.Get().OnUserScoredPoints += OnUserScoredPoints;
     }
 
+    protected void OnDestroy()
+    {
+        Manager<WclManager>.Get().OnUserScoredPoints -= OnUserScoredPoints;
+    }
+
     private void OnUserScoredPoints(int extraPoints)
     {
         pointCount.AnimateIntegerCounter((int)Manager<WclManager>.Get().userData.winnings + extraPoints, 0f);
@@ -251,8 +256,8 @@ public class UISpecialEventEnterPage : MonoBehaviour
         // the next show.
         AnimateEntrance = true;
 
-        // The loading spinner stays visible until an avatar callback hides it. If the sprite comes
-        // straight from the cache, no callback may clear it here.
+        // The loading spinner stays visible until an avatar callback hides it; a sprite straight
+        // from the cache reaches that callback at once.
         loadingAvatar.SetActive(true);
         SetupUser();
         rankPanel.gameObject.SetActive(true);
@@ -373,6 +378,7 @@ public class UISpecialEventEnterPage : MonoBehaviour
                 // the refreshed leaderboard data.
                 rankPanel.gameObject.SetActive(false);
                 rankPanel.gameObject.SetActive(true);
+                loading.gameObject.SetActive(false);
                 waitingForServerUpdate = false;
             }
         }

@@ -355,14 +355,14 @@ public class UIUserDataHeader : MonoBehaviour, ISpecialEventStateListener
 
         allReceivedCups = new List<product_info>();
 
-        receivedCupsCount = cupsInfo.Count;
-
         // Cups are ordered by tier, highest quantity first (3, then 2, then 1), and by descending
-        // id within a tier. Cups with any other quantity or null entries are dropped, so
-        // allReceivedCups can be shorter than receivedCupsCount.
+        // id within a tier. Cups with any other quantity or null entries are dropped, and are not
+        // counted.
         InsertByColor(allReceivedCups, cupsInfo, 3);
         InsertByColor(allReceivedCups, cupsInfo, 2);
         InsertByColor(allReceivedCups, cupsInfo, 1);
+
+        receivedCupsCount = allReceivedCups.Count;
 
         if (elementsTuple == null)
         {
@@ -446,9 +446,13 @@ public class UIUserDataHeader : MonoBehaviour, ISpecialEventStateListener
             var soData = Manager<SpecialEventsManager>.Get().GetEventRamData(key, this);
             switch (soData.dataState)
             {
-                // An error leaves the slot's artwork null; FillCupEvent then drops that cup from
-                // the count.
+                // An error leaves the slot's artwork null; in the first batch it still counts as
+                // answered, and FillCupEvent then drops that cup from the count.
                 case SpecialEventsManager.RamDataResponse<SpecialEventDataSO>.DataState.Error:
+                    if (waitingFirstIteration)
+                    {
+                        AddCupToList(key, null);
+                    }
                     break;
                 case SpecialEventsManager.RamDataResponse < SpecialEventDataSO>.DataState.InRam:
                         if (!waitingFirstIteration && !elementsWaitingForResponse.Contains(key))
@@ -686,7 +690,7 @@ public class UIUserDataHeader : MonoBehaviour, ISpecialEventStateListener
 
         zoomedImageOpen = true;
 
-        avatarUrl = ServerConnection.Instance.GetAvatarUrl(userData.user_id, out currentRevision, ServerConnection.AvatarUrlSizeTier.Large);
+        avatarUrl = ServerConnection.Instance.GetAvatarUrl(userIdForImage, out currentRevision, ServerConnection.AvatarUrlSizeTier.Large);
 
         string category = SpriteCacheManager.TEMPORARY_CATEGORY;
 

@@ -154,8 +154,6 @@ public class UIUserDataPanel : MonoBehaviour
             }
         }
 
-        GameAudioManager.Instance.PlaySound("menu_panel", false);
-
         anim.Play("PopupStart");
         anim.SetBool("entering", true);
         exiting = false;
@@ -194,8 +192,8 @@ public class UIUserDataPanel : MonoBehaviour
         }
 
         // The first close only dismisses a zoomed avatar; a second close is needed to close the
-        // popup itself.
-        if (userDataHeader.ZoomedImageOpen)
+        // popup itself. A forced close closes it at once.
+        if (userDataHeader.ZoomedImageOpen && !force)
         {
             userDataHeader.Signal_OnZoomObjectClosed();
         }
@@ -207,10 +205,15 @@ public class UIUserDataPanel : MonoBehaviour
 
     private void ClosePopupInternal(bool force = false)
     {
-        // A forced close hides the object at once, but still runs the state back-step below unless
-        // already exiting.
+        // A forced close hides the object at once, so Update never gives the career map its drag
+        // back; it does so here, and still runs the state back-step below unless already exiting.
         if (force)
         {
+            if (GameManager.isInCareerMode)
+            {
+                Manager<Career3DManager>.Get().quantizedDragMovementHandler.SetUserInteractable(true);
+            }
+
             // force hide
             gameObject.SetActive(false);
 

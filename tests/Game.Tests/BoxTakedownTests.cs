@@ -177,6 +177,20 @@ public class BoxTakedownTests
     }
 
     [Fact]
+    public void ARedBoxKnockedDownWhileTheShotSettlesEndsTheShotOnceForOneLife()
+    {
+        using Stage s = Start(Rule.TakeAllDown, 3, new[] { 1, 2 }, true, false);
+        int ended = 0;
+        s.Manager.OnShotEnded += () => ended++;
+        MinigameBox[] boxes = s.Boxes;
+        s.Manager.OnShotStart();
+        s.Hit(boxes[0]);
+        s.Land(boxes[0]);
+        EngineHost.RunFor(3f);
+        Assert.Equal((1, 2), (ended, s.Data.lifesRemaining));
+    }
+
+    [Fact]
     public void PointsModeClampsANegativeRedBoxAtZero()
     {
         using Stage s = Start(Rule.Points, 0, new[] { 1 }, false, true);

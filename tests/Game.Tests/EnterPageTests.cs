@@ -95,6 +95,18 @@ public class EnterPageTests
     }
 
     [Fact]
+    public void ShownWhileTheLeaderboardIsAskedForItsLoadingEndsWithTheReply()
+    {
+        using (EventPages game = new EventPages())
+        {
+            Manager<WclManager>.Get().OnRequestLeaderboardUpdate();
+            EventPages.Tap("SpecialEventButton");
+            Assert.False(Manager<WclManager>.Get().leaderboardUpdateRequested);
+            Assert.False(UIManager.Instance.ActivePage.transform.Find("loading").gameObject.activeSelf);
+        }
+    }
+
+    [Fact]
     public void WhileInputIsDisabledTheButtonsDoNothing()
     {
         using (EventPages game = new EventPages())

@@ -18,6 +18,8 @@ public class ProgressPageTests
     // The info popups open on the active page (the prefab itself stays hidden).
     private static int InfoPopups => UIManager.Instance.ActivePage.GetComponentsInChildren<UIWCprogressInfo>().Length;
 
+    private static bool AvatarLoading => EventPages.Find<Transform>("loadingAvatar").gameObject.activeSelf;
+
     private static void Enter()
     {
         EventPages.Tap("SpecialEventButton");
@@ -31,6 +33,7 @@ public class ProgressPageTests
         using (EventPages game = new EventPages(d => d.players[0].products[0].quantity = 1))
         {
             Enter();
+            Assert.True(EventPages.Wait(() => !AvatarLoading, 5f));
             output.WriteLine(GameScene.Texts());
             Assert.Equal("World Championship", Text("eventName"));
             Assert.Equal("1", Text("footerBarTicketsCount"));
@@ -42,7 +45,11 @@ public class ProgressPageTests
             Assert.Equal(0, InfoPopups);
             EventPages.Tap("BackButton");
             Assert.Equal("MainPage", EventPages.Page);
-            Enter();
+            // The avatar is in the cache now: both pages take it at once.
+            EventPages.Tap("SpecialEventButton");
+            Assert.False(AvatarLoading);
+            EventPages.Tap("enterBtn");
+            Assert.False(AvatarLoading);
             Assert.Equal("0", Text("footerBarTicketsCount"));
             Assert.Equal(0, InfoPopups);
             Assert.Empty(EngineHost.Exceptions);

@@ -124,14 +124,40 @@ public class UserProfileTests
     }
 
     [Fact]
-    public void OwnCupsAllOfUnconfiguredEventsShowTheEmptyState()
+    public void OwnCupsAllOfUnconfiguredEventsOrOfNoTierShowTheEmptyState()
     {
-        // Cup 999 is of no configured event.
-        using (Start(d => d.players.First(p => p.id == "u1001").cups[0].id = 999))
+        // Cup 999 is of no configured event; a quantity of 4 is of no tier.
+        foreach (Action<ServerData.Product> cup in new Action<ServerData.Product>[] { c => c.id = 999, c => c.quantity = 4 })
         {
-            UIUserDataHeader header = Open("u1001", 0).userDataHeader;
-            Assert.True(Wait(() => !header.loadingEventCups.activeSelf, 5f));
-            Assert.Equal("Play special events to win cups", header.noCupsText.text);
+            using (Start(d => cup(d.players.First(p => p.id == "u1001").cups[0])))
+            {
+                UIUserDataHeader header = Open("u1001", 0).userDataHeader;
+                Assert.True(Wait(() => !header.loadingEventCups.activeSelf, 5f));
+                Assert.Equal("Play special events to win cups", header.noCupsText.text);
+            }
+        }
+    }
+
+    [Fact]
+    public void AForcedCloseInCareerModeGivesTheMapItsDragBack()
+    {
+        using (Start())
+        {
+            GameManager.isInCareerMode = true;
+            try
+            {
+                UIUserDataPanel panel = Open("u1003", 0);
+                QuantizedDragMovementHandler drag = Manager<Career3DManager>.Get().quantizedDragMovementHandler;
+                Assert.False(drag.userInteractable);
+                panel.Signal_OnCloseRelease(true);
+                EngineHost.RunFor(1f);
+                Assert.False(panel.gameObject.activeSelf);
+                Assert.True(drag.userInteractable);
+            }
+            finally
+            {
+                GameManager.isInCareerMode = false;
+            }
         }
     }
 
