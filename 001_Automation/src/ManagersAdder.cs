@@ -23,8 +23,9 @@ public class ManagersAdder : UnityEngine.MonoBehaviour
                 firstFrame = false;
                 secondFrame = true;
             }
-            // Runs in the same Update that cleared firstFrame, so Initialize is called once.
-            if (secondFrame)
+            // Runs in the Update after the one that cleared firstFrame, so Initialize is called once,
+            // a frame later.
+            else if (secondFrame)
             {
                 GameManager.Instance.Initialize();
                 secondFrame = false;

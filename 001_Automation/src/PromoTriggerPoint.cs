@@ -87,8 +87,8 @@ public class PromoTriggerPoint
 		// A failed roll keeps the counter, so every later visit rolls again.
 		if(counter >= counterRandom)
 		{
-			//随机出位数，0-100位置的数
-			int randomNum = Random.Range(0, 101);
+			//随机出位数，0-99位置的数
+			int randomNum = Random.Range(0, 100);
 			//防止随机出来的比概率大
 			if(randomNum < probability)
 			{

@@ -927,7 +927,7 @@ public class UIWCEndRewardPage : MonoBehaviour, ISpecialEventStateListener
         // The first clip is played below, right after the initial wait, so it counts toward the
         // total before the loop starts.
         count--;
-        GameAudioManager.Instance.PlaySound("menu_cup_fireworks");
+        GameAudioManager.Instance.PlaySound("menu_career_fireworks");
 
         // Time.deltaTime is added only while the coroutine runs. StopAllCoroutines in
         // CollectReward and on back ends this early, which is why those paths also stop the

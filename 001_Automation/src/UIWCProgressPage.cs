@@ -35,6 +35,11 @@ public class UIWCProgressPage : UISpecialEventProgressPage
         Manager<WclManager>.Get().OnUserScoredPoints += OnUserScoredPoints;
     }
 
+    protected void OnDestroy()
+    {
+        Manager<WclManager>.Get().OnUserScoredPoints -= OnUserScoredPoints;
+    }
+
     private void OnUserScoredPoints(int extraPoints)
     {
         // The displayed total is the stored winnings plus the newly scored points. For example,
@@ -373,8 +378,10 @@ public class UIWCProgressPage : UISpecialEventProgressPage
             Signal_OnBackRelease();
         }
 
-        // With activeEvent cleared, the next Signal_OnShow sees a different event and redoes setup
-        // and handler registration.
+        // The ended event's handlers are removed; with activeEvent cleared, the next Signal_OnShow
+        // sees a different event and redoes setup and handler registration.
+        activeEvent.OnEventStateUpdated -= OnEventUpdate;
+        activeEvent.OnEventEnd -= OnEventEnd;
         this.activeEvent = null;
     }
 

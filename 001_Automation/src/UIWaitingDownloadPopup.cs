@@ -36,8 +36,7 @@ public class UIWaitingDownloadPopup : MonoBehaviour
         // completed message.
         int percent = Mathf.CeilToInt(DownloadProgress);
 
-        if (percent != 50f)
-            DownloadingBar.SetValue(percent, 100);
+        DownloadingBar.SetValue(percent, 100);
 
         if (percent >= 100)
         {
@@ -49,7 +48,7 @@ public class UIWaitingDownloadPopup : MonoBehaviour
                 gameObject.SetActive(false);
             }
         }
-        else if (percent != 50)
+        else
         {
             DownloadingProgressText.text = percent + "%";
         }

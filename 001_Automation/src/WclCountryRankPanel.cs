@@ -206,7 +206,7 @@ public class WclCountryRankPanel : MonoBehaviour
         // row is used, which can be null if it is scrolled out of view, and then no balloon is
         // shown.
         SScrollItem user = footer != null && footer.content.gameObject.activeSelf ? footer.GetItemAt((int)WclManager.Get().userCountry.rank - 1) : null;
-        if (user == null && footer != null)
+        if (user == null)
             user = controller.GetItemAt((int)WclManager.Get().userCountry.rank - 1);
         if (user != null)
         {

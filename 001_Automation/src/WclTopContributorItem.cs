@@ -177,6 +177,9 @@ public class WclTopContributorItem : SScrollItem
         if (!this.isAlive) {
             return;
         }
+        if (this.avatarUrl != requestedUrl) {
+            return;
+        }
         // Each failure retries through ComputeAvatar, which rebuilds the URL from the current
         // data; with a max of 7, the seventh failure shows the default sprite.
         this.avatarFailReceivedAttempts++;

@@ -53,8 +53,8 @@ this.loading.gameObject.SetActive(false);
 this.title.SetLocalizationId("world_top_contributors","$",Manager<WclManager>.Get().topContributorsData.country_code, true);
 
         this.controller.Setup(this.prefab, Manager<WclManager>.Get().topContributorsData.top_contributors.Count);
-        // This handler is added on every data arrival and is never removed, so repeated updates
-        // add further subscriptions.
+        // Removed first, so repeated updates keep a single subscription.
+        this.footer.OnStateChanged -= OnFooterStateChanged;
         this.footer.OnStateChanged += OnFooterStateChanged;
         var playerIndex = this.GetPlayerIndex();
         // The footer pinning the player's row only appears when the player is in the list; index 0

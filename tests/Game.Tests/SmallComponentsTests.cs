@@ -264,7 +264,7 @@ public class SmallComponentsTests
         UnityEngine.Random.InitState(42);
         int threshold = UnityEngine.Random.Range(2, 6);
         UnityEngine.Random.InitState(42);
-        var promo = new PromoTriggerPoint("starter_pack", "Shop", 2, 5, 101);
+        var promo = new PromoTriggerPoint("starter_pack", "Shop", 2, 5, 100);
 
         promo.SetEnabled(false);
         Assert.False(promo.OnTrigger("Shop"));
